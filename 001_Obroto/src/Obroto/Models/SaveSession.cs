@@ -1,0 +1,58 @@
+using Newtonsoft.Json;
+using System;
+using System.Linq;
+using System.Threading.Tasks;
+using Xamarin.Forms;
+using Obroto.Services;
+
+namespace Obroto.Models
+{
+    /// <summary>
+    /// //save session
+    /// </summary>
+    public class SaveSession
+    {
+        public SaveSession()
+        {
+
+        }
+        /// <summary>
+        /// Method to save Login session data
+        /// </summary>
+        /// <param name="CreateSession"></param>
+        /// <returns>
+        /// Response from Platform Specific
+        /// </returns>
+        public async Task<int> SaveSessionData(SessionEntity CreateSession)
+        {
+            var resultSession = JsonConvert.SerializeObject(CreateSession);
+            return await Task.Run(async () =>
+            {
+                var result = await DependencyService.Get<ISaveSession>().SaveSessionData(CreateSession.UserName, CreateSession.Password, CreateSession.TherapistId);
+
+                return result;
+            });
+        }
+        /// <summary>
+        /// To get user info saved in session
+        /// </summary>
+        /// <returns>
+        /// response for platform specific User detail of session
+        /// </returns>
+        public SessionEntity GetSessionData()
+        {
+            return Task.Run(async () =>
+            {
+                var result = await DependencyService.Get<ISaveSession>().GetSessionData();
+                return result;
+            }).Result;
+
+        }
+    }
+    public class SessionEntity
+    {
+        public string UserName { get; set; }
+        public string Password { get; set; }
+        public int TherapistId { get; set; }
+    }
+}

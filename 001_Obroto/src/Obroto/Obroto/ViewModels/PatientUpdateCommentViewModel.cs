@@ -1,0 +1,63 @@
+using System;
+using System.Windows.Input;
+using Xamarin.Forms;
+using Obroto.Helpers;
+using Obroto.Models;
+using Obroto.Services;
+using Obroto.Utility;
+using Obroto.Views;
+
+namespace Obroto.ViewModels
+{
+    public class PatientUpdateCommentViewModel : BaseViewModel
+    {
+        public ContentPage CallingPage;
+
+        public ICommand SubmitCommand { get; }
+        public string Comment { get; set; }
+        public int CommentType { get; set; }
+
+        public PatientUpdateCommentViewModel(ContentPage page, int commentType)
+        {
+            if (commentType == 1)
+                Title = "Discharge Reason";
+            else if (commentType == 2)
+                Title = "Recertification Reason";
+            else if (commentType == 3)
+                Title = "Non-Admit Reason";
+            
+            SubmitCommand = new Command(ExecuteSubmitCommand);
+            CommentType = commentType;
+            CallingPage = page;
+        }
+
+        void ExecuteSubmitCommand(object frequencyId)
+        {
+            try
+            {
+                if (string.IsNullOrEmpty(Comment))
+                {
+                    SharedUtility.ShowError("Please enter comment to proceed.", 2500);
+                    return;
+                }
+
+                if(CommentType == 3)
+                {
+                    SharedUtility.NonAdmit(CallingPage,Comment);
+                }
+                else if (CommentType == 1)
+                {
+                    SharedUtility.Discharged(CallingPage, Comment);
+                }
+                else
+                {
+                    SharedUtility.Recertification(CallingPage, Comment);
+                }
+            }
+            catch (Exception ex)
+            {
+                SharedUtility.SendExceptionData("PatientUpdateCommentViewModel - ExecuteSubmitCommand", ex.Message.ToString());
+            }
+        }
+    }
+}

@@ -1,0 +1,51 @@
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using Newtonsoft.Json;
+using Xamarin.Forms;
+using Obroto.Helpers;
+using Obroto.Services;
+using Obroto.Utility;
+
+namespace Obroto.ViewModels
+{
+    public class CredentialListViewModel : ObrotoBaseViewModel
+    {
+        public ObservableRangeCollection<DocumentInfoEntity> DocumentInfoList { get; set; } 
+        public Command LoadItemsCommand { get; set; }
+
+        public CredentialListViewModel()
+        {
+            Title = "Credentials";
+            DocumentInfoList = new ObservableRangeCollection<DocumentInfoEntity>();
+            LoadItemsCommand = new Command(async () => await ExecuteLoadItemsCommand());
+        }
+
+        async Task ExecuteLoadItemsCommand()
+        {
+            if (IsBusy)
+                return;
+            IsBusy = true;
+
+            try
+            {
+                DocumentInfoList.Clear();
+                List<DocumentInfoEntity> _listDocumentInfo = new List<DocumentInfoEntity>();
+                var responseData = await TherapistManager.SignInDocumentList();
+                if (responseData.responseCode == 200)
+                {
+                    _listDocumentInfo = JsonConvert.DeserializeObject<List<DocumentInfoEntity>>(responseData.responseData);
+                    DocumentInfoList.ReplaceRange(_listDocumentInfo);
+                }
+            }
+            catch (Exception ex)
+            {
+                SharedUtility.SendExceptionData("CredentialListViewModel-ExecuteLoadItemsCommand", ex.Message);
+            }
+            finally
+            {
+                IsBusy = false;
+            }
+        }
+    }
+}

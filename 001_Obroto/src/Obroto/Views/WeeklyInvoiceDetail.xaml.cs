@@ -1,0 +1,330 @@
+using System;
+using System.Collections.Generic;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+using Obroto.Services;
+using Obroto.Utility;
+using Obroto.Models;
+using Acr.UserDialogs;
+using Newtonsoft.Json;
+
+namespace Obroto.Views
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class WeeklyInvoiceDetail : ContentPage
+    {
+        ObrotoServices service = new ObrotoServices();
+        int TimesheetId;
+        public WeeklyInvoiceDetail(int _viewId)
+        {
+            InitializeComponent();
+            SharedUtility.ToolbarTopRight(this);
+            this.Title = "Weekly Invoice Detail";
+            this.TimesheetId = _viewId;
+            Layout();
+        }
+
+        protected async void Layout() 
+        {
+
+            try
+            {
+                UserDialogs.Instance.ShowLoading("Loading...");
+                if(DependencyService.Get<ICheckInternet>().CheckInternetConnection())
+                {
+                    var result = await service.TimesheetDetail(this.TimesheetId);
+
+                    if (result.responseCode == 200)
+                    {
+                        var timesheetDetail = JsonConvert.DeserializeObject<InvoiceDetailInfoEntity>(result.responseData);
+                        if (timesheetDetail != null)
+                        {
+                            lbInvoicePeriod.Text = timesheetDetail.InvoicePeriodText;
+                            lbTotalVisits.Text = ": " + timesheetDetail.TotalVisits.ToString();
+                            lbVisitBySystem.Text = ":" + timesheetDetail.SystemWiseSubTotalText;
+
+                            //Bind Visit Summary
+
+                            List<TimesheetVisitInfoEntity> lRows = new List<TimesheetVisitInfoEntity>();
+
+                            if (timesheetDetail.TimeSheetDetailList != null && timesheetDetail.TimeSheetDetailList.Count > 0)
+                            {
+                                var sunday = "";
+                                var monday = "";
+                                var tue = "";
+                                var wed = "";
+                                var thu = "";
+                                var fri = "";
+                                var sat = "";
+
+                                foreach (var i in timesheetDetail.TimeSheetDetailList)
+                                {
+                                    if (i.Day1 == 1)
+                                    {
+                                        sunday = sunday + " - " + i.PatientLastFirstName + "\n";
+                                    }
+
+                                    if (i.Day2 == 1)
+                                    {
+                                        monday = monday + " - " + i.PatientLastFirstName + "\n";
+                                    }
+
+                                    if (i.Day3 == 1)
+                                    {
+                                        tue = tue + " - " + i.PatientLastFirstName + "\n";
+                                    }
+
+                                    if (i.Day4 == 1)
+                                    {
+                                        wed = wed + " - " + i.PatientLastFirstName + "\n";
+                                    }
+
+                                    if (i.Day5 == 1)
+                                    {
+                                        thu = thu + " - " + i.PatientLastFirstName + "\n";
+                                    }
+
+                                    if (i.Day6 == 1)
+                                    {
+                                        fri = fri + " - " + i.PatientLastFirstName + "\n";
+                                    }
+
+                                    if (i.Day7 == 1)
+                                    {
+                                        sat = sat + " - " + i.PatientLastFirstName + "\n";
+                                    }
+
+                                }
+
+                                //Sunday = 0
+                                DateTime dsun = DataFormat.ToDateTime(timesheetDetail.SheetDateFrom);
+                                if (!string.IsNullOrEmpty(sunday))
+                                {
+                                    var objSun = new TimesheetVisitInfoEntity();
+                                    objSun.VisitedDate = dsun.ToString("MM/dd/yyyy") + " - " + dsun.DayOfWeek;
+                                    objSun.PatientName = sunday;
+                                    lRows.Add(objSun);
+                                }
+                                dsun = dsun.AddDays(1);
+
+                                //Monday = 1
+                                if (!string.IsNullOrEmpty(monday))
+                                {
+                                    var objSun = new TimesheetVisitInfoEntity();
+                                    objSun.VisitedDate = dsun.ToString("MM/dd/yyyy") + " - " + dsun.DayOfWeek;
+                                    objSun.PatientName = monday;
+                                    lRows.Add(objSun);
+                                }
+                                dsun = dsun.AddDays(1);
+
+                                //Tue = 2
+                                if (!string.IsNullOrEmpty(tue))
+                                {
+                                    var objSun = new TimesheetVisitInfoEntity();
+                                    objSun.VisitedDate = dsun.ToString("MM/dd/yyyy") + " - " + dsun.DayOfWeek;
+                                    objSun.PatientName = tue;
+                                    lRows.Add(objSun);
+                                }
+                                dsun = dsun.AddDays(1);
+
+                                //Wed = 3
+                                if (!string.IsNullOrEmpty(wed))
+                                {
+                                    var objSun = new TimesheetVisitInfoEntity();
+                                    objSun.VisitedDate = dsun.ToString("MM/dd/yyyy") + " - " + dsun.DayOfWeek;
+                                    objSun.PatientName = wed;
+                                    lRows.Add(objSun);
+                                }
+                                dsun = dsun.AddDays(1);
+
+                                //Thursday = 4
+                                if (!string.IsNullOrEmpty(thu))
+                                {
+                                    var objSun = new TimesheetVisitInfoEntity();
+                                    objSun.VisitedDate = dsun.ToString("MM/dd/yyyy") + " - " + dsun.DayOfWeek;
+                                    objSun.PatientName = thu;
+                                    lRows.Add(objSun);
+                                }
+                                dsun = dsun.AddDays(1);
+
+                                //Friday = 5
+                                if (!string.IsNullOrEmpty(fri))
+                                {
+                                    var objSun = new TimesheetVisitInfoEntity();
+                                    objSun.VisitedDate = dsun.ToString("MM/dd/yyyy") + " - " + dsun.DayOfWeek;
+                                    objSun.PatientName = fri;
+                                    lRows.Add(objSun);
+                                }
+                                dsun = dsun.AddDays(1);
+
+                                //Saturday = 6
+                                if (!string.IsNullOrEmpty(sat))
+                                {
+                                    var objSun = new TimesheetVisitInfoEntity();
+                                    objSun.VisitedDate = dsun.ToString("MM/dd/yyyy") + " - " + dsun.DayOfWeek;
+                                    objSun.PatientName = sat;
+                                    lRows.Add(objSun);
+                                }
+                            }
+
+                            foreach (var r in lRows)
+                            {
+                                var lbDate = new Label { Text = r.VisitedDate, HorizontalOptions = LayoutOptions.FillAndExpand, VerticalOptions = LayoutOptions.Fill };
+                                lbDate.TextColor = Color.FromHex("#D4D4D5");
+                                lbDate.FontAttributes = FontAttributes.Bold;
+
+                                slVisitSummary.Children.Add(lbDate);
+
+                                var lbName = new Label { Text = r.PatientName, TextColor = Color.FromHex("#D4D4D5"), HorizontalOptions = LayoutOptions.FillAndExpand, VerticalOptions = LayoutOptions.Fill };
+                                slVisitSummary.Children.Add(lbName);
+                            }
+
+                            lbViewAutoGeneratedFile.IsVisible = !string.IsNullOrEmpty(timesheetDetail.AutoGeneratedPDF);
+                            lbViewAutoGeneratedFile.GestureRecognizers.Add(new TapGestureRecognizer
+                            {
+                                Command = new Command(() =>
+                                {
+                                    SharedUtility.OpenTimesheetURI(timesheetDetail.AutoGeneratedPDF);
+
+                                })
+                            });
+
+
+                            //Kinser 
+                            lbViewKinserDoc.IsVisible = !string.IsNullOrEmpty(timesheetDetail.KinserUpload);
+                            lbViewKinserDoc.GestureRecognizers.Add(new TapGestureRecognizer
+                            {
+                                Command = new Command(() =>
+                                {
+                                    SharedUtility.OpenTimesheetURI(timesheetDetail.KinserUpload);
+                                })
+
+                            });
+
+                            lbViewHCnetDoc.IsVisible = !string.IsNullOrEmpty(timesheetDetail.HCnetUpload);
+                            lbViewHCnetDoc.GestureRecognizers.Add(new TapGestureRecognizer
+                            {
+                                Command = new Command(() =>
+                                {
+                                    SharedUtility.OpenTimesheetURI(timesheetDetail.HCnetUpload);
+                                })
+
+                            });
+
+
+                            //Bind Manual Signature Data
+
+                            int iCount = 0;
+
+                                var lstManualSignature = timesheetDetail.ManualSignatureList;
+
+                                if (lstManualSignature != null && lstManualSignature.Count > 0)
+                                {
+                                    ListView lvMePro = new ListView();
+                                    lvMePro.BackgroundColor = Color.Transparent;
+                                    lvMePro.ItemsSource = lstManualSignature;
+                                    lvMePro.RowHeight = 25;
+                                    lvMePro.SeparatorVisibility = SeparatorVisibility.None;
+
+                                    lvMePro.ItemTemplate = new DataTemplate(() =>
+                                    {
+                                        var lbText = new Label
+                                        {
+                                            TextColor = Color.FromHex("#0786b5"),
+                                            HorizontalOptions = LayoutOptions.FillAndExpand
+                                        };
+                                        lbText.SetBinding(Label.TextProperty, "DateAndPatientName");
+
+                                        var signaturePath = lstManualSignature[iCount].PatientSignatureFile;
+                                        lbText.GestureRecognizers.Add(new TapGestureRecognizer
+                                        {
+                                            Command = new Command(() =>
+                                            {
+                                                SharedUtility.OpenTimesheetURI(signaturePath);
+                                            })
+                                        }
+                                        );
+                                        iCount++;
+
+                                        return new ViewCell
+                                        {
+                                            View = new StackLayout
+                                            {
+                                                BackgroundColor = Color.Transparent,
+                                                Children = {
+                                                            new StackLayout{
+                                                                HorizontalOptions = LayoutOptions.FillAndExpand,
+                                                                Spacing = 0,
+                                                                Children = {
+                                                                                lbText
+                                                                }
+                                                            }
+                                                        }
+                                            }
+                                        };
+                                    }
+                                    );
+                                    slManualSignatureList.Children.Add(lvMePro);
+                                }
+
+
+                                //Add Note
+                                slTimesheetNote.IsVisible = !timesheetDetail.IsCompleted;;
+                                txComment.Text = timesheetDetail.SheetNotes;
+                                lbAddNote.GestureRecognizers.Add(new TapGestureRecognizer
+                                {
+                                    Command = new Command(() =>
+                                    {
+                                        txComment.Focus();
+                                    })
+                                });
+                            
+                        }
+                        UserDialogs.Instance.HideLoading();
+                    }
+                    else
+                    {
+                        var error = JsonConvert.DeserializeObject<ResponseErrorResult>(result.responseData);
+                        UserDialogs.Instance.HideLoading();
+                        SharedUtility.ShowError(error.Message);
+                    }
+                }
+                else
+                {
+                    UserDialogs.Instance.HideLoading();
+                    await DisplayAlert("Alert", "Please check your internet connection.", "Ok");
+                }
+            }catch (Exception ex)
+            {
+                UserDialogs.Instance.HideLoading();
+                SharedUtility.SendExceptionData("WeeklyInvoiceDetail-Layout", "Device Type:" + Device.RuntimePlatform + "<br>" + ex.Message);
+            }
+        }
+
+        async void btnSaveComment_Clicked(object sender, EventArgs e)
+        {
+            try
+            {
+                UserDialogs.Instance.ShowLoading("Loading...");
+                if (DependencyService.Get<ICheckInternet>().CheckInternetConnection())
+                {
+                    var result = await service.UpdateTimesheetNote(this.TimesheetId, txComment.Text);
+                    if(result.responseCode == 200)
+                    {
+                        UserDialogs.Instance.HideLoading();
+                        SharedUtility.ShowSuccess("Comment has been updated successfully");
+                    }
+                    UserDialogs.Instance.HideLoading();
+                }
+                else
+                {
+                    UserDialogs.Instance.HideLoading();
+                }
+            }catch(Exception ex)
+            {
+                UserDialogs.Instance.HideLoading();
+                SharedUtility.SendExceptionData("WeeklyInvoiceDetail-btnSaveComment_Clicked", ex.ToString());
+            }
+        }
+    }
+}

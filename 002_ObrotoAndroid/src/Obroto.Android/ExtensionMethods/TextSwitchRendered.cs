@@ -1,0 +1,46 @@
+using Android.Content;
+using Android.Graphics;
+using Xamarin.Forms;
+using Xamarin.Forms.Platform.Android;
+using Obroto.ExtensionMethods;
+namespace Obroto.Droid.ExtensionMethods
+{
+    public class TextSwitchRendered : SwitchRenderer
+    {
+        Obroto.ExtensionMethods.TextSwitch view;
+
+        public TextSwitchRendered(Context context) : base(context)
+        {
+        }
+
+        protected override void OnElementChanged(ElementChangedEventArgs<Switch> e)
+        {
+            base.OnElementChanged(e);
+            if (e.OldElement != null || e.NewElement == null)
+            {
+                return;
+            }
+            view = (Obroto.ExtensionMethods.TextSwitch)Element;
+
+            if ((int)Android.OS.Build.VERSION.SdkInt >= 16)
+            {
+
+                if (Control != null)
+                {
+                    if (Control.Checked)
+                    {
+                        Control.TrackDrawable.SetColorFilter(view.SwitchOnColor.ToAndroid(), PorterDuff.Mode.SrcAtop);
+                    }
+                    else
+                    {
+                        Control.TrackDrawable.SetColorFilter(view.SwitchOffColor.ToAndroid(), PorterDuff.Mode.SrcAtop);
+                    }
+
+                }
+            }
+        }
+
+    }
+
+
+}

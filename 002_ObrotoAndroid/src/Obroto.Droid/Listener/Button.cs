@@ -1,0 +1,9 @@
+namespace Obroto.Droid.Listener
+{
+    public enum ButtonType
+    {
+        MAP,
+        CALL,
+        DETAIL,
+    }
+}
