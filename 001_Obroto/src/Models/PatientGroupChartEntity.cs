@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Obroto.Controls.PCDayHourChart.Model;
 using Obroto.Helpers;
 
 namespace Obroto.Models

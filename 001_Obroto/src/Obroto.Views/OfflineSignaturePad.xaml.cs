@@ -5,7 +5,6 @@ using System.IO;
 using System.Threading.Tasks;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using Obroto.ViewModel;
 using Obroto.Utility;
 
 namespace Obroto.Views

@@ -5,9 +5,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.PlatformConfiguration;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
 
-using Obroto.ModelObjects;
-using Obroto.AppUtilities;
-using Obroto.ControlTemplates;
 
 using CustomStackLayout.Forms.Plugin;
 
@@ -45,7 +42,7 @@ namespace Obroto.Views
 		private Label LabelAddUpdateDocument;
 		private ListView TherapistDocumentListView;
 
-		public PatientDetailView()
+		private PatientDetailView()
 		{
 
 			InitializeComponent();
@@ -252,7 +249,7 @@ namespace Obroto.Views
 			};
 			FrequencyListView.ItemSelected += FrequencyListView_ItemSelected;
 			FrequencyListView.SetBinding(ItemsView<Cell>.ItemsSourceProperty, "FrequencyDataList");
-			FrequencyListView.ItemTemplate = new DataTemplate(LoadFrequencyTemplate);
+			FrequencyListView.ItemTemplate = CreateFrequencyItemTemplate();
 			StackLayoutFrequencyView.Children.Add(FrequencyListView);
 			SLFrequency.Children.Add(StackLayoutFrequencyView);
 
@@ -269,7 +266,7 @@ namespace Obroto.Views
 			};
 			PatientGroupChartListView.ItemSelected += PatientGroupChartListView_ItemSelected;
 			PatientGroupChartListView.SetBinding(ItemsView<Cell>.ItemsSourceProperty, "PatientGroupChart");
-			PatientGroupChartListView.ItemTemplate = new DataTemplate(LoadPatientGroupChartTemplate);
+			PatientGroupChartListView.ItemTemplate = new DataTemplate(new cq { root = this, parentValues = new object[0] }.LoadDataTemplate);
 			StackLayoutTherapistGroup.Children.Add(PatientGroupChartListView);
 			SLTherapitGroup.Children.Add(StackLayoutTherapistGroup);
 
@@ -303,7 +300,7 @@ namespace Obroto.Views
 			};
 			TherapistDocumentListView.ItemSelected += TherapistDocumentListView_ItemSelected;
 			TherapistDocumentListView.SetBinding(ItemsView<Cell>.ItemsSourceProperty, "PatientTherapistDocumentDataList");
-			TherapistDocumentListView.ItemTemplate = new DataTemplate(LoadTherapistDocumentTemplate);
+			TherapistDocumentListView.ItemTemplate = CreateTherapistDocumentTemplate();
 			StackLayoutTherapistDocument.Children.Add(TherapistDocumentListView);
 			SLTherapistDocument.Children.Add(StackLayoutTherapistDocument);
 

@@ -10,7 +10,7 @@ using Obroto.Utility;
 
 namespace Obroto.ViewModels
 {
-    public class AddFrequencyViewModel : BaseViewModel
+    public class AddFrequencyViewModel : ObrotoBaseViewModel
     {
         public static async Task<AddFrequencyInfoEntity> LoadViewModel(string _pageTitle, bool _dateVisible,bool _reevaluation)
         {

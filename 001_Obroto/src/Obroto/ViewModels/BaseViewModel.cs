@@ -5,7 +5,7 @@ using Xamarin.Forms;
 
 namespace Obroto.ViewModels
 {
-    public class BaseViewModel : ObservableObject
+    public class ObrotoBaseViewModel : ObservableObject
     {
         public IDataStore<Item> DataStore => DependencyService.Get<IDataStore<Item>>();
 

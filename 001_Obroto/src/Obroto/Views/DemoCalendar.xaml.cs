@@ -195,7 +195,7 @@ namespace Obroto.Views
         /// <summary>
         /// This method is used to fire async whenever month is changed on Forward/Back button click, or when clicking on next/previous month dates.
         /// </summary>
-        private async Task calendar_DisplayDateChanged(object sender, Telerik.XamarinForms.Common.ValueChangedEventArgs<object> e)
+        private async void calendar_DisplayDateChanged(object sender, Telerik.XamarinForms.Common.ValueChangedEventArgs<object> e)
         {
             try
             {
@@ -259,7 +259,7 @@ namespace Obroto.Views
         /// <summary>
         /// This method is to set the view type i.e. current month view or week view and get the calendar data based both start & end date..
         /// </summary>
-        private async Task btnViewChange_Clicked(object sender, EventArgs e)
+        private async void btnViewChange_Clicked(object sender, EventArgs e)
         {
             DateTime myDate = DateTime.Now;
             if (btnViewChange.Text == "W")

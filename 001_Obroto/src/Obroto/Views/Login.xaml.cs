@@ -177,7 +177,7 @@ namespace Obroto.Views
                                         }
                                         #endregion
 
-                                        Application.Current.MainPage = new MainPage(null);
+                                        Application.Current.MainPage = new MainPage();
                                     }
 
                                     

@@ -181,7 +181,7 @@ namespace Obroto.Views
             }
         }
 
-        private async Task OnClose(object sender, EventArgs e)
+        private async void OnClose(object sender, EventArgs e)
         {
             await this.Navigation.PopPopupAsync();
         }

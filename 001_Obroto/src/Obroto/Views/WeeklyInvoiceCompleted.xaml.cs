@@ -5,7 +5,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using System.Linq;
 using Rg.Plugins.Popup.Extensions;
-using Obroto.PopUpPages;
 using Acr.UserDialogs;
 using Obroto.Models;
 using Obroto.ViewModels;

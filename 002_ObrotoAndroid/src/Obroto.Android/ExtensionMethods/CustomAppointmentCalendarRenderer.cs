@@ -5,6 +5,7 @@ using Obroto.Droid.ExtensionMethods;
 using Telerik.XamarinForms.InputRenderer.Android;
 using Telerik.XamarinForms.Input;
 using Xamarin.Forms.Platform.Android;
+[assembly: Xamarin.Forms.ExportRenderer(typeof(Obroto.ExtensionMethods.CustomAppointmentCalendar), typeof(Obroto.Droid.ExtensionMethods.CustomAppointmentCalendarRenderer))]
 
 namespace Obroto.Droid.ExtensionMethods
 {

@@ -3,6 +3,7 @@ using Android.Graphics;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 using Obroto.ExtensionMethods;
+[assembly: ExportRenderer(typeof(TextSwitch), typeof(Obroto.Droid.ExtensionMethods.TextSwitchRendered))]
 namespace Obroto.Droid.ExtensionMethods
 {
     public class TextSwitchRendered : SwitchRenderer

@@ -9,6 +9,7 @@ using Android.Runtime;
 using Android.Graphics.Drawables;
 using Obroto.ExtensionMethods;
 using Xamarin.Forms;
+[assembly: ExportRenderer(typeof(CustomMap), typeof(Obroto.Droid.ExtensionMethods.CustomMapRenderer))]
 
 namespace Obroto.Droid.ExtensionMethods
 {

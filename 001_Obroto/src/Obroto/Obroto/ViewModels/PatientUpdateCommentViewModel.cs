@@ -9,7 +9,7 @@ using Obroto.Views;
 
 namespace Obroto.ViewModels
 {
-    public class PatientUpdateCommentViewModel : BaseViewModel
+    public class PatientUpdateCommentViewModel : ObrotoBaseViewModel
     {
         public ContentPage CallingPage;
 

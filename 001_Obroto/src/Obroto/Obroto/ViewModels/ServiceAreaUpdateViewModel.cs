@@ -12,7 +12,7 @@ using Newtonsoft.Json.Linq;
 
 namespace Obroto.ViewModels
 {
-    public class ServiceAreaUpdateViewModel : BaseViewModel
+    public class ServiceAreaUpdateViewModel : ObrotoBaseViewModel
     {
         ObservableRangeCollection<ServiceAreaInfoEntity> lstServiceArea;
         ServiceAreaDetailEntity serviceAreaDetail;

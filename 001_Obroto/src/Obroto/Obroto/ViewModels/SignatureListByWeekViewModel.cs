@@ -11,7 +11,7 @@ using Newtonsoft.Json;
 
 namespace Obroto.ViewModels
 {
-    public class SignatureListByWeekViewModel : BaseViewModel
+    public class SignatureListByWeekViewModel : ObrotoBaseViewModel
     {
         ContentPage CallingPage;
 

@@ -5,8 +5,6 @@ using System.Runtime.CompilerServices;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Rg.Plugins.Popup.Services;
-using Obroto.BLL;
-using Obroto.Model;
 
 namespace Obroto.Views
 {

@@ -43,7 +43,7 @@ namespace Obroto.Views
             ItemsListView.SelectedItem = null;
         }
 
-        private async Task ButtonView_Clicked(object sender, EventArgs e)
+        private async void ButtonView_Clicked(object sender, EventArgs e)
         {
             var item = (Button)sender;
             int signatureId = Convert.ToInt32(item.CommandParameter);
@@ -91,7 +91,7 @@ namespace Obroto.Views
             await SharedUtility.Signature(this, true);
         }
 
-        private async Task BtnDelete_Clicked(object sender, EventArgs e)
+        private async void BtnDelete_Clicked(object sender, EventArgs e)
         {
             try
             {

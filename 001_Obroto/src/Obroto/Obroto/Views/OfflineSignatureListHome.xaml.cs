@@ -52,7 +52,7 @@ namespace Obroto.Views
             ItemsListView.SelectedItem = null;
         }
 
-        async Task BtnDelete_Clicked(object sender, EventArgs e)
+        async void BtnDelete_Clicked(object sender, EventArgs e)
         {
             try
             {

@@ -5,6 +5,9 @@ namespace Obroto.Views {
 
     public partial class PatientDetailView : ContentPage {
         private sealed partial class cq {
+            internal object[] parentValues;
+            internal PatientDetailView root;
+
             internal object LoadDataTemplate() {
                 ViewCell cell = new ViewCell();
                 StackLayout cellLayout = new StackLayout {
@@ -41,7 +44,7 @@ namespace Obroto.Views {
                 frequencyListView.SetBinding(ListView.ItemsSourceProperty, "FrequencyList");
 
                 cr frequencyTemplateLoader = new cr();
-                DataTemplate frequencyTemplate = new DataTemplate(frequencyTemplateLoader.LoadDataTemplate);
+                DataTemplate frequencyTemplate = root.CreateFrequencyTemplate();
                 object[] templateParents = new object[parentValues.Length + 5];
                 Array.Copy(parentValues, 0, templateParents, 5, parentValues.Length);
                 templateParents[0] = frequencyTemplate;
@@ -84,7 +87,7 @@ namespace Obroto.Views {
                 TapGestureRecognizer phoneTap = new TapGestureRecognizer();
                 phoneTap.SetBinding(TapGestureRecognizer.CommandProperty,
                     new Binding("BindingContext.TapGestureonPatientGroupPhoneCommand",
-                        source: root.FindByName<Element>("PatientGroupChartListView")));
+                        source: root.PatientGroupChartListView));
                 phoneTap.SetBinding(TapGestureRecognizer.CommandParameterProperty, phonePath);
                 phoneImage.GestureRecognizers.Add(phoneTap);
                 phoneLayout.Children.Add(phoneImage);

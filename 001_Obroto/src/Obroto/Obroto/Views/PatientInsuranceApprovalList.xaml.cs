@@ -17,7 +17,7 @@ namespace Obroto.Views
             InitializeComponent();
             VisualElement templete = this;
             NavigationPage.SetBackButtonTitle(this, "");
-            templete.ToolbarTopRight(true,false);
+            SharedUtility.ToolbarTopRight(this, true, false);
         }
 
         protected override async void OnAppearing()

@@ -4,7 +4,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using Obroto.Core.Models;
 using Obroto.Services;
 using Obroto.Utility;
 
@@ -39,7 +38,7 @@ namespace Obroto.Views
             Navigation.PopAsync();
         }
 
-        private async Task ButtonSave_Clicked(object sender, EventArgs e)
+        private async void ButtonSave_Clicked(object sender, EventArgs e)
         {
             ButtonSave.IsEnabled = ButtonBack.IsEnabled = false;
             try

@@ -24,7 +24,7 @@ namespace Obroto.Views
             Navigation.PopAsync();
         }
 
-		async Task ButtonSave_Clicked(object sender, EventArgs e)
+		async void ButtonSave_Clicked(object sender, EventArgs e)
 		{
 			try
 			{

@@ -3,7 +3,7 @@ using Obroto.Utility;
 
 namespace Obroto.ViewModels
 {
-    public class PatientManualSignatureAddUpdateViewModel : BaseViewModel
+    public class PatientManualSignatureAddUpdateViewModel : ObrotoBaseViewModel
     {
         ContentPage CallingPage;
         public PatientManualSignatureAddUpdateViewModel(ContentPage _CallingPage)

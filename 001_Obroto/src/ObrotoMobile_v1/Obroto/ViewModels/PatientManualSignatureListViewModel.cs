@@ -10,7 +10,7 @@ using Obroto.Utility;
 
 namespace Obroto.ViewModels
 {
-    public class PatientManualSignatureListViewModel : BaseViewModel
+    public class PatientManualSignatureListViewModel : ObrotoBaseViewModel
     {
         public PatientManualSignatureListViewModel()
         {

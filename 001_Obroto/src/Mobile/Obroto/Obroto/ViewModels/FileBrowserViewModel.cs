@@ -13,7 +13,7 @@ using Obroto.Views;
 
 namespace Obroto.ViewModels
 {
-  public class FileBrowserViewModel : BaseViewModel
+  public class FileBrowserViewModel : ObrotoBaseViewModel
   {
     public string Directory = "sdcard";
     public ObservableRangeCollection<object> FileList;

@@ -10,7 +10,7 @@ using Obroto.Utility;
 
 namespace Obroto.ViewModels
 {
-    public class FrequencyDetailViewModel : BaseViewModel
+    public class FrequencyDetailViewModel : ObrotoBaseViewModel
     {
         public ObservableRangeCollection<GetFrequencyDetail> LstFrequency { get; set; }
         private string _buttonAddFrequencyText = " Add Frequency ";

@@ -823,7 +823,7 @@ namespace Obroto.Utility
                 deviceType = "A";
             
             ObrotoServices ZW = new ObrotoServices();
-            string ResponseResult = await ZW.NotificationViewed(App.TherapistId,deviceType,App.DeviceId);
+            var ResponseResult = await ZW.NotificationViewed(App.TherapistId,deviceType,App.DeviceId);
         }
 
         public static void OpenWebURI(string fileName, string folderName)

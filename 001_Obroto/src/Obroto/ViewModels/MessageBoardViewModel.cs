@@ -1,0 +1,52 @@
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using Newtonsoft.Json;
+using Xamarin.Forms;
+using Obroto.Helpers;
+using Obroto.Models;
+using Obroto.Services;
+using Obroto.Utility;
+
+namespace Obroto.ViewModels
+{
+    public class MessageBoardViewModel : ObrotoBaseViewModel
+    {
+        ContentPage CallingPage;
+
+        public ObservableRangeCollection<MessageBoardInfoEntity> MessageInfoList { get; set; }
+        public Command LoadItemsCommand { get; set; }
+
+        public MessageBoardViewModel(ContentPage page)
+        {
+            CallingPage = page;
+            Title = "Message Board";
+            MessageInfoList = new ObservableRangeCollection<MessageBoardInfoEntity>();
+            LoadItemsCommand = new Command(async () => await ExecuteLoadItemsCommand());
+        }
+
+        async Task ExecuteLoadItemsCommand()
+        {
+            if (IsBusy)
+                return;
+            IsBusy = true;
+
+            try
+            {
+                var responseData = await TherapistManager.MessageBoardList();
+                if (responseData.responseCode == 200)
+                {
+                    MessageInfoList.ReplaceRange(JsonConvert.DeserializeObject<List<MessageBoardInfoEntity>>(responseData.responseData));
+                }
+            }
+            catch (Exception ex)
+            {
+                SharedUtility.SendExceptionData("MessageBoardViewModel-ExecuteLoadItemsCommand", ex.Message);
+            }
+            finally
+            {
+                IsBusy = false;
+            }
+        }
+    }
+}

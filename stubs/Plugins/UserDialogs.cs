@@ -1,0 +1,88 @@
+// Stand-in for Acr.UserDialogs and the Splat bitmaps it shows: loading indicators and toasts become host lines.
+using System;
+using System.Threading.Tasks;
+using Xamarin.Forms.StandIn;
+
+namespace Splat
+{
+    public interface IBitmap : IDisposable
+    {
+    }
+
+    public interface IBitmapLoader
+    {
+        Task<IBitmap> LoadFromResource(string source, float? desiredWidth, float? desiredHeight);
+    }
+
+    // A bitmap resource: only its name and requested size are kept (nothing is drawn).
+    public class ResourceBitmap : IBitmap
+    {
+        public ResourceBitmap(string source, float? width, float? height) { Source = source; Width = width; Height = height; }
+        public string Source { get; }
+        public float? Width { get; }
+        public float? Height { get; }
+        public void Dispose() { }
+    }
+
+    public static class BitmapLoader
+    {
+        public static IBitmapLoader Current { get; set; } = new ResourceBitmapLoader();
+
+        class ResourceBitmapLoader : IBitmapLoader
+        {
+            public Task<IBitmap> LoadFromResource(string source, float? desiredWidth, float? desiredHeight)
+            {
+                if (string.IsNullOrEmpty(source))
+                    throw new ArgumentNullException(nameof(source));
+                return Task.FromResult<IBitmap>(new ResourceBitmap(source, desiredWidth, desiredHeight));
+            }
+        }
+    }
+}
+
+namespace Acr.UserDialogs
+{
+    public enum MaskType { Black, Clear, Gradient, None }
+
+    public interface IUserDialogs
+    {
+        void ShowLoading(string title = null, MaskType? maskType = null);
+        void HideLoading();
+        IDisposable ShowImage(Splat.IBitmap image, string message, int timeoutMillis = 2000);
+    }
+
+    public static class UserDialogs
+    {
+        public static IUserDialogs Instance { get; set; } = new UserDialogsImpl();
+    }
+
+    public class UserDialogsImpl : IUserDialogs
+    {
+        public bool IsLoading { get; private set; }
+
+        public void ShowLoading(string title = null, MaskType? maskType = null)
+        {
+            IsLoading = true;
+            Host.Log("loading: " + title);
+        }
+
+        public void HideLoading()
+        {
+            if (!IsLoading)
+                return;
+            IsLoading = false;
+            Host.Log("loading done");
+        }
+
+        public IDisposable ShowImage(Splat.IBitmap image, string message, int timeoutMillis = 2000)
+        {
+            Host.Log("toast: " + message);
+            return new Toast();
+        }
+
+        sealed class Toast : IDisposable
+        {
+            public void Dispose() { }
+        }
+    }
+}

@@ -1,0 +1,423 @@
+// Stand-in for Xamarin.Forms pages and navigation: Application, Page (dialogs, appearing), ContentPage, NavigationPage, MasterDetailPage.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using Xamarin.Forms.StandIn;
+
+namespace Xamarin.Forms
+{
+    public interface INavigation
+    {
+        IReadOnlyList<Page> NavigationStack { get; }
+        IReadOnlyList<Page> ModalStack { get; }
+        Task PushAsync(Page page);
+        Task PushAsync(Page page, bool animated);
+        Task<Page> PopAsync();
+        Task<Page> PopAsync(bool animated);
+        Task PopToRootAsync();
+        Task PopToRootAsync(bool animated);
+        void RemovePage(Page page);
+        void InsertPageBefore(Page page, Page before);
+        Task PushModalAsync(Page page);
+        Task PushModalAsync(Page page, bool animated);
+        Task<Page> PopModalAsync();
+        Task<Page> PopModalAsync(bool animated);
+    }
+
+    // Element.Navigation: resolved at each call to the enclosing NavigationPage (from a MasterDetailPage: its Detail's; from a page
+    // outside the shown tree, e.g. a popup: the shown one).
+    sealed class NavigationProxy : INavigation
+    {
+        readonly Element owner;
+        public NavigationProxy(Element owner) => this.owner = owner;
+
+        NavigationPage Target
+        {
+            get
+            {
+                for (var e = owner; e != null; e = e.Parent)
+                {
+                    if (e is NavigationPage np)
+                        return np;
+                    if (e is MasterDetailPage md && md.Detail is NavigationPage dnp)
+                        return dnp;
+                }
+                for (var p = Host.CurrentPage; p != null; p = p.Parent as Page)
+                    if (p is NavigationPage np)
+                        return np;
+                return null;
+            }
+        }
+
+        NavigationPage Required => Target ?? throw new InvalidOperationException("PushAsync is not supported globally on Android, please use a NavigationPage.");
+
+        public IReadOnlyList<Page> NavigationStack => Target?.Stack.ToList() ?? (IReadOnlyList<Page>)Array.Empty<Page>();
+        public IReadOnlyList<Page> ModalStack => Application.Current?.ModalPages.ToList() ?? (IReadOnlyList<Page>)Array.Empty<Page>();
+        public Task PushAsync(Page page) => Required.PushAsync(page);
+        public Task PushAsync(Page page, bool animated) => Required.PushAsync(page);
+        public Task<Page> PopAsync() => Required.PopAsync();
+        public Task<Page> PopAsync(bool animated) => Required.PopAsync();
+        public Task PopToRootAsync() => Required.PopToRootAsync();
+        public Task PopToRootAsync(bool animated) => Required.PopToRootAsync();
+        public void RemovePage(Page page) => Required.RemovePage(page);
+        public void InsertPageBefore(Page page, Page before) => Required.InsertPageBefore(page, before);
+        public Task PushModalAsync(Page page) => Application.Current.PushModal(page);
+        public Task PushModalAsync(Page page, bool animated) => Application.Current.PushModal(page);
+        public Task<Page> PopModalAsync() => Application.Current.PopModal();
+        public Task<Page> PopModalAsync(bool animated) => Application.Current.PopModal();
+    }
+
+    public class Page : VisualElement, PlatformConfiguration.IElementConfiguration<Page>
+    {
+        public static readonly BindableProperty TitleProperty = BP.Make<Page, string>(nameof(Title));
+        public static readonly BindableProperty IconProperty = BP.Make<Page, FileImageSource>(nameof(Icon));
+        public static readonly BindableProperty BackgroundImageProperty = BP.Make<Page, string>(nameof(BackgroundImage));
+        public static readonly BindableProperty IsBusyProperty = BP.Make<Page, bool>(nameof(IsBusy));
+        public static readonly BindableProperty PaddingProperty = BP.Make<Page, Thickness>(nameof(Padding));
+        bool hasAppeared;
+
+        public Page() => ToolbarItems = new ElementCollection<ToolbarItem>(this);
+
+        public string Title { get => (string)GetValue(TitleProperty); set => SetValue(TitleProperty, value); }
+        public FileImageSource Icon { get => (FileImageSource)GetValue(IconProperty); set => SetValue(IconProperty, value); }
+        public string BackgroundImage { get => (string)GetValue(BackgroundImageProperty); set => SetValue(BackgroundImageProperty, value); }
+        public bool IsBusy { get => (bool)GetValue(IsBusyProperty); set => SetValue(IsBusyProperty, value); }
+        public Thickness Padding { get => (Thickness)GetValue(PaddingProperty); set => SetValue(PaddingProperty, value); }
+        public IList<ToolbarItem> ToolbarItems { get; }
+        public bool HasAppeared => hasAppeared;
+
+        public event EventHandler Appearing;
+        public event EventHandler Disappearing;
+
+        // Pages shown together with this one (NavigationPage: its current page; MasterDetailPage: master and detail).
+        internal virtual IEnumerable<Page> ShownChildren => Enumerable.Empty<Page>();
+
+        public Task DisplayAlert(string title, string message, string cancel) => DisplayAlert(title, message, null, cancel);
+
+        public Task<bool> DisplayAlert(string title, string message, string accept, string cancel)
+        {
+            var dialog = new HostDialog
+            {
+                Kind = "alert", Title = title, Message = message, Accept = accept,
+                Choices = accept == null ? new List<string> { cancel } : new List<string> { accept, cancel },
+                AlertResult = new TaskCompletionSource<bool>()
+            };
+            Host.Dialogs.Add(dialog);
+            return dialog.AlertResult.Task;
+        }
+
+        public Task<string> DisplayActionSheet(string title, string cancel, string destruction, params string[] buttons)
+        {
+            var choices = new List<string>();
+            if (destruction != null)
+                choices.Add(destruction);
+            choices.AddRange(buttons ?? Array.Empty<string>());
+            if (cancel != null)
+                choices.Add(cancel);
+            var dialog = new HostDialog { Kind = "sheet", Title = title, Choices = choices, SheetResult = new TaskCompletionSource<string>() };
+            Host.Dialogs.Add(dialog);
+            return dialog.SheetResult.Task;
+        }
+
+        public void SendAppearing()
+        {
+            if (hasAppeared)
+                return;
+            hasAppeared = true;
+            OnAppearing();
+            Appearing?.Invoke(this, EventArgs.Empty);
+            foreach (var child in ShownChildren.ToList())
+                child?.SendAppearing();
+        }
+
+        public void SendDisappearing()
+        {
+            if (!hasAppeared)
+                return;
+            hasAppeared = false;
+            foreach (var child in ShownChildren.ToList())
+                child?.SendDisappearing();
+            OnDisappearing();
+            Disappearing?.Invoke(this, EventArgs.Empty);
+        }
+
+        // The person presses Back: true when handled (a NavigationPage pops).
+        public bool SendBackButtonPressed() => OnBackButtonPressed();
+
+        protected virtual void OnAppearing() { }
+        protected virtual void OnDisappearing() { }
+        protected virtual bool OnBackButtonPressed() => false;
+
+        // Shows `page` in place of `old` (Detail, MainPage ...) when this container is shown.
+        internal void Replace(Page old, Page page)
+        {
+            Adopt(old, page);
+            if (hasAppeared)
+            {
+                old?.SendDisappearing();
+                page?.SendAppearing();
+                Host.NotifyShown();
+            }
+        }
+
+        public PlatformConfiguration.IPlatformElementConfiguration<T, Page> On<T>() where T : PlatformConfiguration.IConfigPlatform
+            => new PlatformConfiguration.PlatformElementConfiguration<T, Page>(this);
+    }
+
+    public class TemplatedPage : Page { }
+
+    [ContentProperty(nameof(Content))]
+    public class ContentPage : TemplatedPage
+    {
+        public static readonly BindableProperty ContentProperty = BP.Make<ContentPage, View>(nameof(Content), changed: (p, o, n) => p.Adopt(o, n));
+        public View Content { get => (View)GetValue(ContentProperty); set => SetValue(ContentProperty, value); }
+        public override IReadOnlyList<Element> LogicalChildren => Content == null ? Array.Empty<Element>() : new Element[] { Content };
+    }
+
+    public class NavigationPage : Page
+    {
+        public static readonly BindableProperty BarBackgroundColorProperty = BP.Make<NavigationPage, Color>(nameof(BarBackgroundColor), Color.Default);
+        public static readonly BindableProperty BarTextColorProperty = BP.Make<NavigationPage, Color>(nameof(BarTextColor), Color.Default);
+        public static readonly BindableProperty BackButtonTitleProperty = BindableProperty.CreateAttached("BackButtonTitle", typeof(string), typeof(NavigationPage), null);
+        public static readonly BindableProperty HasNavigationBarProperty = BindableProperty.CreateAttached("HasNavigationBar", typeof(bool), typeof(NavigationPage), true);
+        public static readonly BindableProperty HasBackButtonProperty = BindableProperty.CreateAttached("HasBackButton", typeof(bool), typeof(NavigationPage), true);
+        internal readonly List<Page> Stack = new List<Page>();
+
+        public NavigationPage() { }
+
+        public NavigationPage(Page root)
+        {
+            Stack.Add(root);
+            Adopt(null, root);
+        }
+
+        public Color BarBackgroundColor { get => (Color)GetValue(BarBackgroundColorProperty); set => SetValue(BarBackgroundColorProperty, value); }
+        public Color BarTextColor { get => (Color)GetValue(BarTextColorProperty); set => SetValue(BarTextColorProperty, value); }
+        public Page CurrentPage => Stack.LastOrDefault();
+        public Page RootPage => Stack.FirstOrDefault();
+        public IReadOnlyList<Page> NavigationStack => Stack.ToList();
+        public override IReadOnlyList<Element> LogicalChildren => CurrentPage == null ? Array.Empty<Element>() : new Element[] { CurrentPage };
+        internal override IEnumerable<Page> ShownChildren => Stack.Count == 0 ? Enumerable.Empty<Page>() : new[] { CurrentPage };
+
+        public event EventHandler<NavigationEventArgs> Pushed;
+        public event EventHandler<NavigationEventArgs> Popped;
+        public event EventHandler<NavigationEventArgs> PoppedToRoot;
+
+        public static string GetBackButtonTitle(BindableObject page) => (string)page.GetValue(BackButtonTitleProperty);
+        public static void SetBackButtonTitle(BindableObject page, string value) => page.SetValue(BackButtonTitleProperty, value);
+        public static bool GetHasNavigationBar(BindableObject page) => (bool)page.GetValue(HasNavigationBarProperty);
+        public static void SetHasNavigationBar(BindableObject page, bool value) => page.SetValue(HasNavigationBarProperty, value);
+        public static bool GetHasBackButton(Page page) => (bool)page.GetValue(HasBackButtonProperty);
+        public static void SetHasBackButton(Page page, bool value) => page.SetValue(HasBackButtonProperty, value);
+
+        public Task PushAsync(Page page) => PushAsync(page, true);
+
+        public Task PushAsync(Page page, bool animated)
+        {
+            if (page == null)
+                throw new ArgumentNullException(nameof(page));
+            if (Stack.Contains(page))
+                throw new InvalidOperationException("Page must not already belong to a navigation stack.");
+            var previous = CurrentPage;
+            Stack.Add(page);
+            Adopt(null, page);
+            OnPropertyChanged(nameof(CurrentPage));
+            if (HasAppeared)
+            {
+                previous?.SendDisappearing();
+                page.SendAppearing();
+                Host.NotifyShown();
+            }
+            Pushed?.Invoke(this, new NavigationEventArgs(page));
+            return Task.CompletedTask;
+        }
+
+        public Task<Page> PopAsync() => PopAsync(true);
+
+        public Task<Page> PopAsync(bool animated)
+        {
+            if (Stack.Count <= 1)
+                return Task.FromResult<Page>(null);
+            var page = CurrentPage;
+            Stack.RemoveAt(Stack.Count - 1);
+            OnPropertyChanged(nameof(CurrentPage));
+            if (HasAppeared)
+            {
+                page.SendDisappearing();
+                CurrentPage.SendAppearing();
+            }
+            Adopt(page, null);
+            if (HasAppeared)
+                Host.NotifyShown();
+            Popped?.Invoke(this, new NavigationEventArgs(page));
+            return Task.FromResult(page);
+        }
+
+        public Task PopToRootAsync() => PopToRootAsync(true);
+
+        public Task PopToRootAsync(bool animated)
+        {
+            if (Stack.Count <= 1)
+                return Task.CompletedTask;
+            var top = CurrentPage;
+            var removed = Stack.Skip(1).ToList();
+            Stack.RemoveRange(1, Stack.Count - 1);
+            OnPropertyChanged(nameof(CurrentPage));
+            if (HasAppeared)
+            {
+                top.SendDisappearing();
+                RootPage.SendAppearing();
+            }
+            foreach (var p in removed)
+                Adopt(p, null);
+            if (HasAppeared)
+                Host.NotifyShown();
+            PoppedToRoot?.Invoke(this, new NavigationEventArgs(RootPage));
+            return Task.CompletedTask;
+        }
+
+        public void RemovePage(Page page)
+        {
+            if (page == CurrentPage && page == RootPage)
+                throw new InvalidOperationException("Cannot remove root page when it is also the currently displayed page.");
+            if (page == CurrentPage)
+            {
+                PopAsync();
+                return;
+            }
+            if (!Stack.Remove(page))
+                throw new ArgumentException("Page to remove must be contained on this Navigation Page");
+            Adopt(page, null);
+        }
+
+        public void InsertPageBefore(Page page, Page before)
+        {
+            int i = Stack.IndexOf(before);
+            if (i < 0)
+                throw new ArgumentException("before must be a child of the NavigationPage", nameof(before));
+            if (Stack.Contains(page))
+                throw new ArgumentException("Cannot insert page which is already in the navigation stack");
+            Stack.Insert(i, page);
+            Adopt(null, page);
+        }
+
+        protected override bool OnBackButtonPressed()
+        {
+            if (CurrentPage != null && CurrentPage.SendBackButtonPressed())
+                return true;
+            if (Stack.Count > 1)
+            {
+                PopAsync();
+                return true;
+            }
+            return base.OnBackButtonPressed();
+        }
+    }
+
+    public class MasterDetailPage : Page
+    {
+        public static readonly BindableProperty MasterProperty = BP.Make<MasterDetailPage, Page>(nameof(Master), changed: (m, o, n) => m.Replace(o, n));
+        public static readonly BindableProperty DetailProperty = BP.Make<MasterDetailPage, Page>(nameof(Detail), changed: (m, o, n) => m.Replace(o, n));
+        public static readonly BindableProperty IsPresentedProperty = BP.Make<MasterDetailPage, bool>(nameof(IsPresented), false, BindingMode.TwoWay,
+            (m, o, n) => m.IsPresentedChanged?.Invoke(m, EventArgs.Empty));
+        public static readonly BindableProperty IsGestureEnabledProperty = BP.Make<MasterDetailPage, bool>(nameof(IsGestureEnabled), true);
+        public static readonly BindableProperty MasterBehaviorProperty = BP.Make<MasterDetailPage, MasterBehavior>(nameof(MasterBehavior));
+
+        public Page Master { get => (Page)GetValue(MasterProperty); set => SetValue(MasterProperty, value); }
+        public Page Detail { get => (Page)GetValue(DetailProperty); set => SetValue(DetailProperty, value); }
+        public bool IsPresented { get => (bool)GetValue(IsPresentedProperty); set => SetValue(IsPresentedProperty, value); }
+        public bool IsGestureEnabled { get => (bool)GetValue(IsGestureEnabledProperty); set => SetValue(IsGestureEnabledProperty, value); }
+        public MasterBehavior MasterBehavior { get => (MasterBehavior)GetValue(MasterBehaviorProperty); set => SetValue(MasterBehaviorProperty, value); }
+        public event EventHandler IsPresentedChanged;
+
+        public override IReadOnlyList<Element> LogicalChildren => new Element[] { Master, Detail }.Where(p => p != null).ToList();
+        internal override IEnumerable<Page> ShownChildren => new[] { Master, Detail }.Where(p => p != null);
+
+        protected override bool OnBackButtonPressed()
+        {
+            if (IsPresented && Master != null && Master.SendBackButtonPressed())
+                return true;
+            if (Detail != null && Detail.SendBackButtonPressed())
+                return true;
+            return base.OnBackButtonPressed();
+        }
+    }
+
+    public class Application : Element
+    {
+        static Application current;
+        ResourceDictionary resources;
+        Page mainPage;
+        internal readonly List<Page> ModalPages = new List<Page>();
+
+        public Application() => Current = this;
+
+        public static Application Current { get => current; set => current = value; }
+
+        public Page MainPage
+        {
+            get => mainPage;
+            set
+            {
+                if (mainPage == value)
+                    return;
+                var old = mainPage;
+                mainPage = value;
+                old?.SendDisappearing();
+                Adopt(old, value);
+                OnPropertyChanged();
+                value?.SendAppearing();
+                Host.NotifyShown();
+            }
+        }
+
+        public ResourceDictionary Resources
+        {
+            get => resources ??= new ResourceDictionary();
+            set
+            {
+                resources = value;
+                StyleEngine.ApplyDeep(this);
+            }
+        }
+
+        internal ResourceDictionary ResourcesIfAny => resources;
+        public IDictionary<string, object> Properties { get; } = new Dictionary<string, object>();
+        public override IReadOnlyList<Element> LogicalChildren => mainPage == null ? Array.Empty<Element>() : new Element[] { mainPage };
+        public Task SavePropertiesAsync() => Task.CompletedTask;
+
+        protected virtual void OnStart() { }
+        protected virtual void OnSleep() { }
+        protected virtual void OnResume() { }
+
+        // Lifecycle as the platform drives it.
+        public void SendStart() => OnStart();
+        public void SendSleep() => OnSleep();
+        public void SendResume() => OnResume();
+
+        internal Task PushModal(Page page)
+        {
+            var shown = ModalPages.LastOrDefault() ?? MainPage;
+            ModalPages.Add(page);
+            Adopt(null, page);
+            shown?.SendDisappearing();
+            page.SendAppearing();
+            Host.NotifyShown();
+            return Task.CompletedTask;
+        }
+
+        internal Task<Page> PopModal()
+        {
+            if (ModalPages.Count == 0)
+                return Task.FromResult<Page>(null);
+            var page = ModalPages[ModalPages.Count - 1];
+            ModalPages.RemoveAt(ModalPages.Count - 1);
+            page.SendDisappearing();
+            Adopt(page, null);
+            (ModalPages.LastOrDefault() ?? MainPage)?.SendAppearing();
+            Host.NotifyShown();
+            return Task.FromResult(page);
+        }
+    }
+}
