@@ -7,7 +7,7 @@ using Xamarin.Forms.StandIn;
 
 namespace Android.Runtime
 {
-    public enum JniHandleOwnership { DoNotTransfer, TransferLocalRef }
+    public enum JniHandleOwnership { DoNotTransfer }
 
     public static class ResourceIdManager
     {
@@ -20,7 +20,7 @@ namespace Android.OS
 {
     public class Bundle { }
 
-    public enum BuildVersionCodes { JellyBean = 16, Lollipop = 21, P = 28 }
+    public enum BuildVersionCodes { P = 28 }
 
     public static class Build
     {
@@ -88,7 +88,6 @@ namespace Android.App
     [AttributeUsage(AttributeTargets.Class)]
     public sealed class ApplicationAttribute : Attribute
     {
-        public string Label { get; set; }
     }
 
     [AttributeUsage(AttributeTargets.Class)]
@@ -174,8 +173,7 @@ namespace Android.Views
 {
     public class View
     {
-        public View(Android.Content.Context context) { Context = context; }
-        public Android.Content.Context Context { get; }
+        public View(Android.Content.Context context) { }
         public Android.Graphics.Color? BackgroundColor { get; private set; }
         public virtual void SetBackgroundColor(Android.Graphics.Color color) => BackgroundColor = color;
     }

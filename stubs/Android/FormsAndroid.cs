@@ -19,7 +19,7 @@ namespace Xamarin.Forms
 {
     public static class Forms
     {
-        public static Context Context { get; private set; }
+        internal static Context Context { get; private set; }
 
         public static void Init(Context activity, Bundle bundle)
         {
@@ -59,6 +59,7 @@ namespace Xamarin.Forms.Platform.Android
     {
         static readonly Dictionary<Type, Type> registered = new Dictionary<Type, Type>();
         static readonly ConditionalWeakTable<Element, IRenderer> made = new ConditionalWeakTable<Element, IRenderer>();
+        static readonly ConditionalWeakTable<Element, object> watched = new ConditionalWeakTable<Element, object>();
         static bool listening;
 
         internal static void Register()
@@ -84,6 +85,10 @@ namespace Xamarin.Forms.Platform.Android
                 return;
             }
             For(element);
+            if (watched.TryAdd(element, null))
+            {
+                element.ChildAdded += (s, e) => Render(e.Element);
+            }
             foreach (var child in element.LogicalChildren)
             {
                 Render(child);
@@ -124,7 +129,7 @@ namespace Xamarin.Forms.Platform.Android
             Context = context;
         }
 
-        public Context Context { get; }
+        protected Context Context { get; }
         public TView Element { get; private set; }
         public TNativeView Control { get; private set; }
 
@@ -141,7 +146,7 @@ namespace Xamarin.Forms.Platform.Android
 
         string IRenderer.Describe() => Control == null ? null : Describe();
 
-        internal abstract string Describe();
+        internal virtual string Describe() => null;
     }
 
     public class SwitchRenderer : ViewRenderer<Switch, global::Android.Widget.Switch>
@@ -186,10 +191,6 @@ namespace Xamarin.Forms.Maps.Android
 {
     public class MapRenderer : ViewRenderer<Map, MapView>
     {
-        public MapRenderer() { }
-
-        public MapRenderer(Context context) : base(context) { }
-
         protected override void OnElementChanged(ElementChangedEventArgs<Map> e)
         {
             base.OnElementChanged(e);
@@ -217,7 +218,7 @@ namespace Telerik.XamarinForms.InputRenderer.Android
     public class CalendarRenderer : ViewRenderer<RadCalendar, RadCalendarView>
     {
         // The native calendar shows the view mode that the Forms calendar was last given.
-        public CalendarViewMode? ViewMode { get; private set; }
+        CalendarViewMode? viewMode;
 
         protected override void OnElementChanged(ElementChangedEventArgs<RadCalendar> e)
         {
@@ -239,7 +240,7 @@ namespace Telerik.XamarinForms.InputRenderer.Android
 
         public virtual bool TrySetViewMode(CalendarViewMode view, bool isAnimated)
         {
-            ViewMode = view;
+            viewMode = view;
             return Control != null;
         }
 
@@ -248,7 +249,7 @@ namespace Telerik.XamarinForms.InputRenderer.Android
             var a = Control.Adapter;
             var day = Control.DayView.DayEventsViewStyle;
             string C(int argb) => new global::Android.Graphics.Color(argb).ToString();
-            return "  calendar " + ViewMode + " view: dates " + C(a.DateCellBackgroundColor) + " text " + C(a.DateTextColor) + "/" + C(a.DisabledDateTextColor)
+            return "  calendar " + viewMode + " view: dates " + C(a.DateCellBackgroundColor) + " text " + C(a.DateTextColor) + "/" + C(a.DisabledDateTextColor)
                 + " size " + a.DateTextSize + "; today " + C(a.TodayCellBackgroundColor) + " border " + C(a.TodayCellBorderColor)
                 + "; selected " + C(a.SelectedCellBackgroundColor) + " text " + C(a.SelectedCellTextColor) + "; day names " + C(a.DayNameBackgroundColor)
                 + (a.CapitalizeDayNames ? " capitalised" : "") + "; grid lines " + (Control.ShowGridLines ? "on" : "off") + ", title " + (Control.ShowTitle ? "on" : "off")
@@ -281,7 +282,7 @@ namespace Android.StandIn
         }
 
         // Lines showing what the element's renderer produced (map circles, calendar colours, switch track colour), or null.
-        // An element added after its page was shown gets its renderer here, as Android's next layout pass would give it.
+        // An element that got no renderer yet (added to the shown page in a way that raised no ChildAdded) gets it here.
         public static string Describe(Xamarin.Forms.Element element) => Renderers.For(element)?.Describe();
     }
 }

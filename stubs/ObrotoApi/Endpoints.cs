@@ -61,7 +61,7 @@ namespace ObrotoApi
             {
                 var email = r.S("EmailId", "email")?.Trim();
                 var t = db.Therapists.FirstOrDefault(x => string.Equals(x.Email, email, StringComparison.OrdinalIgnoreCase));
-                if (t == null || t.Password != r.S("Password")) return Err("Incorrect email and/or password.", 404);
+                if (t == null || t.Password != r.S("Password")) return Ok(new { TherapistId = 0 });
                 return Ok(LoginUser(t, false));
             },
             ["LoginValidateUsingId"] = r => db.Therapist(r.TherapistId) is Therapist t ? Ok(LoginUser(t, true)) : Err("User not found.", 404),

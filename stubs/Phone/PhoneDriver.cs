@@ -34,8 +34,8 @@ namespace Phone
             Environment.SetEnvironmentVariable("OBROTO_WEBSERVICE_URL", ObrotoApi.ApiHost.WebServiceUrl);
             Environment.SetEnvironmentVariable("OBROTO_WEBURI_PATH", ObrotoApi.ApiHost.WebURIPath);
             Host.MainContext = ui;
-            Host.Dialogs.Clear();
-            Host.Lines.Clear();
+            Host.Reset();
+            Rg.Plugins.Popup.Services.PopupNavigation.Instance = new Rg.Plugins.Popup.Services.PopupNavigation();
             Host.PickFile = kind =>
             {
                 pendingPick = new TaskCompletionSource<string>();
@@ -45,7 +45,7 @@ namespace Phone
         }
 
         // Creates the app as Android does: the application, then the main activity's OnCreate.
-        public static Action Launch = () => new Obroto.App();
+        public static Action Launch = () => Android.StandIn.AndroidHost.Launch(typeof(Obroto.Droid.MainActivity).Assembly);
 
         public void Dispose()
         {
@@ -428,10 +428,12 @@ namespace Phone
                 }
                 return;
             }
-            var line = Line(e) ?? Describe(e);
-            if (!string.IsNullOrWhiteSpace(line))
+            foreach (var line in new[] { Line(e), Describe(e) })
             {
-                sb.AppendLine(line);
+                if (!string.IsNullOrWhiteSpace(line))
+                {
+                    sb.AppendLine(line);
+                }
             }
             foreach (var child in e.LogicalChildren)
             {
@@ -440,7 +442,7 @@ namespace Phone
         }
 
         // What a renderer or a stand-in control has to show (the map's circles, the calendar's colours ...).
-        public static Func<Element, string> Describe = e => null;
+        public static Func<Element, string> Describe = Android.StandIn.AndroidHost.Describe;
 
         #endregion
     }

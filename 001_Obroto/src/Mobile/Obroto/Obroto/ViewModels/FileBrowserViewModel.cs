@@ -38,7 +38,7 @@ namespace Obroto.ViewModels
 
         //Assigning file path into view model list
         var list = DependencyService.Get<IDependencyServices> ().GetFolders (Directory);
-                FileList.Replace(list);
+                FileList.ReplaceRange(list);
 
 		//Getting Selected file data 
 		if(FileList.Count!=0)
