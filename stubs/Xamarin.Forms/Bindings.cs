@@ -73,7 +73,7 @@ namespace Xamarin.Forms
         readonly string[] parts;
         readonly List<(INotifyPropertyChanged, PropertyChangedEventHandler)> subscriptions = new List<(INotifyPropertyChanged, PropertyChangedEventHandler)>();
         object leaf;
-        bool writing, detached;
+        bool writing, applying, detached;
 
         public BindingExpression(BindableObject target, BindableProperty property, Binding binding)
         {
@@ -121,7 +121,8 @@ namespace Xamarin.Forms
             if (obj == null && Binding.Source == null)
                 return;
             var mode = Mode;
-            for (int i = 0; i < parts.Length && obj != null; i++)
+            bool broken = false;
+            for (int i = 0; i < parts.Length && !(broken = obj == null); i++)
             {
                 if (i == parts.Length - 1)
                     leaf = obj;
@@ -143,7 +144,7 @@ namespace Xamarin.Forms
                 TargetChanged();
                 return;
             }
-            object value = obj;
+            object value = broken && Binding.FallbackValue != null ? Binding.FallbackValue : obj;
             if (Binding.Converter != null)
                 value = Binding.Converter.Convert(value, property.ReturnType, Binding.ConverterParameter, CultureInfo.CurrentUICulture);
             if (value == null && Binding.TargetNullValue != null)
@@ -152,14 +153,22 @@ namespace Xamarin.Forms
                 value = string.Format(CultureInfo.CurrentCulture, Binding.StringFormat, value);
             if (value == null && property.ReturnType.IsValueType && Nullable.GetUnderlyingType(property.ReturnType) == null)
                 value = property.DefaultValue;
-            target.SetValueCore(property, value, BindableObject.Origin.Binding);
+            applying = true;
+            try
+            {
+                target.SetValueCore(property, value, BindableObject.Origin.Binding);
+            }
+            finally
+            {
+                applying = false;
+            }
         }
 
         // The target changed (set by the person or code): write back for TwoWay / OneWayToSource.
         public void TargetChanged()
         {
             var mode = Mode;
-            if (detached || writing || (mode != BindingMode.TwoWay && mode != BindingMode.OneWayToSource))
+            if (detached || writing || applying || (mode != BindingMode.TwoWay && mode != BindingMode.OneWayToSource))
                 return;
             if (parts.Length == 0 || leaf == null)
                 return;

@@ -24,6 +24,7 @@ namespace Obroto.Tests
         {
             using (var phone = Phones.Start())
             {
+                phone.Type("txEmail", "");
                 Assert.Contains("alert: Validation Error — Email required.", phone.Tap("SIGN IN"));
                 phone.Answer("Ok");
                 phone.Type("txEmail", "abc");
