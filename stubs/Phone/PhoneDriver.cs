@@ -319,12 +319,16 @@ namespace Phone
             return null;
         }
 
+        // "NAME#N" is the Nth element called NAME on the screen (e.g. a button in the Nth list row).
         Element Find(string name)
         {
             var all = Visible(Top()).ToList();
-            return all.FirstOrDefault(e => NameOf(e) == name)
-                ?? all.FirstOrDefault(e => e is InputView || e is SearchBar ? Placeholder(e) == name : false)
-                ?? all.FirstOrDefault(e => string.Equals(Text(e)?.Trim(), name.Trim(), StringComparison.OrdinalIgnoreCase));
+            var hash = name.LastIndexOf('#');
+            var skip = hash > 0 && int.TryParse(name.Substring(hash + 1), out var nth) && nth > 0 ? nth - 1 : 0;
+            name = skip > 0 || name.EndsWith("#1") ? name.Substring(0, hash) : name;
+            return all.Where(e => NameOf(e) == name).Skip(skip).FirstOrDefault()
+                ?? all.Where(e => e is InputView || e is SearchBar ? Placeholder(e) == name : false).Skip(skip).FirstOrDefault()
+                ?? all.Where(e => string.Equals(Text(e)?.Trim(), name.Trim(), StringComparison.OrdinalIgnoreCase)).Skip(skip).FirstOrDefault();
         }
 
         Element Need(string name) => Find(name) ?? throw new ArgumentException("nothing called " + name + " on the screen");
@@ -421,11 +425,13 @@ namespace Phone
             if (e is ListView || e.GetType().Name == "RadListView")
             {
                 var rows = Rows(e);
+                Print(sb, (e as ListView)?.Header as Element);
                 sb.AppendLine("list " + (NameOf(e) ?? "") + " (" + rows.Count + ")");
                 for (int i = 0; i < rows.Count; i++)
                 {
                     sb.AppendLine("  " + (i + 1) + ". " + rows[i]);
                 }
+                Print(sb, (e as ListView)?.Footer as Element);
                 return;
             }
             foreach (var line in new[] { Line(e), Describe(e) })

@@ -86,7 +86,8 @@ namespace Xamarin.Forms.StandIn
         // Completes the awaiting DisplayAlert (accept -> true) / DisplayActionSheet (returns the choice); removes it from Dialogs.
         public void Answer(string choice)
         {
-            Host.Dialogs.Remove(this);
+            lock (Host.Dialogs)
+                Host.Dialogs.Remove(this);
             var match = Choices.FirstOrDefault(c => string.Equals(c, choice, StringComparison.OrdinalIgnoreCase)) ?? choice;
             AlertResult?.TrySetResult(Accept != null && string.Equals(match, Accept, StringComparison.OrdinalIgnoreCase));
             SheetResult?.TrySetResult(match);

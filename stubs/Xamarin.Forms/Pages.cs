@@ -103,7 +103,8 @@ namespace Xamarin.Forms
                 Choices = accept == null ? new List<string> { cancel } : new List<string> { accept, cancel },
                 AlertResult = new TaskCompletionSource<bool>()
             };
-            Host.Dialogs.Add(dialog);
+            lock (Host.Dialogs)
+                Host.Dialogs.Add(dialog);
             return dialog.AlertResult.Task;
         }
 
@@ -116,7 +117,8 @@ namespace Xamarin.Forms
             if (cancel != null)
                 choices.Add(cancel);
             var dialog = new HostDialog { Kind = "sheet", Title = title, Choices = choices, SheetResult = new TaskCompletionSource<string>() };
-            Host.Dialogs.Add(dialog);
+            lock (Host.Dialogs)
+                Host.Dialogs.Add(dialog);
             return dialog.SheetResult.Task;
         }
 

@@ -594,7 +594,7 @@ namespace Xamarin.Forms
         void Rebuild()
         {
             foreach (var c in cells)
-                c.Parent = null;
+                Adopt(c, null);
             cells.Clear();
             items.Clear();
             foreach (var item in ItemsSource ?? Array.Empty<object>())
@@ -602,7 +602,7 @@ namespace Xamarin.Forms
                 var content = ItemTemplate?.CreateContent();
                 var cell = content as Cell ?? (content is View v ? new ViewCell { View = v } : new TextCell { Text = item?.ToString() });
                 cell.BindingContext = item;
-                cell.Parent = this;
+                Adopt(null, cell);
                 cells.Add(cell);
                 items.Add(item);
             }

@@ -214,8 +214,6 @@ namespace Obroto.Views
 
                             //Bind Manual Signature Data
 
-                            int iCount = 0;
-
                                 var lstManualSignature = timesheetDetail.ManualSignatureList;
 
                                 if (lstManualSignature != null && lstManualSignature.Count > 0)
@@ -235,16 +233,14 @@ namespace Obroto.Views
                                         };
                                         lbText.SetBinding(Label.TextProperty, "DateAndPatientName");
 
-                                        var signaturePath = lstManualSignature[iCount].PatientSignatureFile;
                                         lbText.GestureRecognizers.Add(new TapGestureRecognizer
                                         {
                                             Command = new Command(() =>
                                             {
-                                                SharedUtility.OpenTimesheetURI(signaturePath);
+                                                SharedUtility.OpenTimesheetURI(((ManualSignatureListForTimesheet)lbText.BindingContext).PatientSignatureFile);
                                             })
                                         }
                                         );
-                                        iCount++;
 
                                         return new ViewCell
                                         {

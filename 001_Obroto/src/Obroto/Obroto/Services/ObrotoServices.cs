@@ -654,7 +654,7 @@ namespace Obroto.Services
         {
             WebServiceResponseResult responseResult = new WebServiceResponseResult();
 
-            HttpResponseMessage response = await client.PostAsync(WebServiceURL + therapistControllerName + "/UpdateTimesheetNote/?timesheetId=" + timesheetId + "&sheetNotes=" + sheetNotes + "&clientId=" + App.ClientId, null);
+            HttpResponseMessage response = await client.PostAsync(WebServiceURL + therapistControllerName + "/UpdateTimesheetNote/?timesheetId=" + timesheetId + "&sheetNotes=" + Uri.EscapeDataString(sheetNotes ?? "") + "&clientId=" + App.ClientId, null);
 
             var responseContent = await response.Content.ReadAsStringAsync();
             if (response.StatusCode == HttpStatusCode.OK)
