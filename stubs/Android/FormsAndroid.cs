@@ -14,6 +14,10 @@ using Com.Telerik.Widget.Calendar;
 using Telerik.XamarinForms.Input;
 using Xamarin.Forms.Platform.Android;
 using Xamarin.Forms.StandIn;
+using Android.Gms.Maps.Model;
+
+// The Forms maps renderer of Xamarin.Forms.Maps.Android, registered as that assembly does.
+[assembly: Xamarin.Forms.ExportRenderer(typeof(Xamarin.Forms.Maps.Map), typeof(Xamarin.Forms.Maps.Android.MapRenderer))]
 
 namespace Xamarin.Forms
 {
@@ -197,16 +201,46 @@ namespace Xamarin.Forms.Maps.Android
             if (e.NewElement != null && Control == null)
             {
                 SetNativeControl(new MapView(Context));
+                // As Forms does once the Google map is ready: a marker per pin, the camera on the region last asked for.
+                AddMarkers(e.NewElement.Pins);
+                MoveCamera(e.NewElement.LastMoveToRegion);
+                ((System.Collections.Specialized.INotifyCollectionChanged)e.NewElement.Pins).CollectionChanged += (s, a) => AddMarkers(a.NewItems?.Cast<Pin>());
+                e.NewElement.PropertyChanged += (s, a) =>
+                {
+                    if (a.PropertyName == nameof(Map.VisibleRegion) && s == Element)
+                    {
+                        MoveCamera(Element.LastMoveToRegion);
+                    }
+                };
+            }
+        }
+
+        void AddMarkers(IEnumerable<Pin> pins)
+        {
+            foreach (var pin in pins ?? Enumerable.Empty<Pin>())
+            {
+                Control.Map.AddMarker(new MarkerOptions().SetPosition(new LatLng(pin.Position.Latitude, pin.Position.Longitude)).SetTitle(pin.Label).SetSnippet(pin.Address));
+            }
+        }
+
+        void MoveCamera(MapSpan span)
+        {
+            if (span != null)
+            {
+                var c = span.Center;
+                Control.Map.MoveCamera(CameraUpdateFactory.NewLatLngBounds(new LatLngBounds(new LatLng(c.Latitude - span.LatitudeDegrees / 2, c.Longitude - span.LongitudeDegrees / 2),
+                    new LatLng(c.Latitude + span.LatitudeDegrees / 2, c.Longitude + span.LongitudeDegrees / 2)), 0));
             }
         }
 
         internal override string Describe()
         {
             var map = Control.Map;
-            var lines = map.Circles.Select(c => "  circle at " + c.Options.Center + " radius " + Math.Round(c.Options.Radius) + " m fill " + new global::Android.Graphics.Color(c.Options.FillColor));
+            var lines = map.Circles.Select(c => "  circle at " + c.Options.Center + " radius " + Math.Round(c.Options.Radius) + " m fill " + new global::Android.Graphics.Color(c.Options.FillColor))
+                .Concat(map.Markers.Select(m => "  pin " + m.Title + " at " + m.Position + (string.IsNullOrEmpty(m.Snippet) ? "" : " — " + m.Snippet.Replace("\n", ", "))));
             if (map.Camera != null)
             {
-                lines = lines.Append("  camera at " + map.Camera.Target + " zoom " + map.Camera.Zoom);
+                lines = lines.Append("  camera at " + map.Camera.Target + (map.Camera.Bounds == null ? " zoom " + map.Camera.Zoom : " showing " + map.Camera.Bounds.Southwest + " to " + map.Camera.Bounds.Northeast));
             }
             return lines.Any() ? string.Join("\n", lines) : null;
         }
@@ -253,7 +287,10 @@ namespace Telerik.XamarinForms.InputRenderer.Android
                 + " size " + a.DateTextSize + "; today " + C(a.TodayCellBackgroundColor) + " border " + C(a.TodayCellBorderColor)
                 + "; selected " + C(a.SelectedCellBackgroundColor) + " text " + C(a.SelectedCellTextColor) + "; day names " + C(a.DayNameBackgroundColor)
                 + (a.CapitalizeDayNames ? " capitalised" : "") + "; grid lines " + (Control.ShowGridLines ? "on" : "off") + ", title " + (Control.ShowTitle ? "on" : "off")
-                + "; day view " + TimeSpan.FromMilliseconds(day.StartTime).ToString(@"hh\:mm") + "-" + TimeSpan.FromMilliseconds(day.EndTime).ToString(@"hh\:mm");
+                + "; day view " + TimeSpan.FromMilliseconds(day.StartTime).ToString(@"hh\:mm") + "-" + TimeSpan.FromMilliseconds(day.EndTime).ToString(@"hh\:mm")
+                + "\n  shows " + Element.DisplayDate.ToString("MM/dd/yyyy") + ", selected " + Element.SelectedDate?.ToString("MM/dd/yyyy") + "; appointments "
+                + string.Join(", ", (Element.AppointmentsSource?.OfType<IAppointment>() ?? Enumerable.Empty<IAppointment>())
+                    .GroupBy(x => x.StartDate.Date).OrderBy(g => g.Key).Select(g => g.Key.ToString("MM/dd") + " (" + g.Count() + ")"));
         }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for Google Play services Maps (Android.Gms.Maps): a map that keeps the circles added to it and its camera.
+// Stand-in for Google Play services Maps (Android.Gms.Maps): a map that keeps the circles and markers added to it and its camera.
 using System.Collections.Generic;
 using Android.Gms.Maps.Model;
 
@@ -26,6 +26,24 @@ namespace Android.Gms.Maps.Model
         public CircleOptions InvokeStrokeWidth(float width) { StrokeWidth = width; return this; }
     }
 
+    public class MarkerOptions
+    {
+        public LatLng Position { get; private set; }
+        public string Title { get; private set; }
+        public string Snippet { get; private set; }
+        public MarkerOptions SetPosition(LatLng position) { Position = position; return this; }
+        public MarkerOptions SetTitle(string title) { Title = title; return this; }
+        public MarkerOptions SetSnippet(string snippet) { Snippet = snippet; return this; }
+    }
+
+    public class LatLngBounds
+    {
+        public LatLngBounds(LatLng southwest, LatLng northeast) { Southwest = southwest; Northeast = northeast; }
+        public LatLng Southwest { get; }
+        public LatLng Northeast { get; }
+        public LatLng Center => new LatLng((Southwest.Latitude + Northeast.Latitude) / 2, (Southwest.Longitude + Northeast.Longitude) / 2);
+    }
+
     public class Circle
     {
         internal Circle(CircleOptions options) { Options = options; }
@@ -43,18 +61,22 @@ namespace Android.Gms.Maps
     public class CameraUpdate
     {
         internal CameraUpdate(LatLng target, float zoom) { Target = target; Zoom = zoom; }
+        internal CameraUpdate(LatLngBounds bounds) : this(bounds.Center, 0) { Bounds = bounds; }
         public LatLng Target { get; }
         public float Zoom { get; }
+        public LatLngBounds Bounds { get; }
     }
 
     public static class CameraUpdateFactory
     {
         public static CameraUpdate NewLatLngZoom(LatLng latLng, float zoom) => new CameraUpdate(latLng, zoom);
+        public static CameraUpdate NewLatLngBounds(LatLngBounds bounds, int padding) => new CameraUpdate(bounds);
     }
 
     public class GoogleMap
     {
         public List<Circle> Circles { get; } = new List<Circle>();
+        public List<MarkerOptions> Markers { get; } = new List<MarkerOptions>();
         public CameraUpdate Camera { get; private set; }
 
         public Circle AddCircle(CircleOptions options)
@@ -65,6 +87,12 @@ namespace Android.Gms.Maps
         }
 
         public void MoveCamera(CameraUpdate update) => Camera = update;
+
+        public MarkerOptions AddMarker(MarkerOptions options)
+        {
+            Markers.Add(options);
+            return options;
+        }
     }
 
     public class MapView : Android.Views.View

@@ -176,14 +176,16 @@ namespace ObrotoApi
                     .Where(x => !string.IsNullOrWhiteSpace(x.a) && !string.IsNullOrWhiteSpace(x.z) && !string.IsNullOrWhiteSpace(x.d)).Take(5).ToList();
                 if (rows == null || rows.Count == 0) return Err("Please enter at least one service area.");
                 if (rows.Any(x => !double.TryParse(x.d, NumberStyles.Float, Inv, out _))) return Err("Distance must be a number.");
+                var known = db.ServiceAreas.Where(a => a.TherapistId == tid).GroupBy(a => a.Zip).ToDictionary(g => g.Key, g => g.First());
                 db.ServiceAreas.RemoveAll(a => a.TherapistId == tid);
                 foreach (var x in rows)
                 {
-                    int h = Math.Abs(StringComparer.OrdinalIgnoreCase.GetHashCode(x.z.Trim()) % 10000);
+                    int h = x.z.Trim().Aggregate(7, (v, c) => (v * 31 + c) % 10007) % 10000; // same zip, same place
+                    known.TryGetValue(x.z.Trim(), out var old);
                     db.ServiceAreas.Add(new ServiceArea
                     {
                         AddressId = db.NewId(), TherapistId = tid, Address = x.a.Trim(), Zip = x.z.Trim(), Distance = x.d.Trim(),
-                        Latitude = (34.0 + h / 50000.0).ToString("0.000000", Inv), Longitude = (-118.5 + h / 40000.0).ToString("0.000000", Inv)
+                        Latitude = old?.Latitude ?? (34.0 + h / 50000.0).ToString("0.000000", Inv), Longitude = old?.Longitude ?? (-118.5 + h / 40000.0).ToString("0.000000", Inv)
                     });
                 }
                 return Str("Service area has been updated successfully.");
@@ -267,7 +269,7 @@ namespace ObrotoApi
             ["PatientRecertification"] = r =>
             {
                 var p = db.Patient(r.PatientId);
-                if (p == null) return Err("Patient not found.", 404);
+                if (p == null || p.PatientStatus == 4) return Err("Patient not found.", 404);
                 p.CareStartDate = p.CareStartDate.AddDays(60); p.CertificationCount++; p.ReEvalDate = null;
                 p.RecertificationReason = r.S("recertificationReason");
                 return Str("Patient has been recertified.");
@@ -562,7 +564,7 @@ namespace ObrotoApi
         static Res Status(Req r, int status, Action<Patient> more, string message)
         {
             var p = db.Patient(r.PatientId);
-            if (p == null) return Err("Patient not found.", 404);
+            if (p == null || p.PatientStatus == 4) return Err("Patient not found.", 404);
             p.PatientStatus = status; more(p);
             return Str(message);
         }
@@ -613,7 +615,7 @@ namespace ObrotoApi
                 s.SignatureId, therapistId = s.TherapistId, s.PatientId, PatientName = p?.LastFirst, PatientFirstName = p?.PatientName, PatientLastName = p?.PatientLastName,
                 PatientLastFirstName = p?.LastFirst, PatientDisplayNo = p?.PatientNo, SignatureDate = Iso(s.SignatureDate), SignatureDateString = D(s.SignatureDate),
                 WeekName = s.SignatureDate.DayOfWeek.ToString(), s.SignatureTypeAction, s.PatientSignatureType, s.RateCount, PatientSignatureFile = s.File,
-                PatientSignatureFileFullPath = db.FileUrl(Files, "patientSigned", s.File), TherapistName = Name(s.TherapistId),
+                PatientSignatureFileFullPath = db.FileUrl(Files, "patientSigned", s.File), TherapistName = Name(s.TherapistId), s.Latitude, s.Longitude,
                 CanDelete = open && (viewer == 0 || viewer == s.TherapistId) ? 1 : 0
             };
         }

@@ -168,6 +168,9 @@ namespace Phone
                 case DatePicker date:
                     date.Date = DateTime.Parse(value, CultureInfo.GetCultureInfo("en-US"));
                     break;
+                case Telerik.XamarinForms.Input.RadCalendar calendar:
+                    calendar.PickDate(DateTime.Parse(value, CultureInfo.GetCultureInfo("en-US")));
+                    break;
                 case Switch toggle:
                     toggle.IsToggled = value == "on" || value == "true";
                     break;

@@ -83,6 +83,19 @@ namespace Telerik.XamarinForms.Input
         public event EventHandler NativeControlLoaded;
         public event EventHandler<ValueChangedEventArgs<object>> DisplayDateChanged;
 
+        // Called by the phone (`pick calendar DATE`): a date outside the shown week or month is swiped to (DisplayDate changes);
+        // a shown one is tapped (SelectedDate).
+        public void PickDate(DateTime date)
+        {
+            DateTime WeekStart(DateTime d) => d.Date.AddDays(-(int)d.DayOfWeek);
+            bool shown = ViewMode == CalendarViewMode.Week ? WeekStart(date) == WeekStart(DisplayDate)
+                : date.Year == DisplayDate.Year && date.Month == DisplayDate.Month;
+            if (shown)
+                SelectedDate = date.Date;
+            else
+                DisplayDate = date.Date;
+        }
+
         public bool TrySetViewMode(CalendarViewMode view, bool isAnimationEnabled = true)
         {
             if (view != CalendarViewMode.Week && view != CalendarViewMode.Month && view != CalendarViewMode.Year && view != CalendarViewMode.Day)

@@ -76,7 +76,7 @@ namespace Acr.UserDialogs
 
         public IDisposable ShowImage(Splat.IBitmap image, string message, int timeoutMillis = 2000)
         {
-            Host.Log("toast: " + message);
+            Host.Log("toast: " + message + (image is Splat.ResourceBitmap bitmap ? " [" + bitmap.Source + "]" : ""));
             return new Toast();
         }
 

@@ -40,10 +40,9 @@ namespace Obroto.Tests
         {
             using (var phone = Phones.Start())
             {
-                Assert.Contains("ForgotPassword", phone.Tap("Forgot Password?").Split('\n')[0].Replace(" ", ""), StringComparison.OrdinalIgnoreCase);
+                Assert.StartsWith("== Forgot Password", phone.Tap("Forgot Password?"));
                 Assert.StartsWith("== Login", phone.Back());
-                var offline = phone.Tap("Offline Signature");
-                Assert.DoesNotContain("== Login", offline);
+                Assert.StartsWith("== Offline Signatures", phone.Tap("Offline Signature"));
             }
         }
 

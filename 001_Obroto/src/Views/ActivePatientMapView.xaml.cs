@@ -200,8 +200,8 @@ namespace Obroto.Views
                 if (currentLat == 0 && currentLng == 0)
                 {
 
-                    currentLat = minLatitude;
-                    currentLng = minLongitude;
+                    currentLat = centerLatitude;
+                    currentLng = centerLongitude;
                 }
                 map.MoveToRegion(MapSpan.FromCenterAndRadius(new Position(currentLat, currentLng), Xamarin.Forms.Maps.Distance.FromMiles(Distance)));
 
@@ -331,7 +331,7 @@ namespace Obroto.Views
                 {
                     Distance = 25;
                 }
-                map.MoveToRegion(MapSpan.FromCenterAndRadius(new Position(minLatitude, minLongitude), Xamarin.Forms.Maps.Distance.FromMiles(Distance)));
+                map.MoveToRegion(MapSpan.FromCenterAndRadius(new Position(centerLatitude, centerLongitude), Xamarin.Forms.Maps.Distance.FromMiles(Distance)));
 
 
                 ScrollView scrollView = new ScrollView();

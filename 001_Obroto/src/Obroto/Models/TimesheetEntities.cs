@@ -54,7 +54,7 @@ namespace Obroto.Models
     /// <summary>
     /// Calendar appointment: a confirmed signature of a patient on a day.
     /// </summary>
-    public class EventData
+    public class EventData : Telerik.XamarinForms.Input.IAppointment
     {
         public EventData(long patientId, string patientName, DateTime start, string title, Color leadBorderColor, Color itemBackgroundColor, bool isAllDay)
         {

@@ -14,6 +14,7 @@ namespace Obroto.Models
         public string PhoneNo { get; set; }
         public DateTime CareStartDate { get; set; }
         public int ListType { get; set; }
+        public string ListTypeName { get; set; }
         public string AddressLatitude { get; set; }
         public string AddressLongitude { get; set; }
 

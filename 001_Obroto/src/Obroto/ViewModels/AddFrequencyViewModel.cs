@@ -214,7 +214,7 @@ namespace Obroto.ViewModels
                     else
                     {
                         SharedUtility.HideLoading();
-                        SharedUtility.ShowSuccess("Communication error, please try after some time.", 2500);
+                        SharedUtility.ShowError("Communication error, please try after some time.", 2500);
                     }
                 }
             }

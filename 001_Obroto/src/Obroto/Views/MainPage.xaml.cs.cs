@@ -114,7 +114,6 @@ namespace Obroto.Views
                     App.PatientListPageId = selectMenu.ListPageId;
                     var page = (Page)Activator.CreateInstance(selectMenu.TargetType);
                     Detail = new NavigationPage(page);
-                    MasterPage.ListView.ItemSelected += ListView_ItemSelected;
                     IsPresented = false;
                 }
             }

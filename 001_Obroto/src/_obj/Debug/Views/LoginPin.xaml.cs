@@ -80,6 +80,7 @@ namespace Obroto.Views
                                 objSession.UserName = App.UserName;
                                 objSession.Password = "Y";
                                 objSession.TherapistId = App.TherapistId;
+                                await objSaveSession.SaveSessionData(objSession);
 
                                 if (!String.IsNullOrEmpty(App.DeviceId))
                                 {

@@ -150,7 +150,7 @@ namespace Obroto.ViewModels
                             }
                             else
                             {
-                                SharedUtility.ShowSuccess("Communication error, please try after some time.", 2500);
+                                SharedUtility.ShowError("Communication error, please try after some time.", 2500);
                             }
                         }
                         else

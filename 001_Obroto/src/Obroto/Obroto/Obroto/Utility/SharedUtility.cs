@@ -371,7 +371,7 @@ namespace Obroto.Utility
                             string ResponseResult = await ZW.PatientActivated(App.PatientId, App.TherapistId);
                             HideLoading();
 
-                            if (ResponseResult != null)
+                            if (!string.IsNullOrEmpty(ResponseResult))
                             {
                                 ShowSuccess("Patient has been successfully moved from Hospitalized.", 2500);
                                 await CallingPage.Navigation.PopToRootAsync();
@@ -409,7 +409,7 @@ namespace Obroto.Utility
                     string ResponseResult = await ZW.PatientDischarge(App.PatientId, App.TherapistId, dischargeReason);
                     HideLoading();
 
-                    if (ResponseResult != null)
+                    if (!string.IsNullOrEmpty(ResponseResult))
                     {
                         ShowSuccess("Patient has been discharged successfully.", 2500);
                         await CallingPage.Navigation.PopToRootAsync();
@@ -447,7 +447,7 @@ namespace Obroto.Utility
                             string responseResult = await ZW.PatientHospitalized(App.PatientId, App.TherapistId);
                             HideLoading();
 
-                            if (responseResult != null)
+                            if (!string.IsNullOrEmpty(responseResult))
                             {
                                 ShowSuccess("Patient Status has been successfully updated to hospitalized.", 2500);
                             }
@@ -483,7 +483,7 @@ namespace Obroto.Utility
                     string responseResult = await webServices.PatientRecertification(App.PatientId, App.TherapistId, recertificationReason);
                     HideLoading();
 
-                    if (responseResult != null)
+                    if (!string.IsNullOrEmpty(responseResult))
                     {
                         ShowSuccess("Certificate period date has been extended successfully.", 2500);
                         await Task.Delay(2000);
@@ -504,7 +504,7 @@ namespace Obroto.Utility
                                     if (objWebServiceResponseResult.responseCode == 200)
                                     {
                                         PatientDetailEntity data = JsonConvert.DeserializeObject<PatientDetailEntity>(objWebServiceResponseResult.responseData);
-                                        App.CareStartDate = DataFormat.DateToString(data.CareStartDate);
+                                        App.CareStartDate = (string.IsNullOrEmpty(data.ROCDate) ? "SOC: " : "ROC: ") + DataFormat.DateToString(data.CareStartDate);
                                     }
                                 }
                             }
