@@ -43,12 +43,12 @@ namespace Android.Net
 
     public class NetworkInfo
     {
-        public bool IsConnected => Android.StandIn.AndroidHost.Online;
+        public bool IsConnected => true;
     }
 
     public class ConnectivityManager
     {
-        public NetworkInfo ActiveNetworkInfo => Android.StandIn.AndroidHost.Online ? new NetworkInfo() : null;
+        public NetworkInfo ActiveNetworkInfo => new NetworkInfo();
     }
 }
 
@@ -174,8 +174,7 @@ namespace Android.Views
     public class View
     {
         public View(Android.Content.Context context) { }
-        public Android.Graphics.Color? BackgroundColor { get; private set; }
-        public virtual void SetBackgroundColor(Android.Graphics.Color color) => BackgroundColor = color;
+        public virtual void SetBackgroundColor(Android.Graphics.Color color) { }
     }
 }
 

@@ -300,9 +300,6 @@ namespace Android.StandIn
     // What the phone (the host) calls on the Android side.
     public static class AndroidHost
     {
-        // Whether the device has a network (ConnectivityManager); switch it off to try the offline paths.
-        public static bool Online = true;
-
         // Starts the app as Android does: the [Application] class and its OnCreate, then the main launcher activity's OnCreate.
         public static Activity Launch(Assembly head)
         {

@@ -17,13 +17,11 @@ namespace Android.Gms.Maps.Model
         public LatLng Center { get; private set; }
         public double Radius { get; private set; }
         public int FillColor { get; private set; }
-        public int StrokeColor { get; private set; }
-        public float StrokeWidth { get; private set; }
         public CircleOptions InvokeCenter(LatLng center) { Center = center; return this; }
         public CircleOptions InvokeRadius(double radius) { Radius = radius; return this; }
         public CircleOptions InvokeFillColor(int color) { FillColor = color; return this; }
-        public CircleOptions InvokeStrokeColor(int color) { StrokeColor = color; return this; }
-        public CircleOptions InvokeStrokeWidth(float width) { StrokeWidth = width; return this; }
+        public CircleOptions InvokeStrokeColor(int color) => this;
+        public CircleOptions InvokeStrokeWidth(float width) => this;
     }
 
     public class MarkerOptions

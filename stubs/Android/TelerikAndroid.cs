@@ -15,7 +15,6 @@ namespace Com.Telerik.Widget.Calendar
         public int SelectedCellTextColor { get; set; }
         public int TodayCellSelectedTextColor { get; set; }
         public int DateCellBackgroundColor { get; private set; }
-        public int DisabledDateCellBackgroundColor { get; private set; }
         public int DateTextColor { get; private set; }
         public int DisabledDateTextColor { get; private set; }
         public float DateTextSize { get; set; }
@@ -23,11 +22,7 @@ namespace Com.Telerik.Widget.Calendar
         public int DayNameTextPosition { get; set; }
         public bool CapitalizeDayNames { get; set; }
 
-        public void SetDateCellBackgroundColor(int enabledColor, int disabledColor)
-        {
-            DateCellBackgroundColor = enabledColor;
-            DisabledDateCellBackgroundColor = disabledColor;
-        }
+        public void SetDateCellBackgroundColor(int enabledColor, int disabledColor) => DateCellBackgroundColor = enabledColor;
 
         public void SetDateTextColor(int enabledColor, int disabledColor)
         {

@@ -71,7 +71,7 @@ namespace ObrotoApi
                 res = new Res(404, "{\"Message\":\"No HTTP resource was found that matches the request URI '" + path.Replace("\"", "") + "'.\"}");
             else
             {
-                var req = new Req { Verb = ctx.Request.Method, Query = ctx.Request.Query, Body = body };
+                var req = new Req { Query = ctx.Request.Query, Body = body };
                 try { lock (gate) res = handler(req); }
                 catch (Exception ex) { res = new Res(500, Newtonsoft.Json.JsonConvert.SerializeObject(new { Message = "An error has occurred.", ExceptionMessage = ex.Message })); }
             }

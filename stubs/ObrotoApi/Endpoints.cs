@@ -8,7 +8,6 @@ namespace ObrotoApi
     /// <summary>One request: query parameters (any case) with fall-back to the JSON body's properties (any case).</summary>
     public class Req
     {
-        public string Verb;
         public IQueryCollection Query;
         public JToken Body;
 
@@ -26,7 +25,7 @@ namespace ObrotoApi
         public int I(params string[] names) => int.TryParse(S(names)?.Trim(), out var v) ? v : (bool.TryParse(S(names), out var b) ? (b ? 1 : 0) : 0);
         public long L(params string[] names) => long.TryParse(S(names)?.Trim(), out var v) ? v : 0;
         public byte[] Bytes(params string[] names) { var s = S(names); return string.IsNullOrEmpty(s) ? null : Convert.FromBase64String(s); }
-        public int TherapistId => I("therapistId", "TherapistId", "Id", "TheripestId");
+        public int TherapistId => I("therapistId", "Id");
         public long PatientId => L("patientId");
     }
 
@@ -59,20 +58,13 @@ namespace ObrotoApi
             // ---- account (T6-T14, M1-M3) ----
             ["LoginValidate"] = r =>
             {
-                var email = r.S("EmailId", "email")?.Trim();
+                var email = r.S("EmailId")?.Trim();
                 var t = db.Therapists.FirstOrDefault(x => string.Equals(x.Email, email, StringComparison.OrdinalIgnoreCase));
                 if (t == null || t.Password != r.S("Password")) return Ok(new { TherapistId = 0 });
                 return Ok(LoginUser(t, false));
             },
             ["LoginValidateUsingId"] = r => db.Therapist(r.TherapistId) is Therapist t ? Ok(LoginUser(t, true)) : Err("User not found.", 404),
-            ["AddDeviceDetail"] = r =>
-            {
-                var t = db.Therapist(r.TherapistId);
-                if (t == null) return Err("User not found.", 404);
-                var device = r.S("deviceType") + ":" + r.S("deviceId");
-                if (!t.Devices.Contains(device)) t.Devices.Add(device);
-                return Str("Device has been registered.");
-            },
+            ["AddDeviceDetail"] = r => db.Therapist(r.TherapistId) == null ? Err("User not found.", 404) : Str("Device has been registered."),
             ["UpdatePassword"] = r =>
             {
                 var t = db.Therapist(r.TherapistId);
@@ -144,7 +136,7 @@ namespace ObrotoApi
             },
             ["ForgotPassword"] = r =>
             {
-                var email = r.S("email", "emailId", "ContactEmail", "UserName")?.Trim();
+                var email = r.S("emailId")?.Trim();
                 var t = db.Therapists.FirstOrDefault(x => string.Equals(x.Email, email, StringComparison.OrdinalIgnoreCase));
                 if (t == null) return Err("This e-mail address is not registered.", 404);
                 db.Log.Add($"mail to {t.Email}: your password is {t.Password}");
@@ -153,14 +145,14 @@ namespace ObrotoApi
             ["ContractSignature"] = r => TherapistImage(r, (t, name) => t.ContractFile = name, "contract", "Contract has been signed successfully."),
             ["SignatureUpdate"] = r => TherapistImage(r, (t, name) => t.SignaturePhoto = name, "signature", "Signature has been updated successfully."),
             ["GetSignature"] = r => db.Therapist(r.TherapistId) is Therapist t
-                ? Ok(new { t.TherapistId, SignaturePhoto = t.SignaturePhoto ?? "", SignaturePhotoUrl = db.FileUrl(Files, "therapist", t.SignaturePhoto) })
+                ? Ok(new { SignaturePhoto = t.SignaturePhoto ?? "" })
                 : Err("User not found.", 404),
             ["NotificationViewed"] = r => Str("Notification viewed."),
 
             // ---- credentials (M4-M6) ----
             ["SignUpDocumentList"] = r => Ok(DocumentList(r.TherapistId)),
             ["SignInDocumentList"] = r => Ok(DocumentList(r.TherapistId)),
-            ["DocumentExpiredList"] = r => Ok(db.ExpiredDocuments(r.TherapistId).Select(x => new { DocumentTitle = x.type.Title, DocumentDate = Iso(x.doc.Date), x.type.DocumentId })),
+            ["DocumentExpiredList"] = r => Ok(db.ExpiredDocuments(r.TherapistId).Select(x => new { DocumentTitle = x.type.Title, DocumentDate = Iso(x.doc.Date) })),
 
             // ---- service areas (T17, T21) ----
             ["GetServiceArea"] = r => Ok(db.ServiceAreas.Where(a => a.TherapistId == r.TherapistId).Select(a => new
@@ -192,7 +184,6 @@ namespace ObrotoApi
             },
 
             // ---- dashboard, messages, FAQ, requests (M7-M11, M15) ----
-            ["GetDashboardSummary"] = r => Ok(Dashboard(r.TherapistId)),
             ["DashboardSummary"] = r => Ok(Dashboard(r.TherapistId)),
             ["MessageBoardNew"] = r => Ok(Messages(r.TherapistId).Where(m => !m.ViewedBy.Contains(r.TherapistId)).Select(MessageRow)),
             ["MessageBoardList"] = r => Ok(Messages(r.TherapistId).Select(MessageRow)),
@@ -201,10 +192,10 @@ namespace ObrotoApi
                 foreach (var m in Messages(r.TherapistId).Where(m => !m.ViewedBy.Contains(r.TherapistId))) m.ViewedBy.Add(r.TherapistId);
                 return Str("Messages marked as viewed.");
             },
-            ["FaqList"] = r => Ok(db.Faqs.Select(f => new { f.FaqId, f.Question, f.Answer })),
+            ["FaqList"] = r => Ok(db.Faqs.Select(f => new { f.Question, f.Answer })),
             ["AskQuestion"] = r =>
             {
-                var q = r.S("question", "Question", "message");
+                var q = r.S("question");
                 if (string.IsNullOrWhiteSpace(q)) return Err("Please enter your question.");
                 db.Log.Add($"question from {r.TherapistId}: {q}");
                 return Str("Your question has been submitted successfully.");
@@ -245,8 +236,7 @@ namespace ObrotoApi
             {
                 p.PatientId, p.PatientName, p.PatientLastName, p.PhoneNo, p.StreetAddress, p.AptUnit, p.PatientCity, p.ZipCode,
                 CareStartDate = Iso(p.CareStartDate), AddressLatitude = p.Latitude ?? "", AddressLongitude = p.Longitude ?? "",
-                ListType = p.FrequencyStatus > 0 ? 3 : p.PatientStatus == 0 ? 1 : 2,
-                ListTypeName = p.FrequencyStatus > 0 ? "Pending Approval" : p.PatientStatus == 0 ? "Pending Evaluation" : "Active"
+                ListType = p.FrequencyStatus > 0 ? 3 : p.PatientStatus == 0 ? 1 : 2
             })),
             ["ToDoList"] = r => Ok(ToDo(r.TherapistId, r.I("IsNextWeek") == 1)),
             ["MissedVisitReportByWeekStartDateTherapist"] = r =>
@@ -254,17 +244,16 @@ namespace ObrotoApi
                 var from = Store.WeekStart(Store.Today).AddDays(-7);
                 return Ok(db.MissedVisits(r.TherapistId).Select(m => new
                 {
-                    m.p.PatientId, m.p.PatientName, m.p.PatientLastName, PatientDisplayNo = m.p.PatientNo, ExpectedVisits = m.expected, ActualVisits = m.done,
-                    MissedVisits = m.expected - m.done, PatientLastFirstAndSystemNo = $"{m.p.LastFirst} ({m.p.PatientNo})",
+                    PatientLastFirstAndSystemNo = $"{m.p.LastFirst} ({m.p.PatientNo})",
                     MissedVisitDisplay = $"Missed {m.expected - m.done} of {m.expected} visits ({D(from)} - {D(from.AddDays(6))})"
                 }));
             },
 
             // ---- patient detail and status changes (P2, P11-P15, P22, P31, P32) ----
             ["PatientDetail"] = r => db.Patient(r.PatientId) is Patient p ? Ok(Detail(p)) : Err("Patient not found.", 404),
-            ["PatientNonAdmit"] = r => Status(r, 4, p => p.DischargeReason = r.S("comment"), "Patient has been non-admitted."),
+            ["PatientNonAdmit"] = r => Status(r, 4, p => { }, "Patient has been non-admitted."),
             ["PatientActive"] = r => Status(r, 1, p => p.HospitalizedDate = null, "Patient has been activated."),
-            ["PatientDischarged"] = r => Status(r, 2, p => p.DischargeReason = r.S("dischargeReason"), "Patient has been discharged."),
+            ["PatientDischarged"] = r => Status(r, 2, p => { }, "Patient has been discharged."),
             ["PatientHospitalized"] = r => Status(r, 3, p => p.HospitalizedDate = Store.Today, "Patient has been hospitalized."),
             ["PatientRecertification"] = r =>
             {
@@ -358,61 +347,28 @@ namespace ObrotoApi
                 p.FrequencyStatus = p.FrequencyStatus == 2 ? 3 : status <= 0 ? 1 : status;
                 return Text("Frequency info has been sent for approval.");
             },
-            ["AdminFrequencyApprove"] = r =>
-            {
-                var p = db.Patient(r.PatientId);
-                if (p == null || db.Temp(p.PatientId).Count == 0) return Err("Nothing to approve.", 404);
-                db.Frequencies.RemoveAll(f => !f.Temp && f.PatientId == p.PatientId && f.TherapistId == p.TherapistId && db.Temp(p.PatientId).Any(t => t.StartDate <= f.StartDate));
-                foreach (var f in db.Temp(p.PatientId)) f.Temp = false;
-                p.FrequencyStatus = 0; p.LastComment = null;
-                if (p.PatientStatus == 0 && db.HasEval(p.PatientId)) p.PatientStatus = 1;
-                return Str("Frequency has been approved.");
-            },
-            ["AdminFrequencySendBack"] = r =>
-            {
-                var p = db.Patient(r.PatientId);
-                if (p == null || p.FrequencyStatus == 0) return Err("Nothing to send back.", 404);
-                p.FrequencyStatus = 2; p.LastComment = r.S("comment") ?? "";
-                return Str("Frequency has been sent back.");
-            },
-            ["AdminTherapistStatus"] = r =>
-            {
-                var t = db.Therapist(r.TherapistId);
-                if (t == null) return Err("User not found.", 404);
-                t.ProfileStatus = r.I("profileStatus");
-                if (t.ProfileStatus == 4) { t.AdminContractFile ??= db.SaveFile("therapist", $"contract_{t.TherapistId}.pdf", Store.SimplePdf("Contract for " + t.Name)); t.AdminContractDate = Store.Today; t.AdminContractComment = r.S("comment") ?? t.AdminContractComment; }
-                return Str("Status has been updated.");
-            },
 
             // ---- signatures and timesheets (P21, P23-P26, T18-T20, T27-T29, M12-M14, M16, M18, M19) ----
             ["AddPatientSignatureNew"] = r => SaveSignature(r),
-            ["SaveOnlineSignature"] = r => SaveSignature(r),
-            ["SaveOfflineSignature"] = r => SaveSignature(r),
             ["CheckPatientSignatureDetail"] = r => CheckSignature(r, out _, out _) is string e ? Err(e) : Str("Valid"),
-            ["CheckPatientSignature"] = r =>
-            {
-                if (r.Body is JObject) { var e = CheckSignature(r, out _, out _); return e == null ? Str("Valid") : Err(e); }
-                return new Res(200, db.HasEval(r.PatientId) ? "true" : "false");
-            },
+            ["CheckPatientSignature"] = r => new Res(200, db.HasEval(r.PatientId) ? "true" : "false"),
             ["GetSignatureList"] = r => Ok(db.Signatures.Where(s => s.PatientId == r.PatientId).OrderByDescending(s => s.SignatureDate).Select(s => SignatureRow(s, r.TherapistId))),
             ["GetPatientManualSignature"] = r => Ok(ManualSignatures(r.PatientId, r.TherapistId)),
             ["PatientSignatureDelete"] = r => DeleteSignature(r),
-            ["SignatureDelete"] = r => DeleteSignature(r),
             ["TimesheetSignatureListByWeek"] = r => Ok(db.SignaturesOf(r.TherapistId, Store.ParseDate(r.S("dateFrom")) ?? Store.WeekStart(Store.Today),
                 Store.ParseDate(r.S("dateTo")) ?? Store.Today).Select(s => SignatureRow(s, r.TherapistId))),
             ["TimesheetSignatureListByWeekCal"] = r => Ok(db.SignaturesOf(r.TherapistId, Store.ParseDate(r.S("dateFrom")) ?? Store.WeekStart(Store.Today),
                 Store.ParseDate(r.S("dateTo")) ?? Store.Today).Select(s => db.Patient(s.PatientId) is Patient p ? new
                 {
-                    s.SignatureId, s.PatientId, PatientName = p.LastFirst, SignatureDateCal = Iso(s.SignatureDate),
-                    PatientNameWithVisitType = $"{p.LastFirst} ({s.SignatureTypeAction})", s.SignatureTypeAction
+                    s.PatientId, PatientName = p.LastFirst, SignatureDateCal = Iso(s.SignatureDate),
+                    PatientNameWithVisitType = $"{p.LastFirst} ({s.SignatureTypeAction})"
                 } : null).Where(x => x != null)),
             ["WeeklyInvoiceCompleted"] = r => Ok(db.Timesheets.Where(t => t.TherapistId == r.TherapistId).OrderByDescending(t => t.SheetDateFrom).Select(t =>
             {
                 int visits = db.SignaturesOf(t.TherapistId, t.SheetDateFrom, t.SheetDateFrom.AddDays(6)).Count();
                 return new
                 {
-                    t.TimesheetId, SheetDateFrom = Iso(t.SheetDateFrom), SheetDateTo = Iso(t.SheetDateFrom.AddDays(6)), TotalVisits = visits, t.IsCompleted, t.PaymentStatus,
-                    WeekDateText = $"{D(t.SheetDateFrom)} - {D(t.SheetDateFrom.AddDays(6))}", TotalVisitsText = $"Total Visits: {visits}"
+                    t.TimesheetId, WeekDateText = $"{D(t.SheetDateFrom)} - {D(t.SheetDateFrom.AddDays(6))}", TotalVisitsText = $"Total Visits: {visits}"
                 };
             })),
             ["TimesheetDetail"] = r => db.Timesheets.FirstOrDefault(t => t.TimesheetId == r.I("timesheetId")) is Timesheet t ? Ok(TimesheetDetail(t)) : Err("Timesheet not found.", 404),
@@ -429,7 +385,6 @@ namespace ObrotoApi
                 t.TimesheetId, DateFrom = Iso(t.SheetDateFrom), DateTo = Iso(t.SheetDateFrom.AddDays(6)), DisplayDate = $"{D(t.SheetDateFrom)} - {D(t.SheetDateFrom.AddDays(6))}"
             })),
             ["TimesheetSubmitDay"] = r => Str(db.TimesheetSubmitDay + "," + db.OpenRange().todayNo),
-            ["GenerateTimesheetDateRange"] = r => { var o = db.OpenRange(); return Ok(new { DateRangeFrom = Iso(o.from), DateRangeTo = Iso(o.to) }); },
 
             // ---- patient documents (P27-P30) ----
             ["PatientTherapistFileList"] = r => Ok(db.PatientFiles.Where(f => f.PatientId == r.PatientId).Select(f => new
@@ -446,7 +401,7 @@ namespace ObrotoApi
                 if (db.Patient(r.PatientId) == null && f == null) return Err("Patient not found.", 404);
                 if (string.IsNullOrWhiteSpace(r.S("TherapistFileCaption"))) return Err("Please enter a caption.");
                 if (f == null && bytes == null) return Err("Please select a file.");
-                if (f == null) db.PatientFiles.Add(f = new PatientFile { FileId = db.NewId(), PatientId = r.PatientId, CreatedBy = r.I("CreatedBy", "TherapistId") });
+                if (f == null) db.PatientFiles.Add(f = new PatientFile { FileId = db.NewId(), PatientId = r.PatientId, CreatedBy = r.I("CreatedBy") });
                 f.Caption = r.S("TherapistFileCaption");
                 if (bytes != null) f.FileName = db.SaveFile("patientFiles", $"file_{f.FileId}_{db.NewId()}{Ext(r.S("FileType"))}", bytes);
                 return Str("Document has been saved successfully.");
@@ -464,7 +419,7 @@ namespace ObrotoApi
                 db.PatientFiles.RemoveAll(x => x.FileId == r.I("fileId")) > 0 ? Str("Document has been deleted successfully.") : Str("File not found.", 404),
 
             // ---- diagnostics (M17) ----
-            ["SendExceptionData"] = r => { db.Log.Add("exception: " + r.S("title", "ExceptionTitle") + ": " + r.S("message", "ExceptionMessage")); return Str("OK"); },
+            ["SendExceptionData"] = r => { db.Log.Add("exception: " + r.S("title") + ": " + r.S("message")); return Str("OK"); },
         };
 
         // ---- shapes ----
@@ -486,13 +441,13 @@ namespace ObrotoApi
             BranchName = db.Branches.FirstOrDefault(b => b.BranchId == t.BranchId)?.BranchName ?? "", t.ContactAddress, t.City, t.StateCode, t.ZipCode,
             t.PhoneNumber, t.ProfilePhoto, t.Discipline, ProfilePhotoUrl = db.FileUrl(Files, "therapist", t.ProfilePhoto), db.Directory, t.ProfileStatus,
             t.ClinicianNotes, AdminContractFile = t.AdminContractFile ?? "", AdminContractDate = D(t.AdminContractDate), AdminContractComment = t.AdminContractComment ?? "",
-            ContractFile = t.ContractFile ?? "", ContractComment = t.ContractComment ?? "", t.IsAssistant, UpdateBy = t.TherapistId, UpdateId = t.TherapistId
+            ContractFile = t.ContractFile ?? "", ContractComment = t.ContractComment ?? "", UpdateBy = t.TherapistId, UpdateId = t.TherapistId
         };
 
         static Res TherapistImage(Req r, Action<Therapist, string> set, string prefix, string message)
         {
             var t = db.Therapist(r.TherapistId);
-            var bytes = r.Bytes("fileByteSignature", "fileByte");
+            var bytes = r.Bytes("fileByteSignature");
             if (t == null) return Err("User not found.", 404);
             if (bytes == null) return Err("Please draw your signature.");
             set(t, db.SaveFile("therapist", $"{prefix}_{t.TherapistId}_{db.NewId()}.png", bytes));
@@ -520,15 +475,15 @@ namespace ObrotoApi
                 PatientNewRequestedCount = db.Requests.Count(q => q.TherapistId == tid && string.IsNullOrEmpty(q.RespondStatus)),
                 PatientPendingEvaluationCount = db.ByStatus(tid, 0).Count(), PatientPendingApprovalCount = db.PendingApproval(tid).Count(),
                 PatientActiveCount = db.ByStatus(tid, 1).Count(), PatientHopitalizedCount = db.ByStatus(tid, 3).Count(),
-                PatientFrequencyEndingCount = db.FrequencyEnding(tid, week).Count(), PatientFrequencyEndedCount = db.FrequencyEnded(tid).Count(),
+                PatientFrequencyEndingCount = db.FrequencyEnding(tid, week).Count(),
                 Patient30DaysReEvalCount = db.ThirtyDay(tid, week, week.AddDays(6)).Count(),
-                PatientConfirmedSignatureCount = db.SignaturesOf(tid, week, week.AddDays(6)).Count(), PatientMissedVisitLastWeekCount = db.MissedVisits(tid).Count,
-                TherapistDocumentExpiredCount = expired, TherapistDocumentExpiredVisible = expired > 0, TherapistAlertCount = alerts, TherapistAlertVisible = alerts > 0
+                PatientConfirmedSignatureCount = db.SignaturesOf(tid, week, week.AddDays(6)).Count(),
+                TherapistDocumentExpiredCount = expired, TherapistAlertVisible = alerts > 0
             };
         }
 
         static IEnumerable<Message> Messages(int tid) => db.Messages.Where(m => m.TherapistId == 0 || m.TherapistId == tid).OrderByDescending(m => m.MessageDate);
-        static object MessageRow(Message m) => new { m.MessageId, m.MessageContent, MessageDate = Iso(m.MessageDate), MessageDisplayDate = D(m.MessageDate) };
+        static object MessageRow(Message m) => new { m.MessageContent, MessageDisplayDate = D(m.MessageDate) };
 
         static string Name(int id) => db.Therapist(id)?.Name ?? "";
 
@@ -536,8 +491,8 @@ namespace ObrotoApi
         {
             p.PatientId, PatientDisplayNo = p.PatientNo, p.PatientName, p.PatientLastName, CareStartDate = Iso(p.CareStartDate), CareEndDate = Iso(p.CareEndDate),
             CertificationCount = p.CertificationCount > 0, CertificateDate = $"{D(p.CareStartDate)} - {D(p.CareEndDate)}", TherapistName = Name(p.TherapistId),
-            AssistantName = Name(p.AssistantId), TherapistNote = p.TherapistNote ?? "", ReEvalDate = p.PatientStatus == 0 ? "" : D(p.ThirtyDay), p.PatientStatus,
-            ListType = listType, p.SystemNo
+            AssistantName = Name(p.AssistantId), TherapistNote = p.TherapistNote ?? "", ReEvalDate = p.PatientStatus == 0 ? "" : D(p.ThirtyDay),
+            ListType = listType
         };
 
         static object Detail(Patient p)
@@ -553,11 +508,11 @@ namespace ObrotoApi
                 p.PhoneNo, p.PhoneNo2, p.PhoneNo3, p.PhoneNo4, RegDate = Iso(p.RegDate), CareStartDate = Iso(p.CareStartDate), CareEndDate = Iso(p.CareEndDate),
                 p.Diagnosis, p.InsuranceAuthorization, p.TherapistNote, p.ImportantPatientNotes, HospitilizedDate = D(p.HospitalizedDate), p.RecertificationReason,
                 p.RNName, p.RNContactPhone, p.RNContactPhone2, IsTransferred = 0, p.CertificationCount, EvalDate30 = p.PatientStatus == 0 ? null : D(p.ThirtyDay),
-                TherapistSignature = new { TherapistId = p.TherapistId, SignaturePhoto = th?.SignaturePhoto ?? "" },
+                TherapistSignature = new { SignaturePhoto = th?.SignaturePhoto ?? "" },
                 p.DoctorFirstName, p.DoctorLastName, p.DoctorPhone1, p.DoctorPhone2, PatientDisplayName = $"{p.LastFirst} ({p.PatientNo})",
                 CertificateDate = $"{D(p.CareStartDate)} - {D(p.CareEndDate)}", TherapistVisits = Visits(p.TherapistId), AssistantVisits = Visits(p.AssistantId),
                 p.DateofBirth, p.Gender, p.AltContactName, p.AltContactRelation, p.AltContactPhone, p.PatientSpecificNotes,
-                SOCDate = D(p.CareStartDate), ROCDate = D(p.RocDate), p.DischargeReason
+                SOCDate = D(p.CareStartDate), ROCDate = D(p.RocDate)
             };
         }
 
@@ -572,7 +527,7 @@ namespace ObrotoApi
         static object FrequencyRow(Frequency f) => new
         {
             f.FrequencyId, f.PatientId, f.TherapistId, FrequencyCode = f.Code, EvaluationDate = Iso(f.EvaluationDate), EffectiveDate = Iso(f.EffectiveDate),
-            EndDate = Iso(f.EndDate), StartDate = Iso(f.StartDate), RegDate = Iso(f.RegDate)
+            EndDate = Iso(f.EndDate), RegDate = Iso(f.RegDate)
         };
 
         static object Approval(Patient p)
@@ -612,17 +567,16 @@ namespace ObrotoApi
             bool open = !(db.Timesheets.FirstOrDefault(t => t.TherapistId == s.TherapistId && t.SheetDateFrom == Store.WeekStart(s.SignatureDate))?.IsCompleted ?? false);
             return new
             {
-                s.SignatureId, therapistId = s.TherapistId, s.PatientId, PatientName = p?.LastFirst, PatientFirstName = p?.PatientName, PatientLastName = p?.PatientLastName,
-                PatientLastFirstName = p?.LastFirst, PatientDisplayNo = p?.PatientNo, SignatureDate = Iso(s.SignatureDate), SignatureDateString = D(s.SignatureDate),
-                WeekName = s.SignatureDate.DayOfWeek.ToString(), s.SignatureTypeAction, s.PatientSignatureType, s.RateCount, PatientSignatureFile = s.File,
-                PatientSignatureFileFullPath = db.FileUrl(Files, "patientSigned", s.File), TherapistName = Name(s.TherapistId), s.Latitude, s.Longitude,
+                s.SignatureId, therapistId = s.TherapistId, s.PatientId, PatientName = p?.LastFirst, SignatureDate = Iso(s.SignatureDate), SignatureDateString = D(s.SignatureDate),
+                s.SignatureTypeAction, s.PatientSignatureType, s.RateCount, PatientSignatureFile = s.File,
+                PatientSignatureFileFullPath = db.FileUrl(Files, "patientSigned", s.File), s.Latitude, s.Longitude,
                 CanDelete = open && (viewer == 0 || viewer == s.TherapistId) ? 1 : 0
             };
         }
 
         static List<object> ManualSignatures(long patientId, int tid)
         {
-            var (from, to, _, _) = db.OpenRange();
+            var (from, to, _) = db.OpenRange();
             var list = new List<object>();
             for (var day = from; day <= to; day = day.AddDays(1))
             {
@@ -676,7 +630,7 @@ namespace ObrotoApi
 
         static Res DeleteSignature(Req r)
         {
-            var s = db.Signatures.FirstOrDefault(x => x.SignatureId == r.I("signatureId", "SignatureId", "Id"));
+            var s = db.Signatures.FirstOrDefault(x => x.SignatureId == r.I("signatureId"));
             if (s == null) return Err("Signature not found.", 404);
             if (db.Timesheets.Any(t => t.TherapistId == s.TherapistId && t.SheetDateFrom == Store.WeekStart(s.SignatureDate) && t.IsCompleted))
                 return Err("The timesheet for this week is already completed.");

@@ -8,7 +8,7 @@ namespace ObrotoApi
     public class TherapistType { public int TypeId { get; set; } public string TypeName { get; set; } }
     public class Discipline { public int DisciplineId { get; set; } public string DisciplineName { get; set; } }
     public class State { public string StateCode { get; set; } public string StateName { get; set; } }
-    public class Faq { public int FaqId { get; set; } public string Question { get; set; } public string Answer { get; set; } }
+    public class Faq { public string Question { get; set; } public string Answer { get; set; } }
 
     public class Therapist
     {
@@ -36,8 +36,6 @@ namespace ObrotoApi
         public string ContractComment { get; set; }
         public string SignaturePhoto { get; set; }
         public int PackageTypeId { get; set; } = 1;
-        public bool SmsNotification { get; set; } = true;
-        public List<string> Devices { get; set; } = new List<string>();
         public string Name => FirstName + " " + LastName;
         public string LastFirst => LastName + ", " + FirstName;
     }
@@ -122,7 +120,6 @@ namespace ObrotoApi
         public DateTime? HospitalizedDate { get; set; }
         public int CertificationCount { get; set; }
         public string RecertificationReason { get; set; }
-        public string DischargeReason { get; set; }
         /// <summary>state of the temp frequency set: 0 draft/none, 1 pending approval, 2 modification requested, 3 resubmitted</summary>
         public int FrequencyStatus { get; set; }
         public string LastComment { get; set; }
@@ -212,7 +209,6 @@ namespace ObrotoApi
 
     public class Message
     {
-        public int MessageId { get; set; }
         public string MessageContent { get; set; }
         public DateTime MessageDate { get; set; }
         public int TherapistId { get; set; }
@@ -389,11 +385,11 @@ namespace ObrotoApi
         }
 
         /// <summary>Window in which signatures may still be taken: this week once the timesheet submit day has passed, else from last Sunday's week.</summary>
-        public (DateTime from, DateTime to, int submitDay, int todayNo) OpenRange()
+        public (DateTime from, DateTime to, int todayNo) OpenRange()
         {
             int submit = (int)Enum.Parse<DayOfWeek>(TimesheetSubmitDay, true) + 1, todayNo = (int)Today.DayOfWeek + 1;
             var from = todayNo > submit ? WeekStart(Today) : WeekStart(Today).AddDays(-7);
-            return (from, Today, submit, todayNo);
+            return (from, Today, todayNo);
         }
 
         public Timesheet TimesheetFor(int therapistId, DateTime date)

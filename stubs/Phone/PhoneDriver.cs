@@ -31,8 +31,6 @@ namespace Phone
                 Environment.SetEnvironmentVariable("XDG_DATA_HOME", dataDir);
             }
             ObrotoApi.ApiHost.Start();
-            Environment.SetEnvironmentVariable("OBROTO_WEBSERVICE_URL", ObrotoApi.ApiHost.WebServiceUrl);
-            Environment.SetEnvironmentVariable("OBROTO_WEBURI_PATH", ObrotoApi.ApiHost.WebURIPath);
             Host.MainContext = ui;
             Host.Reset();
             Rg.Plugins.Popup.Services.PopupNavigation.Instance = new Rg.Plugins.Popup.Services.PopupNavigation();
@@ -41,11 +39,9 @@ namespace Phone
                 pendingPick = new TaskCompletionSource<string>();
                 return pendingPick.Task;
             };
-            Do(Launch);
+            // Creates the app as Android does: the application, then the main activity's OnCreate.
+            Do(() => Android.StandIn.AndroidHost.Launch(typeof(Obroto.Droid.MainActivity).Assembly));
         }
-
-        // Creates the app as Android does: the application, then the main activity's OnCreate.
-        public static Action Launch = () => Android.StandIn.AndroidHost.Launch(typeof(Obroto.Droid.MainActivity).Assembly);
 
         public void Dispose()
         {
@@ -381,6 +377,7 @@ namespace Phone
                 case DatePicker d: return "(" + name + ") date: " + d.Date.ToString(string.IsNullOrEmpty(d.Format) ? "MM/dd/yyyy" : d.Format, CultureInfo.InvariantCulture);
                 case Switch sw: return "(" + name + ") switch: " + (sw.IsToggled ? "on" : "off");
                 case WebView w: return (w.Source as HtmlWebViewSource)?.Html ?? (w.Source as UrlWebViewSource)?.Url;
+                case SignaturePad.Forms.SignaturePadView pad: return "(" + name + ") signature pad: " + (pad.IsBlank ? "blank" : "signed");
             }
             return null;
         }
@@ -437,7 +434,7 @@ namespace Phone
                 Print(sb, (e as ListView)?.Footer as Element);
                 return;
             }
-            foreach (var line in new[] { Line(e), Describe(e) })
+            foreach (var line in new[] { Line(e), Android.StandIn.AndroidHost.Describe(e) })
             {
                 if (!string.IsNullOrWhiteSpace(line))
                 {
@@ -449,9 +446,6 @@ namespace Phone
                 Print(sb, child);
             }
         }
-
-        // What a renderer or a stand-in control has to show (the map's circles, the calendar's colours ...).
-        public static Func<Element, string> Describe = Android.StandIn.AndroidHost.Describe;
 
         #endregion
     }

@@ -18,8 +18,6 @@ namespace Phone
 
         public override void Post(SendOrPostCallback d, object state) => queue.Add((d, state));
 
-        public override void Send(SendOrPostCallback d, object state) => d(state);
-
         public override void OperationStarted() => Interlocked.Increment(ref running);
 
         public override void OperationCompleted() => Interlocked.Decrement(ref running);

@@ -1,6 +1,5 @@
 // Stand-in for Plugin.Geolocator: the current position is the one the phone was given (`gps LAT LON`).
 using System;
-using System.Threading;
 using System.Threading.Tasks;
 using Plugin.Geolocator.Abstractions;
 
@@ -8,11 +7,9 @@ namespace Plugin.Geolocator.Abstractions
 {
     public class Position
     {
-        public Position() { }
         public Position(double latitude, double longitude) { Latitude = latitude; Longitude = longitude; }
         public double Latitude { get; set; }
         public double Longitude { get; set; }
-        public DateTimeOffset Timestamp { get; set; }
     }
 
     public interface IGeolocator
@@ -20,7 +17,7 @@ namespace Plugin.Geolocator.Abstractions
         double DesiredAccuracy { get; set; }
         bool IsGeolocationAvailable { get; }
         bool IsGeolocationEnabled { get; }
-        Task<Position> GetPositionAsync(TimeSpan? timeout = null, CancellationToken? token = null, bool includeHeading = false);
+        Task<Position> GetPositionAsync(TimeSpan? timeout = null);
     }
 }
 
@@ -35,7 +32,7 @@ namespace Plugin.Geolocator
         // Called by the phone: the device's fix from now on.
         public static void SetPosition(double latitude, double longitude)
         {
-            position = new Position(latitude, longitude) { Timestamp = DateTimeOffset.Now };
+            position = new Position(latitude, longitude);
         }
 
         class GeolocatorImplementation : IGeolocator
@@ -45,11 +42,10 @@ namespace Plugin.Geolocator
             public bool IsGeolocationEnabled => true;
 
             // null while the phone has no fix.
-            public Task<Position> GetPositionAsync(TimeSpan? timeout = null, CancellationToken? token = null, bool includeHeading = false)
+            public Task<Position> GetPositionAsync(TimeSpan? timeout = null)
             {
-                token?.ThrowIfCancellationRequested();
                 var p = position;
-                return Task.FromResult(p == null ? null : new Position(p.Latitude, p.Longitude) { Timestamp = p.Timestamp });
+                return Task.FromResult(p == null ? null : new Position(p.Latitude, p.Longitude));
             }
         }
     }

@@ -7,10 +7,6 @@ using Xamarin.Forms.StandIn;
 
 namespace Plugin.Media.Abstractions
 {
-    public class PickMediaOptions
-    {
-    }
-
     public class MediaFile : IDisposable
     {
         public MediaFile(string path) { Path = path; }
@@ -22,7 +18,7 @@ namespace Plugin.Media.Abstractions
     public interface IMedia
     {
         bool IsPickPhotoSupported { get; }
-        Task<MediaFile> PickPhotoAsync(PickMediaOptions options = null);
+        Task<MediaFile> PickPhotoAsync();
     }
 }
 
@@ -37,7 +33,7 @@ namespace Plugin.Media
             public bool IsPickPhotoSupported => true;
 
             // null when the person cancels (or no phone is there to ask).
-            public async Task<MediaFile> PickPhotoAsync(PickMediaOptions options = null)
+            public async Task<MediaFile> PickPhotoAsync()
             {
                 var pick = Host.PickFile;
                 var path = pick == null ? null : await pick("photo");

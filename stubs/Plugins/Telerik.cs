@@ -12,26 +12,20 @@ namespace Telerik.XamarinForms.Common
 {
     public class ValueChangedEventArgs<T> : EventArgs
     {
-        public ValueChangedEventArgs(T oldValue, T newValue) { OldValue = oldValue; NewValue = newValue; }
-        public T OldValue { get; }
+        public ValueChangedEventArgs(T newValue) => NewValue = newValue;
         public T NewValue { get; }
     }
 }
 
 namespace Telerik.XamarinForms.Input
 {
-    public enum CalendarViewMode { Day, Week, Month, Year, MultiDay }
+    public enum CalendarViewMode { Week, Month }
 
     public enum DisplayMode { Show, Hide }
 
     public interface IAppointment
     {
         DateTime StartDate { get; }
-        DateTime EndDate { get; }
-        string Title { get; }
-        string Detail { get; }
-        Color Color { get; }
-        bool IsAllDay { get; }
     }
 
     public class CalendarCellStyle
@@ -51,7 +45,7 @@ namespace Telerik.XamarinForms.Input
         public static readonly BindableProperty AppointmentsSourceProperty = BindableProperty.Create(nameof(AppointmentsSource), typeof(IEnumerable), typeof(RadCalendar), null);
         public static readonly BindableProperty SelectedDateProperty = BindableProperty.Create(nameof(SelectedDate), typeof(DateTime?), typeof(RadCalendar), null, BindingMode.TwoWay);
         public static readonly BindableProperty DisplayDateProperty = BindableProperty.Create(nameof(DisplayDate), typeof(DateTime), typeof(RadCalendar), default(DateTime),
-            propertyChanged: (b, o, n) => ((RadCalendar)b).DisplayDateChanged?.Invoke(b, new ValueChangedEventArgs<object>(o, n)));
+            propertyChanged: (b, o, n) => ((RadCalendar)b).DisplayDateChanged?.Invoke(b, new ValueChangedEventArgs<object>(n)));
         public static readonly BindableProperty ViewModeProperty = BindableProperty.Create(nameof(ViewMode), typeof(CalendarViewMode), typeof(RadCalendar), CalendarViewMode.Month);
         public static readonly BindableProperty WeekNumbersDisplayModeProperty = BindableProperty.Create(nameof(WeekNumbersDisplayMode), typeof(DisplayMode), typeof(RadCalendar), DisplayMode.Show);
         public static readonly BindableProperty DayNamesDisplayModeProperty = BindableProperty.Create(nameof(DayNamesDisplayMode), typeof(DisplayMode), typeof(RadCalendar), DisplayMode.Show);
@@ -98,8 +92,6 @@ namespace Telerik.XamarinForms.Input
 
         public bool TrySetViewMode(CalendarViewMode view, bool isAnimationEnabled = true)
         {
-            if (view != CalendarViewMode.Week && view != CalendarViewMode.Month && view != CalendarViewMode.Year && view != CalendarViewMode.Day)
-                return false;
             ViewMode = view;
             return true;
         }
@@ -177,14 +169,10 @@ namespace Telerik.XamarinForms.DataControls
         public IReadOnlyList<Cell> TemplatedItems => cells;
         public override IReadOnlyList<Element> LogicalChildren => cells.OfType<ViewCell>().Select(c => c.View).Where(v => v != null).ToList<Element>();
 
-        public event EventHandler<ItemTapEventArgs> ItemTapped;
-
         // Called by the phone (`item N`): the person taps the N-th item (0-based).
         public void NotifyRowTapped(int index)
         {
-            var item = cells[index].BindingContext;
-            SelectedItem = item;
-            ItemTapped?.Invoke(this, new ItemTapEventArgs(item));
+            SelectedItem = cells[index].BindingContext;
         }
 
         void OnItemsSourceChanged(IEnumerable oldValue, IEnumerable newValue)
@@ -244,11 +232,5 @@ namespace Telerik.XamarinForms.DataControls.ListView
     // A template cell whose View is the item's content (as with ViewCell).
     public class ListViewTemplateCell : ViewCell
     {
-    }
-
-    public class ItemTapEventArgs : EventArgs
-    {
-        public ItemTapEventArgs(object item) { Item = item; }
-        public object Item { get; }
     }
 }

@@ -14,13 +14,11 @@ namespace Splat
         Task<IBitmap> LoadFromResource(string source, float? desiredWidth, float? desiredHeight);
     }
 
-    // A bitmap resource: only its name and requested size are kept (nothing is drawn).
+    // A bitmap resource: only its name is kept (nothing is drawn).
     public class ResourceBitmap : IBitmap
     {
-        public ResourceBitmap(string source, float? width, float? height) { Source = source; Width = width; Height = height; }
+        public ResourceBitmap(string source) => Source = source;
         public string Source { get; }
-        public float? Width { get; }
-        public float? Height { get; }
         public void Dispose() { }
     }
 
@@ -34,7 +32,7 @@ namespace Splat
             {
                 if (string.IsNullOrEmpty(source))
                     throw new ArgumentNullException(nameof(source));
-                return Task.FromResult<IBitmap>(new ResourceBitmap(source, desiredWidth, desiredHeight));
+                return Task.FromResult<IBitmap>(new ResourceBitmap(source));
             }
         }
     }
@@ -42,11 +40,9 @@ namespace Splat
 
 namespace Acr.UserDialogs
 {
-    public enum MaskType { Black, Clear, Gradient, None }
-
     public interface IUserDialogs
     {
-        void ShowLoading(string title = null, MaskType? maskType = null);
+        void ShowLoading(string title = null);
         void HideLoading();
         IDisposable ShowImage(Splat.IBitmap image, string message, int timeoutMillis = 2000);
     }
@@ -60,7 +56,7 @@ namespace Acr.UserDialogs
     {
         public bool IsLoading { get; private set; }
 
-        public void ShowLoading(string title = null, MaskType? maskType = null)
+        public void ShowLoading(string title = null)
         {
             IsLoading = true;
             Host.Log("loading: " + title);

@@ -9,7 +9,7 @@ using System.Reflection;
 
 namespace Xamarin.Forms
 {
-    public enum BindingMode { Default, TwoWay, OneWay, OneWayToSource, OneTime }
+    public enum BindingMode { Default, TwoWay, OneWay, OneWayToSource }
 
     public interface IValueConverter
     {
@@ -21,32 +21,24 @@ namespace Xamarin.Forms
     {
         public BindingMode Mode { get; set; }
         public string StringFormat { get; set; }
-        public object FallbackValue { get; set; }
-        public object TargetNullValue { get; set; }
     }
 
     public sealed class Binding : BindingBase
     {
-        public const string SelfPath = ".";
-
         public Binding() { }
 
-        public Binding(string path, BindingMode mode = BindingMode.Default, IValueConverter converter = null, object converterParameter = null,
-            string stringFormat = null, object source = null)
+        public Binding(string path, BindingMode mode = BindingMode.Default, IValueConverter converter = null, string stringFormat = null, object source = null)
         {
             Path = path;
             Mode = mode;
             Converter = converter;
-            ConverterParameter = converterParameter;
             StringFormat = stringFormat;
             Source = source;
         }
 
         public string Path { get; set; }
         public IValueConverter Converter { get; set; }
-        public object ConverterParameter { get; set; }
         public object Source { get; set; }
-        public string UpdateSourceEventName { get; set; }
     }
 
     // A binding Source given as {x:Reference name}, found when the binding is applied (the element may be declared later).
@@ -59,9 +51,8 @@ namespace Xamarin.Forms
 
     public static class BindableObjectExtensions
     {
-        public static void SetBinding(this BindableObject self, BindableProperty targetProperty, string path, BindingMode mode = BindingMode.Default,
-            IValueConverter converter = null, string stringFormat = null)
-            => self.SetBinding(targetProperty, new Binding(path, mode, converter, stringFormat: stringFormat));
+        public static void SetBinding(this BindableObject self, BindableProperty targetProperty, string path)
+            => self.SetBinding(targetProperty, new Binding(path));
     }
 
     // One applied binding: follows Path from the source (Binding.Source or the target's BindingContext), level by level.
@@ -121,12 +112,11 @@ namespace Xamarin.Forms
             if (obj == null && Binding.Source == null)
                 return;
             var mode = Mode;
-            bool broken = false;
-            for (int i = 0; i < parts.Length && !(broken = obj == null); i++)
+            for (int i = 0; i < parts.Length && obj != null; i++)
             {
                 if (i == parts.Length - 1)
                     leaf = obj;
-                if (mode != BindingMode.OneTime && obj is INotifyPropertyChanged npc)
+                if (obj is INotifyPropertyChanged npc)
                 {
                     var name = parts[i];
                     PropertyChangedEventHandler h = (s, e) =>
@@ -144,11 +134,9 @@ namespace Xamarin.Forms
                 TargetChanged();
                 return;
             }
-            object value = broken && Binding.FallbackValue != null ? Binding.FallbackValue : obj;
+            object value = obj;
             if (Binding.Converter != null)
-                value = Binding.Converter.Convert(value, property.ReturnType, Binding.ConverterParameter, CultureInfo.CurrentUICulture);
-            if (value == null && Binding.TargetNullValue != null)
-                value = Binding.TargetNullValue;
+                value = Binding.Converter.Convert(value, property.ReturnType, null, CultureInfo.CurrentUICulture);
             if (Binding.StringFormat != null && value != null)
                 value = string.Format(CultureInfo.CurrentCulture, Binding.StringFormat, value);
             if (value == null && property.ReturnType.IsValueType && Nullable.GetUnderlyingType(property.ReturnType) == null)
@@ -178,7 +166,7 @@ namespace Xamarin.Forms
                 return;
             object value = target.GetValue(property);
             if (Binding.Converter != null)
-                value = Binding.Converter.ConvertBack(value, prop.PropertyType, Binding.ConverterParameter, CultureInfo.CurrentUICulture);
+                value = Binding.Converter.ConvertBack(value, prop.PropertyType, null, CultureInfo.CurrentUICulture);
             if (!ValueConverter.TryConvert(value, prop.PropertyType, out var converted))
                 return;
             writing = true;
@@ -306,12 +294,6 @@ namespace Xamarin.Forms
                 return Thickness.Parse(t);
             if (to == typeof(GridLength))
                 return GridLength.Parse(t);
-            if (to == typeof(Type))
-                return Type.GetType(t);
-            if (to == typeof(Uri))
-                return new Uri(t, UriKind.RelativeOrAbsolute);
-            if (to == typeof(TimeSpan))
-                return TimeSpan.Parse(t, CultureInfo.InvariantCulture);
             if (to == typeof(DateTime))
                 return DateTime.Parse(t, CultureInfo.InvariantCulture);
             if (to.IsAssignableFrom(typeof(List<string>)))

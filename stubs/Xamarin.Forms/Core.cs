@@ -14,10 +14,7 @@ namespace Xamarin.Forms
     public sealed class BindableProperty
     {
         public delegate void BindingPropertyChangedDelegate(BindableObject bindable, object oldValue, object newValue);
-        public delegate void BindingPropertyChangingDelegate(BindableObject bindable, object oldValue, object newValue);
-        public delegate bool ValidateValueDelegate(BindableObject bindable, object value);
         public delegate object CoerceValueDelegate(BindableObject bindable, object value);
-        public delegate object CreateDefaultValueDelegate(BindableObject bindable);
 
         public string PropertyName { get; }
         public Type ReturnType { get; }
@@ -25,10 +22,7 @@ namespace Xamarin.Forms
         public object DefaultValue { get; }
         public BindingMode DefaultBindingMode { get; }
         internal BindingPropertyChangedDelegate Changed;
-        internal BindingPropertyChangingDelegate Changing;
-        internal ValidateValueDelegate Validate;
         internal CoerceValueDelegate Coerce;
-        internal CreateDefaultValueDelegate DefaultCreator;
         internal PropertyInfo Clr;   // set for the stand-in property of a plain CLR property (bound or styled, not bindable)
 
         BindableProperty(string name, Type returnType, Type declaringType, object defaultValue, BindingMode mode)
@@ -45,21 +39,16 @@ namespace Xamarin.Forms
         }
 
         public static BindableProperty Create(string propertyName, Type returnType, Type declaringType, object defaultValue = null,
-            BindingMode defaultBindingMode = BindingMode.OneWay, ValidateValueDelegate validateValue = null,
-            BindingPropertyChangedDelegate propertyChanged = null, BindingPropertyChangingDelegate propertyChanging = null,
-            CoerceValueDelegate coerceValue = null, CreateDefaultValueDelegate defaultValueCreator = null)
+            BindingMode defaultBindingMode = BindingMode.OneWay, BindingPropertyChangedDelegate propertyChanged = null, CoerceValueDelegate coerceValue = null)
         {
             return new BindableProperty(propertyName, returnType, declaringType, defaultValue, defaultBindingMode)
             {
-                Validate = validateValue, Changed = propertyChanged, Changing = propertyChanging, Coerce = coerceValue, DefaultCreator = defaultValueCreator
+                Changed = propertyChanged, Coerce = coerceValue
             };
         }
 
-        public static BindableProperty CreateAttached(string propertyName, Type returnType, Type declaringType, object defaultValue = null,
-            BindingMode defaultBindingMode = BindingMode.OneWay, ValidateValueDelegate validateValue = null,
-            BindingPropertyChangedDelegate propertyChanged = null, BindingPropertyChangingDelegate propertyChanging = null,
-            CoerceValueDelegate coerceValue = null, CreateDefaultValueDelegate defaultValueCreator = null)
-            => Create(propertyName, returnType, declaringType, defaultValue, defaultBindingMode, validateValue, propertyChanged, propertyChanging, coerceValue, defaultValueCreator);
+        public static BindableProperty CreateAttached(string propertyName, Type returnType, Type declaringType, object defaultValue = null)
+            => Create(propertyName, returnType, declaringType, defaultValue);
 
         public override string ToString() => DeclaringType?.Name + "." + PropertyName;
 
@@ -133,8 +122,6 @@ namespace Xamarin.Forms
         bool contextIsExplicit;
 
         public event PropertyChangedEventHandler PropertyChanged;
-        public event PropertyChangingEventHandler PropertyChanging;
-        public event EventHandler BindingContextChanged;
 
         public object BindingContext
         {
@@ -148,30 +135,10 @@ namespace Xamarin.Forms
                 return property.Clr.GetValue(this);
             if (slots.TryGetValue(property, out var slot) && slot.HasValue)
                 return slot.Value;
-            if (property.DefaultCreator != null)
-            {
-                slot ??= slots[property] = new Slot();
-                slot.Value = property.DefaultCreator(this);
-                slot.HasValue = true;
-                return slot.Value;
-            }
             return property.DefaultValue;
         }
 
         public void SetValue(BindableProperty property, object value) => SetValueCore(property, value, Origin.Local);
-
-        public bool IsSet(BindableProperty property) => slots.TryGetValue(property, out var s) && s.HasValue;
-
-        public void ClearValue(BindableProperty property)
-        {
-            if (!slots.TryGetValue(property, out var slot) || !slot.HasValue)
-                return;
-            var old = slot.Value;
-            slot.HasValue = false;
-            slot.Local = false;
-            slot.Value = null;
-            Notify(property, old, GetValue(property));
-        }
 
         internal void SetValueCore(BindableProperty property, object value, Origin origin)
         {
@@ -190,8 +157,6 @@ namespace Xamarin.Forms
                     property.Clr.SetValue(this, value);
                 return;
             }
-            if (property.Validate != null && !property.Validate(this, value))
-                throw new ArgumentException($"Value is an invalid value for {property.PropertyName}", nameof(value));
             if (property.Coerce != null)
                 value = property.Coerce(this, value);
             slots.TryGetValue(property, out var slot);
@@ -204,11 +169,6 @@ namespace Xamarin.Forms
             if (slot.HasValue && Equals(old, value))
                 return;
             var changed = !Equals(old, value);
-            if (changed)
-            {
-                property.Changing?.Invoke(this, old, value);
-                OnPropertyChanging(property.PropertyName);
-            }
             slot.Value = value;
             slot.HasValue = true;
             if (changed)
@@ -263,13 +223,10 @@ namespace Xamarin.Forms
             bindable.SetValueCore(BindingContextProperty, value, Origin.Binding);
         }
 
-        protected virtual void OnBindingContextChanged() => BindingContextChanged?.Invoke(this, EventArgs.Empty);
+        protected virtual void OnBindingContextChanged() { }
 
         protected virtual void OnPropertyChanged([CallerMemberName] string propertyName = null)
             => PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
-
-        protected virtual void OnPropertyChanging([CallerMemberName] string propertyName = null)
-            => PropertyChanging?.Invoke(this, new PropertyChangingEventArgs(propertyName));
     }
 
     [AttributeUsage(AttributeTargets.Class, Inherited = true)]
@@ -287,11 +244,6 @@ namespace Xamarin.Forms
         internal Dictionary<string, object> NameScope;   // set on XAML roots and on each template instance
         internal Style ImplicitStyle;
 
-        public Guid Id { get; } = Guid.NewGuid();
-        public string StyleId { get; set; }
-        public string AutomationId { get; set; }
-        public string ClassId { get; set; }
-
         public Element Parent
         {
             get => parent;
@@ -299,7 +251,6 @@ namespace Xamarin.Forms
             {
                 if (parent == value)
                     return;
-                OnPropertyChanging();
                 parent?.Kids.Remove(this);
                 parent = value;
                 value?.Kids.Add(this);
@@ -308,12 +259,9 @@ namespace Xamarin.Forms
             }
         }
 
-        public Element RealParent => parent;
-
         public virtual IReadOnlyList<Element> LogicalChildren => none;
 
         public event EventHandler<ElementEventArgs> ChildAdded;
-        public event EventHandler<ElementEventArgs> ChildRemoved;
 
         protected virtual void OnParentSet()
         {
@@ -323,16 +271,12 @@ namespace Xamarin.Forms
         }
 
         protected virtual void OnChildAdded(Element child) => ChildAdded?.Invoke(this, new ElementEventArgs(child));
-        protected virtual void OnChildRemoved(Element child) => ChildRemoved?.Invoke(this, new ElementEventArgs(child));
 
         // Adopts `child` (Parent = this), releasing `old`.
         internal void Adopt(Element old, Element child)
         {
             if (old != null && old.parent == this)
-            {
                 old.Parent = null;
-                OnChildRemoved(old);
-            }
             if (child != null)
             {
                 child.Parent = this;
@@ -345,14 +289,6 @@ namespace Xamarin.Forms
             foreach (var kid in Kids.ToList())
                 SetInheritedBindingContext(kid, BindingContext);
             base.OnBindingContextChanged();
-        }
-
-        public object FindByName(string name)
-        {
-            for (var e = this; e != null; e = e.parent)
-                if (e.NameScope != null && e.NameScope.TryGetValue(name, out var found))
-                    return found;
-            return null;
         }
 
         internal IEnumerable<Element> Ancestors()
@@ -370,7 +306,13 @@ namespace Xamarin.Forms
 
     public static class NameScopeExtensions
     {
-        public static T FindByName<T>(this Element element, string name) => element.FindByName(name) is T t ? t : default;
+        public static T FindByName<T>(this Element element, string name)
+        {
+            for (var e = element; e != null; e = e.Parent)
+                if (e.NameScope != null && e.NameScope.TryGetValue(name, out var found))
+                    return found is T t ? t : default;
+            return default;
+        }
     }
 
     // A collection whose items become children of its owner (Layout.Children, GestureRecognizers, ToolbarItems, Pins ...).
@@ -415,15 +357,9 @@ namespace Xamarin.Forms
         public Style(Type targetType) => TargetType = targetType;
         public Type TargetType { get; }
         public IList<Setter> Setters { get; } = new List<Setter>();
-        public Style BasedOn { get; set; }
-        public string BaseResourceKey { get; set; }
-        public bool ApplyToDerivedTypes { get; set; }
-        public bool CanCascade { get; set; }
-        public string Class { get; set; }
 
         internal void ApplyTo(BindableObject target)
         {
-            BasedOn?.ApplyTo(target);
             foreach (var s in Setters)
                 if (s.Property != null)
                 {
@@ -443,19 +379,7 @@ namespace Xamarin.Forms
 
     public class ResourceDictionary : Dictionary<string, object>
     {
-        public ICollection<ResourceDictionary> MergedDictionaries { get; } = new List<ResourceDictionary>();
-
-        public void Add(Style implicitStyle) => this[implicitStyle.TargetType.FullName] = implicitStyle;
-
-        internal bool TryFind(string key, out object value)
-        {
-            if (TryGetValue(key, out value))
-                return true;
-            foreach (var m in MergedDictionaries)
-                if (m.TryFind(key, out value))
-                    return true;
-            return false;
-        }
+        internal bool TryFind(string key, out object value) => TryGetValue(key, out value);
     }
 
     // Implicit styles: a Style keyed by the element type's full name in the Resources of an ancestor or of the Application.
@@ -470,7 +394,7 @@ namespace Xamarin.Forms
 
         static void Apply(Element e)
         {
-            if (!(e is NavigableElement ne) || ne.IsSet(NavigableElement.StyleProperty))
+            if (!(e is NavigableElement))
                 return;
             var style = Find(e);
             if (style != null && style != e.ImplicitStyle)
@@ -501,10 +425,7 @@ namespace Xamarin.Forms
         {
             if (rd == null)
                 return null;
-            for (var t = type; t != null && t != typeof(Element); t = t.BaseType)
-                if (rd.TryFind(t.FullName, out var v) && v is Style s && (t == type || s.ApplyToDerivedTypes))
-                    return s;
-            return null;
+            return rd.TryFind(type.FullName, out var v) ? v as Style : null;
         }
     }
 }

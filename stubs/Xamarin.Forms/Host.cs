@@ -34,13 +34,13 @@ namespace Xamarin.Forms.StandIn
         // Raised whenever a page becomes the shown page (Host.CurrentPage).
         public static event Action<Page> PageShown;
 
-        // The innermost shown page: top modal page or MainPage, then NavigationPage.CurrentPage / MasterDetailPage.Detail ...
+        // The innermost shown page: MainPage, then NavigationPage.CurrentPage / MasterDetailPage.Detail ...
         public static Page CurrentPage
         {
             get
             {
                 var app = Application.Current;
-                var page = app?.ModalPages.LastOrDefault() ?? app?.MainPage;
+                var page = app?.MainPage;
                 while (true)
                 {
                     if (page is NavigationPage np && np.CurrentPage != null)

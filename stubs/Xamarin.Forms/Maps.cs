@@ -30,12 +30,8 @@ namespace Xamarin.Forms.Maps
 
         public Distance(double meters) => Meters = meters;
         public double Meters { get; }
-        public double Miles => Meters / MetersPerMile;
         public double Kilometers => Meters / MetersPerKilometer;
         public static Distance FromMiles(double miles) => new Distance(miles * MetersPerMile);
-        public static Distance FromMeters(double meters) => new Distance(meters);
-        public static Distance FromKilometers(double kilometers) => new Distance(kilometers * MetersPerKilometer);
-        public override string ToString() => FormattableString.Invariant($"{Meters} m");
     }
 
     public sealed class MapSpan
@@ -52,7 +48,6 @@ namespace Xamarin.Forms.Maps
         public Position Center { get; }
         public double LatitudeDegrees { get; }
         public double LongitudeDegrees { get; }
-        public Distance Radius => Distance.FromKilometers(Math.Min(LatitudeDegrees, LongitudeDegrees * Math.Cos(Center.Latitude * Math.PI / 180)) / 360 * EarthCircumferenceKm / 2);
 
         public static MapSpan FromCenterAndRadius(Position center, Distance radius)
         {
@@ -60,12 +55,10 @@ namespace Xamarin.Forms.Maps
             var lonDegrees = latDegrees / Math.Max(Math.Cos(center.Latitude * Math.PI / 180), 0.0001);
             return new MapSpan(center, latDegrees, lonDegrees);
         }
-
-        public override string ToString() => $"{Center} ±{Radius}";
     }
 
-    public enum MapType { Street, Satellite, Hybrid }
-    public enum PinType { Generic, Place, SavedPin, SearchResult }
+    public enum MapType { Street }
+    public enum PinType { Generic, Place }
 
     public class Pin : Element
     {
@@ -78,15 +71,6 @@ namespace Xamarin.Forms.Maps
         public Position Position { get => (Position)GetValue(PositionProperty); set => SetValue(PositionProperty, value); }
         public string Label { get => (string)GetValue(LabelProperty); set => SetValue(LabelProperty, value); }
         public string Address { get => (string)GetValue(AddressProperty); set => SetValue(AddressProperty, value); }
-        public object Id { get; set; }
-        public event EventHandler Clicked;
-
-        // The person taps the pin's info window.
-        public bool SendTap()
-        {
-            Clicked?.Invoke(this, EventArgs.Empty);
-            return Clicked != null;
-        }
 
         public override string ToString() => $"{Label} ({Position})";
     }
@@ -94,17 +78,10 @@ namespace Xamarin.Forms.Maps
     public class Map : View
     {
         public static readonly BindableProperty MapTypeProperty = BindableProperty.Create(nameof(MapType), typeof(MapType), typeof(Map), MapType.Street);
-        public static readonly BindableProperty IsShowingUserProperty = BindableProperty.Create(nameof(IsShowingUser), typeof(bool), typeof(Map), false);
-        public static readonly BindableProperty HasScrollEnabledProperty = BindableProperty.Create(nameof(HasScrollEnabled), typeof(bool), typeof(Map), true);
-        public static readonly BindableProperty HasZoomEnabledProperty = BindableProperty.Create(nameof(HasZoomEnabled), typeof(bool), typeof(Map), true);
 
         public Map() => Pins = new ElementCollection<Pin>(this);
-        public Map(MapSpan region) : this() => MoveToRegion(region);
 
         public MapType MapType { get => (MapType)GetValue(MapTypeProperty); set => SetValue(MapTypeProperty, value); }
-        public bool IsShowingUser { get => (bool)GetValue(IsShowingUserProperty); set => SetValue(IsShowingUserProperty, value); }
-        public bool HasScrollEnabled { get => (bool)GetValue(HasScrollEnabledProperty); set => SetValue(HasScrollEnabledProperty, value); }
-        public bool HasZoomEnabled { get => (bool)GetValue(HasZoomEnabledProperty); set => SetValue(HasZoomEnabledProperty, value); }
         public IList<Pin> Pins { get; }
         public MapSpan VisibleRegion { get; private set; }
         public MapSpan LastMoveToRegion { get; private set; }

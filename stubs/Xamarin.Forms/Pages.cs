@@ -10,19 +10,12 @@ namespace Xamarin.Forms
     public interface INavigation
     {
         IReadOnlyList<Page> NavigationStack { get; }
-        IReadOnlyList<Page> ModalStack { get; }
         Task PushAsync(Page page);
-        Task PushAsync(Page page, bool animated);
         Task<Page> PopAsync();
         Task<Page> PopAsync(bool animated);
         Task PopToRootAsync();
-        Task PopToRootAsync(bool animated);
         void RemovePage(Page page);
         void InsertPageBefore(Page page, Page before);
-        Task PushModalAsync(Page page);
-        Task PushModalAsync(Page page, bool animated);
-        Task<Page> PopModalAsync();
-        Task<Page> PopModalAsync(bool animated);
     }
 
     // Element.Navigation: resolved at each call to the enclosing NavigationPage (from a MasterDetailPage: its Detail's; from a page
@@ -53,28 +46,20 @@ namespace Xamarin.Forms
         NavigationPage Required => Target ?? throw new InvalidOperationException("PushAsync is not supported globally on Android, please use a NavigationPage.");
 
         public IReadOnlyList<Page> NavigationStack => Target?.Stack.ToList() ?? (IReadOnlyList<Page>)Array.Empty<Page>();
-        public IReadOnlyList<Page> ModalStack => Application.Current?.ModalPages.ToList() ?? (IReadOnlyList<Page>)Array.Empty<Page>();
         public Task PushAsync(Page page) => Required.PushAsync(page);
-        public Task PushAsync(Page page, bool animated) => Required.PushAsync(page);
         public Task<Page> PopAsync() => Required.PopAsync();
         public Task<Page> PopAsync(bool animated) => Required.PopAsync();
         public Task PopToRootAsync() => Required.PopToRootAsync();
-        public Task PopToRootAsync(bool animated) => Required.PopToRootAsync();
         public void RemovePage(Page page) => Required.RemovePage(page);
         public void InsertPageBefore(Page page, Page before) => Required.InsertPageBefore(page, before);
-        public Task PushModalAsync(Page page) => Application.Current.PushModal(page);
-        public Task PushModalAsync(Page page, bool animated) => Application.Current.PushModal(page);
-        public Task<Page> PopModalAsync() => Application.Current.PopModal();
-        public Task<Page> PopModalAsync(bool animated) => Application.Current.PopModal();
     }
 
-    public class Page : VisualElement, PlatformConfiguration.IElementConfiguration<Page>
+    public class Page : VisualElement
     {
         public static readonly BindableProperty TitleProperty = BP.Make<Page, string>(nameof(Title));
         public static readonly BindableProperty IconProperty = BP.Make<Page, FileImageSource>(nameof(Icon));
         public static readonly BindableProperty BackgroundImageProperty = BP.Make<Page, string>(nameof(BackgroundImage));
         public static readonly BindableProperty IsBusyProperty = BP.Make<Page, bool>(nameof(IsBusy));
-        public static readonly BindableProperty PaddingProperty = BP.Make<Page, Thickness>(nameof(Padding));
         bool hasAppeared;
 
         public Page() => ToolbarItems = new ElementCollection<ToolbarItem>(this);
@@ -83,12 +68,10 @@ namespace Xamarin.Forms
         public FileImageSource Icon { get => (FileImageSource)GetValue(IconProperty); set => SetValue(IconProperty, value); }
         public string BackgroundImage { get => (string)GetValue(BackgroundImageProperty); set => SetValue(BackgroundImageProperty, value); }
         public bool IsBusy { get => (bool)GetValue(IsBusyProperty); set => SetValue(IsBusyProperty, value); }
-        public Thickness Padding { get => (Thickness)GetValue(PaddingProperty); set => SetValue(PaddingProperty, value); }
         public IList<ToolbarItem> ToolbarItems { get; }
         public bool HasAppeared => hasAppeared;
 
         public event EventHandler Appearing;
-        public event EventHandler Disappearing;
 
         // Pages shown together with this one (NavigationPage: its current page; MasterDetailPage: master and detail).
         internal virtual IEnumerable<Page> ShownChildren => Enumerable.Empty<Page>();
@@ -140,15 +123,12 @@ namespace Xamarin.Forms
             hasAppeared = false;
             foreach (var child in ShownChildren.ToList())
                 child?.SendDisappearing();
-            OnDisappearing();
-            Disappearing?.Invoke(this, EventArgs.Empty);
         }
 
         // The person presses Back: true when handled (a NavigationPage pops).
         public bool SendBackButtonPressed() => OnBackButtonPressed();
 
         protected virtual void OnAppearing() { }
-        protected virtual void OnDisappearing() { }
         protected virtual bool OnBackButtonPressed() => false;
 
         // Shows `page` in place of `old` (Detail, MainPage ...) when this container is shown.
@@ -167,10 +147,8 @@ namespace Xamarin.Forms
             => new PlatformConfiguration.PlatformElementConfiguration<T, Page>(this);
     }
 
-    public class TemplatedPage : Page { }
-
     [ContentProperty(nameof(Content))]
-    public class ContentPage : TemplatedPage
+    public class ContentPage : Page
     {
         public static readonly BindableProperty ContentProperty = BP.Make<ContentPage, View>(nameof(Content), changed: (p, o, n) => p.Adopt(o, n));
         public View Content { get => (View)GetValue(ContentProperty); set => SetValue(ContentProperty, value); }
@@ -202,20 +180,11 @@ namespace Xamarin.Forms
         public override IReadOnlyList<Element> LogicalChildren => CurrentPage == null ? Array.Empty<Element>() : new Element[] { CurrentPage };
         internal override IEnumerable<Page> ShownChildren => Stack.Count == 0 ? Enumerable.Empty<Page>() : new[] { CurrentPage };
 
-        public event EventHandler<NavigationEventArgs> Pushed;
-        public event EventHandler<NavigationEventArgs> Popped;
-        public event EventHandler<NavigationEventArgs> PoppedToRoot;
-
-        public static string GetBackButtonTitle(BindableObject page) => (string)page.GetValue(BackButtonTitleProperty);
         public static void SetBackButtonTitle(BindableObject page, string value) => page.SetValue(BackButtonTitleProperty, value);
-        public static bool GetHasNavigationBar(BindableObject page) => (bool)page.GetValue(HasNavigationBarProperty);
         public static void SetHasNavigationBar(BindableObject page, bool value) => page.SetValue(HasNavigationBarProperty, value);
-        public static bool GetHasBackButton(Page page) => (bool)page.GetValue(HasBackButtonProperty);
         public static void SetHasBackButton(Page page, bool value) => page.SetValue(HasBackButtonProperty, value);
 
-        public Task PushAsync(Page page) => PushAsync(page, true);
-
-        public Task PushAsync(Page page, bool animated)
+        public Task PushAsync(Page page)
         {
             if (page == null)
                 throw new ArgumentNullException(nameof(page));
@@ -231,13 +200,10 @@ namespace Xamarin.Forms
                 page.SendAppearing();
                 Host.NotifyShown();
             }
-            Pushed?.Invoke(this, new NavigationEventArgs(page));
             return Task.CompletedTask;
         }
 
-        public Task<Page> PopAsync() => PopAsync(true);
-
-        public Task<Page> PopAsync(bool animated)
+        public Task<Page> PopAsync()
         {
             if (Stack.Count <= 1)
                 return Task.FromResult<Page>(null);
@@ -252,13 +218,10 @@ namespace Xamarin.Forms
             Adopt(page, null);
             if (HasAppeared)
                 Host.NotifyShown();
-            Popped?.Invoke(this, new NavigationEventArgs(page));
             return Task.FromResult(page);
         }
 
-        public Task PopToRootAsync() => PopToRootAsync(true);
-
-        public Task PopToRootAsync(bool animated)
+        public Task PopToRootAsync()
         {
             if (Stack.Count <= 1)
                 return Task.CompletedTask;
@@ -275,7 +238,6 @@ namespace Xamarin.Forms
                 Adopt(p, null);
             if (HasAppeared)
                 Host.NotifyShown();
-            PoppedToRoot?.Invoke(this, new NavigationEventArgs(RootPage));
             return Task.CompletedTask;
         }
 
@@ -321,17 +283,13 @@ namespace Xamarin.Forms
     {
         public static readonly BindableProperty MasterProperty = BP.Make<MasterDetailPage, Page>(nameof(Master), changed: (m, o, n) => m.Replace(o, n));
         public static readonly BindableProperty DetailProperty = BP.Make<MasterDetailPage, Page>(nameof(Detail), changed: (m, o, n) => m.Replace(o, n));
-        public static readonly BindableProperty IsPresentedProperty = BP.Make<MasterDetailPage, bool>(nameof(IsPresented), false, BindingMode.TwoWay,
-            (m, o, n) => m.IsPresentedChanged?.Invoke(m, EventArgs.Empty));
+        public static readonly BindableProperty IsPresentedProperty = BP.Make<MasterDetailPage, bool>(nameof(IsPresented), false, BindingMode.TwoWay);
         public static readonly BindableProperty IsGestureEnabledProperty = BP.Make<MasterDetailPage, bool>(nameof(IsGestureEnabled), true);
-        public static readonly BindableProperty MasterBehaviorProperty = BP.Make<MasterDetailPage, MasterBehavior>(nameof(MasterBehavior));
 
         public Page Master { get => (Page)GetValue(MasterProperty); set => SetValue(MasterProperty, value); }
         public Page Detail { get => (Page)GetValue(DetailProperty); set => SetValue(DetailProperty, value); }
         public bool IsPresented { get => (bool)GetValue(IsPresentedProperty); set => SetValue(IsPresentedProperty, value); }
         public bool IsGestureEnabled { get => (bool)GetValue(IsGestureEnabledProperty); set => SetValue(IsGestureEnabledProperty, value); }
-        public MasterBehavior MasterBehavior { get => (MasterBehavior)GetValue(MasterBehaviorProperty); set => SetValue(MasterBehaviorProperty, value); }
-        public event EventHandler IsPresentedChanged;
 
         public override IReadOnlyList<Element> LogicalChildren => new Element[] { Master, Detail }.Where(p => p != null).ToList();
         internal override IEnumerable<Page> ShownChildren => new[] { Master, Detail }.Where(p => p != null);
@@ -351,7 +309,6 @@ namespace Xamarin.Forms
         static Application current;
         ResourceDictionary resources;
         Page mainPage;
-        internal readonly List<Page> ModalPages = new List<Page>();
 
         public Application() => Current = this;
 
@@ -385,41 +342,6 @@ namespace Xamarin.Forms
         }
 
         internal ResourceDictionary ResourcesIfAny => resources;
-        public IDictionary<string, object> Properties { get; } = new Dictionary<string, object>();
         public override IReadOnlyList<Element> LogicalChildren => mainPage == null ? Array.Empty<Element>() : new Element[] { mainPage };
-        public Task SavePropertiesAsync() => Task.CompletedTask;
-
-        protected virtual void OnStart() { }
-        protected virtual void OnSleep() { }
-        protected virtual void OnResume() { }
-
-        // Lifecycle as the platform drives it.
-        public void SendStart() => OnStart();
-        public void SendSleep() => OnSleep();
-        public void SendResume() => OnResume();
-
-        internal Task PushModal(Page page)
-        {
-            var shown = ModalPages.LastOrDefault() ?? MainPage;
-            ModalPages.Add(page);
-            Adopt(null, page);
-            shown?.SendDisappearing();
-            page.SendAppearing();
-            Host.NotifyShown();
-            return Task.CompletedTask;
-        }
-
-        internal Task<Page> PopModal()
-        {
-            if (ModalPages.Count == 0)
-                return Task.FromResult<Page>(null);
-            var page = ModalPages[ModalPages.Count - 1];
-            ModalPages.RemoveAt(ModalPages.Count - 1);
-            page.SendDisappearing();
-            Adopt(page, null);
-            (ModalPages.LastOrDefault() ?? MainPage)?.SendAppearing();
-            Host.NotifyShown();
-            return Task.FromResult(page);
-        }
     }
 }

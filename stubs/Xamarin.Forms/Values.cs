@@ -30,12 +30,9 @@ namespace Xamarin.Forms
         public bool IsDefault => isDefault;
 
         public static Color Default => new Color(true);
-        public static Color Accent => FromHex("#FF4081");
 
         public static Color FromRgb(int r, int g, int b) => FromRgba(r, g, b, 255);
-        public static Color FromRgb(double r, double g, double b) => new Color(r, g, b);
         public static Color FromRgba(int r, int g, int b, int a) => new Color(r / 255.0, g / 255.0, b / 255.0, a / 255.0);
-        public static Color FromRgba(double r, double g, double b, double a) => new Color(r, g, b, a);
 
         public static Color FromHex(string hex)
         {
@@ -63,9 +60,6 @@ namespace Xamarin.Forms
             throw new FormatException("Unknown color " + s);
         }
 
-        public Color WithAlpha(double alpha) => new Color(R, G, B, alpha);
-        public Color MultiplyAlpha(double alpha) => new Color(R, G, B, A * alpha);
-
         public string ToHex() => isDefault ? "Default" :
             $"#{(int)Math.Round(A * 255):X2}{(int)Math.Round(R * 255):X2}{(int)Math.Round(G * 255):X2}{(int)Math.Round(B * 255):X2}";
 
@@ -81,31 +75,10 @@ namespace Xamarin.Forms
         public static readonly Color White = FromHex("#FFFFFF");
         public static readonly Color Red = FromHex("#FF0000");
         public static readonly Color Green = FromHex("#008000");
-        public static readonly Color Blue = FromHex("#0000FF");
-        public static readonly Color Yellow = FromHex("#FFFF00");
         public static readonly Color Orange = FromHex("#FFA500");
         public static readonly Color Gray = FromHex("#808080");
         public static readonly Color LightGray = FromHex("#D3D3D3");
         public static readonly Color DarkGray = FromHex("#A9A9A9");
-        public static readonly Color Silver = FromHex("#C0C0C0");
-        public static readonly Color Purple = FromHex("#800080");
-        public static readonly Color Pink = FromHex("#FFC0CB");
-        public static readonly Color Lime = FromHex("#00FF00");
-        public static readonly Color Navy = FromHex("#000080");
-        public static readonly Color Maroon = FromHex("#800000");
-        public static readonly Color Olive = FromHex("#808000");
-        public static readonly Color Teal = FromHex("#008080");
-        public static readonly Color Aqua = FromHex("#00FFFF");
-        public static readonly Color Fuchsia = FromHex("#FF00FF");
-        public static readonly Color Brown = FromHex("#A52A2A");
-        public static readonly Color LightBlue = FromHex("#ADD8E6");
-        public static readonly Color DarkBlue = FromHex("#00008B");
-        public static readonly Color LightGreen = FromHex("#90EE90");
-        public static readonly Color DarkGreen = FromHex("#006400");
-        public static readonly Color ForestGreen = FromHex("#228B22");
-        public static readonly Color WhiteSmoke = FromHex("#F5F5F5");
-        public static readonly Color Gainsboro = FromHex("#DCDCDC");
-        public static readonly Color LemonChiffon = FromHex("#FFFACD");
     }
 
     public struct Point
@@ -113,15 +86,7 @@ namespace Xamarin.Forms
         public Point(double x, double y) { X = x; Y = y; }
         public double X { get; set; }
         public double Y { get; set; }
-        public static Point Zero => new Point();
         public override string ToString() => string.Format(CultureInfo.InvariantCulture, "{0},{1}", X, Y);
-    }
-
-    public struct Size
-    {
-        public Size(double width, double height) { Width = width; Height = height; }
-        public double Width { get; set; }
-        public double Height { get; set; }
     }
 
     public struct Thickness : IEquatable<Thickness>
@@ -134,8 +99,6 @@ namespace Xamarin.Forms
         public double Top { get; set; }
         public double Right { get; set; }
         public double Bottom { get; set; }
-        public double HorizontalThickness => Left + Right;
-        public double VerticalThickness => Top + Bottom;
 
         public static implicit operator Thickness(double uniformSize) => new Thickness(uniformSize);
 
@@ -190,7 +153,6 @@ namespace Xamarin.Forms
         public GridLength(double value, GridUnitType type) { Value = value; GridUnitType = type; }
         public double Value { get; }
         public GridUnitType GridUnitType { get; }
-        public bool IsAbsolute => GridUnitType == GridUnitType.Absolute;
         public bool IsStar => GridUnitType == GridUnitType.Star;
         public bool IsAuto => GridUnitType == GridUnitType.Auto;
         public static GridLength Auto => new GridLength(1, GridUnitType.Auto);
@@ -211,32 +173,21 @@ namespace Xamarin.Forms
     }
 
     public enum StackOrientation { Vertical, Horizontal }
-    public enum ScrollOrientation { Vertical, Horizontal, Both }
-    [Flags] public enum FontAttributes { None = 0, Bold = 1, Italic = 2 }
+    [Flags] public enum FontAttributes { None = 0, Bold = 1 }
     public enum TextAlignment { Start, Center, End }
-    public enum LineBreakMode { NoWrap, WordWrap, CharacterWrap, HeadTruncation, TailTruncation, MiddleTruncation }
-    public enum NamedSize { Default, Micro, Small, Medium, Large }
-    public enum Aspect { AspectFit, AspectFill, Fill }
-    public enum ListViewCachingStrategy { RetainElement, RecycleElement, RecycleElementAndDataTemplate }
+    public enum NamedSize { Default, Medium, Large }
+    public enum Aspect { AspectFit, AspectFill }
+    public enum ListViewCachingStrategy { RecycleElement = 1 }
     public enum SeparatorVisibility { Default, None }
-    public enum ToolbarItemOrder { Default, Primary, Secondary }
-    public enum TargetPlatform { Other, iOS, Android, WinPhone, Windows }
-    public enum TargetIdiom { Unsupported, Phone, Tablet, Desktop, TV, Watch }
-    public enum MasterBehavior { Default, Popover, Split, SplitOnLandscape, SplitOnPortrait }
+    public enum ToolbarItemOrder { Default }
 
     public class Keyboard
     {
         readonly string name;
-        protected Keyboard() : this("Custom") { }
         Keyboard(string name) => this.name = name;
         public static Keyboard Default { get; } = new Keyboard("Default");
         public static Keyboard Email { get; } = new Keyboard("Email");
         public static Keyboard Numeric { get; } = new Keyboard("Numeric");
-        public static Keyboard Text { get; } = new Keyboard("Text");
-        public static Keyboard Telephone { get; } = new Keyboard("Telephone");
-        public static Keyboard Url { get; } = new Keyboard("Url");
-        public static Keyboard Chat { get; } = new Keyboard("Chat");
-        public static Keyboard Plain { get; } = new Keyboard("Plain");
         public override string ToString() => name;
     }
 
@@ -245,7 +196,6 @@ namespace Xamarin.Forms
         public static ImageSource FromFile(string file) => new FileImageSource { File = file };
         public static ImageSource FromUri(Uri uri) => new UriImageSource { Uri = uri };
         public static ImageSource FromStream(Func<Stream> stream) => new StreamImageSource { Stream = stream };
-        public static ImageSource FromResource(string resource) => new FileImageSource { File = resource };
 
         public static implicit operator ImageSource(string source)
         {
@@ -256,13 +206,11 @@ namespace Xamarin.Forms
         }
 
         public static implicit operator ImageSource(Uri uri) => uri == null ? null : FromUri(uri);
-        public virtual bool IsEmpty => false;
     }
 
     public class FileImageSource : ImageSource
     {
         public string File { get; set; }
-        public override bool IsEmpty => string.IsNullOrEmpty(File);
         public static implicit operator FileImageSource(string file) => file == null ? null : new FileImageSource { File = file };
         public static implicit operator string(FileImageSource file) => file?.File;
         public override string ToString() => "File: " + File;
@@ -271,7 +219,6 @@ namespace Xamarin.Forms
     public class UriImageSource : ImageSource
     {
         public Uri Uri { get; set; }
-        public bool CachingEnabled { get; set; } = true;
         public override string ToString() => "Uri: " + Uri;
     }
 
@@ -296,46 +243,31 @@ namespace Xamarin.Forms
     public class HtmlWebViewSource : WebViewSource
     {
         public string Html { get; set; }
-        public string BaseUrl { get; set; }
         public override string ToString() => Html;
     }
 
     public class Command : ICommand
     {
         readonly Action<object> execute;
-        readonly Func<object, bool> canExecute;
 
         public Command(Action<object> execute) => this.execute = execute ?? throw new ArgumentNullException(nameof(execute));
         public Command(Action execute) : this(o => execute()) { if (execute == null) throw new ArgumentNullException(nameof(execute)); }
-        public Command(Action<object> execute, Func<object, bool> canExecute) : this(execute) => this.canExecute = canExecute;
-        public Command(Action execute, Func<bool> canExecute) : this(execute) => this.canExecute = o => canExecute();
 
         public event EventHandler CanExecuteChanged;
-        public bool CanExecute(object parameter) => canExecute?.Invoke(parameter) ?? true;
+        public bool CanExecute(object parameter) => true;
         public void Execute(object parameter) => execute(parameter);
-        public void ChangeCanExecute() => CanExecuteChanged?.Invoke(this, EventArgs.Empty);
-    }
-
-    public sealed class Command<T> : Command
-    {
-        public Command(Action<T> execute) : base(o => execute((T)o)) { }
-        public Command(Action<T> execute, Func<T, bool> canExecute) : base(o => execute((T)o), o => canExecute((T)o)) { }
     }
 
     public class OnPlatform<T>
     {
         public T iOS { get; set; }
         public T Android { get; set; }
-        public T WinPhone { get; set; }
-        public T Default { get; set; }
 
         public static implicit operator T(OnPlatform<T> onPlatform)
         {
             if (onPlatform == null)
                 return default;
-            var value = Device.RuntimePlatform == Device.Android ? onPlatform.Android
-                : Device.RuntimePlatform == Device.iOS ? onPlatform.iOS : onPlatform.WinPhone;
-            return Equals(value, default(T)) ? onPlatform.Default : value;
+            return Device.RuntimePlatform == Device.Android ? onPlatform.Android : Device.RuntimePlatform == Device.iOS ? onPlatform.iOS : default;
         }
     }
 
@@ -347,41 +279,21 @@ namespace Xamarin.Forms
 
     public class ItemTappedEventArgs : EventArgs
     {
-        public ItemTappedEventArgs(object group, object item) { Group = group; Item = item; }
-        public object Group { get; }
+        public ItemTappedEventArgs(object item) => Item = item;
         public object Item { get; }
     }
 
     public class TextChangedEventArgs : EventArgs
     {
-        public TextChangedEventArgs(string oldTextValue, string newTextValue) { OldTextValue = oldTextValue; NewTextValue = newTextValue; }
-        public string OldTextValue { get; }
-        public string NewTextValue { get; }
     }
 
     public class FocusEventArgs : EventArgs
     {
-        public FocusEventArgs(VisualElement visualElement, bool isFocused) { VisualElement = visualElement; IsFocused = isFocused; }
-        public bool IsFocused { get; }
-        public VisualElement VisualElement { get; }
     }
 
     public class ToggledEventArgs : EventArgs
     {
         public ToggledEventArgs(bool value) => Value = value;
         public bool Value { get; }
-    }
-
-    public class DateChangedEventArgs : EventArgs
-    {
-        public DateChangedEventArgs(DateTime oldDate, DateTime newDate) { OldDate = oldDate; NewDate = newDate; }
-        public DateTime OldDate { get; }
-        public DateTime NewDate { get; }
-    }
-
-    public class NavigationEventArgs : EventArgs
-    {
-        public NavigationEventArgs(Page page) => Page = page;
-        public Page Page { get; }
     }
 }

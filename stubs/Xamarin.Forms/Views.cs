@@ -11,12 +11,10 @@ namespace Xamarin.Forms
 {
     public class NavigableElement : Element
     {
-        public static readonly BindableProperty StyleProperty = BP.Make<NavigableElement, Style>(nameof(Style), changed: (e, o, n) => n?.ApplyTo(e));
         public static readonly BindableProperty StyleClassProperty = BP.Make<NavigableElement, IList<string>>(nameof(StyleClass));
         INavigation navigation;
 
         public INavigation Navigation => navigation ??= new NavigationProxy(this);
-        public Style Style { get => (Style)GetValue(StyleProperty); set => SetValue(StyleProperty, value); }
         public IList<string> StyleClass { get => (IList<string>)GetValue(StyleClassProperty); set => SetValue(StyleClassProperty, value); }
     }
 
@@ -27,11 +25,6 @@ namespace Xamarin.Forms
         public static readonly BindableProperty BackgroundColorProperty = BP.Make<VisualElement, Color>(nameof(BackgroundColor), Color.Default);
         public static readonly BindableProperty HeightRequestProperty = BP.Make<VisualElement, double>(nameof(HeightRequest), -1d);
         public static readonly BindableProperty WidthRequestProperty = BP.Make<VisualElement, double>(nameof(WidthRequest), -1d);
-        public static readonly BindableProperty MinimumHeightRequestProperty = BP.Make<VisualElement, double>(nameof(MinimumHeightRequest), -1d);
-        public static readonly BindableProperty MinimumWidthRequestProperty = BP.Make<VisualElement, double>(nameof(MinimumWidthRequest), -1d);
-        public static readonly BindableProperty OpacityProperty = BP.Make<VisualElement, double>(nameof(Opacity), 1d);
-        public static readonly BindableProperty InputTransparentProperty = BP.Make<VisualElement, bool>(nameof(InputTransparent));
-        public static readonly BindableProperty IsFocusedProperty = BP.Make<VisualElement, bool>(nameof(IsFocused));
         ResourceDictionary resources;
 
         public bool IsVisible { get => (bool)GetValue(IsVisibleProperty); set => SetValue(IsVisibleProperty, value); }
@@ -39,13 +32,6 @@ namespace Xamarin.Forms
         public Color BackgroundColor { get => (Color)GetValue(BackgroundColorProperty); set => SetValue(BackgroundColorProperty, value); }
         public double HeightRequest { get => (double)GetValue(HeightRequestProperty); set => SetValue(HeightRequestProperty, value); }
         public double WidthRequest { get => (double)GetValue(WidthRequestProperty); set => SetValue(WidthRequestProperty, value); }
-        public double MinimumHeightRequest { get => (double)GetValue(MinimumHeightRequestProperty); set => SetValue(MinimumHeightRequestProperty, value); }
-        public double MinimumWidthRequest { get => (double)GetValue(MinimumWidthRequestProperty); set => SetValue(MinimumWidthRequestProperty, value); }
-        public double Opacity { get => (double)GetValue(OpacityProperty); set => SetValue(OpacityProperty, value); }
-        public bool InputTransparent { get => (bool)GetValue(InputTransparentProperty); set => SetValue(InputTransparentProperty, value); }
-        public bool IsFocused => (bool)GetValue(IsFocusedProperty);
-        public double Width => -1;
-        public double Height => -1;
 
         public ResourceDictionary Resources
         {
@@ -59,24 +45,11 @@ namespace Xamarin.Forms
 
         internal ResourceDictionary ResourcesIfAny => resources;
 
-        public event EventHandler<FocusEventArgs> Focused;
         public event EventHandler<FocusEventArgs> Unfocused;
 
-        public bool Focus()
-        {
-            if (!IsFocused)
-            {
-                SetValue(IsFocusedProperty, true);
-                Focused?.Invoke(this, new FocusEventArgs(this, true));
-            }
-            return true;
-        }
+        public bool Focus() => true;
 
-        public void Unfocus()
-        {
-            SetValue(IsFocusedProperty, false);
-            Unfocused?.Invoke(this, new FocusEventArgs(this, false));
-        }
+        public void Unfocus() => Unfocused?.Invoke(this, new FocusEventArgs());
     }
 
     public class View : VisualElement
@@ -96,9 +69,7 @@ namespace Xamarin.Forms
     public abstract class Layout : View
     {
         public static readonly BindableProperty PaddingProperty = BP.Make<Layout, Thickness>(nameof(Padding));
-        public static readonly BindableProperty IsClippedToBoundsProperty = BP.Make<Layout, bool>(nameof(IsClippedToBounds));
         public Thickness Padding { get => (Thickness)GetValue(PaddingProperty); set => SetValue(PaddingProperty, value); }
-        public bool IsClippedToBounds { get => (bool)GetValue(IsClippedToBoundsProperty); set => SetValue(IsClippedToBoundsProperty, value); }
     }
 
     [ContentProperty(nameof(Children))]
@@ -134,10 +105,6 @@ namespace Xamarin.Forms
         public double ColumnSpacing { get => (double)GetValue(ColumnSpacingProperty); set => SetValue(ColumnSpacingProperty, value); }
         public double RowSpacing { get => (double)GetValue(RowSpacingProperty); set => SetValue(RowSpacingProperty, value); }
 
-        public static int GetRow(BindableObject b) => (int)b.GetValue(RowProperty);
-        public static int GetColumn(BindableObject b) => (int)b.GetValue(ColumnProperty);
-        public static int GetRowSpan(BindableObject b) => (int)b.GetValue(RowSpanProperty);
-        public static int GetColumnSpan(BindableObject b) => (int)b.GetValue(ColumnSpanProperty);
         public static void SetRow(BindableObject b, int v) => b.SetValue(RowProperty, v);
         public static void SetColumn(BindableObject b, int v) => b.SetValue(ColumnProperty, v);
         public static void SetRowSpan(BindableObject b, int v) => b.SetValue(RowSpanProperty, v);
@@ -146,28 +113,20 @@ namespace Xamarin.Forms
         public interface IGridList<T> : IList<T> where T : View
         {
             void Add(View view, int left, int top);
-            void Add(View view, int left, int right, int top, int bottom);
-            void AddHorizontal(View view);
-            void AddVertical(View view);
         }
 
         sealed class GridList : ElementCollection<View>, IGridList<View>
         {
             public GridList(Element owner) : base(owner) { }
 
-            public void Add(View view, int left, int top) => Add(view, left, left + 1, top, top + 1);
-
-            public void Add(View view, int left, int right, int top, int bottom)
+            public void Add(View view, int left, int top)
             {
                 SetColumn(view, left);
                 SetRow(view, top);
-                SetColumnSpan(view, Math.Max(1, right - left));
-                SetRowSpan(view, Math.Max(1, bottom - top));
+                SetColumnSpan(view, 1);
+                SetRowSpan(view, 1);
                 Add(view);
             }
-
-            public void AddHorizontal(View view) => Add(view, Count, 0);
-            public void AddVertical(View view) => Add(view, 0, Count);
         }
     }
 
@@ -187,33 +146,11 @@ namespace Xamarin.Forms
     public class RowDefinitionCollection : List<RowDefinition> { }
 
     [ContentProperty(nameof(Content))]
-    public class ContentView : Layout
-    {
-        public static readonly BindableProperty ContentProperty = BP.Make<ContentView, View>(nameof(Content), changed: (o, old, n) => o.Adopt(old, n));
-        public View Content { get => (View)GetValue(ContentProperty); set => SetValue(ContentProperty, value); }
-        public override IReadOnlyList<Element> LogicalChildren => Content == null ? Array.Empty<Element>() : new Element[] { Content };
-    }
-
-    public class Frame : ContentView
-    {
-        public static readonly BindableProperty HasShadowProperty = BP.Make<Frame, bool>(nameof(HasShadow), true);
-        public static readonly BindableProperty OutlineColorProperty = BP.Make<Frame, Color>(nameof(OutlineColor), Color.Default);
-        public static readonly BindableProperty CornerRadiusProperty = BP.Make<Frame, float>(nameof(CornerRadius), -1f);
-        public bool HasShadow { get => (bool)GetValue(HasShadowProperty); set => SetValue(HasShadowProperty, value); }
-        public Color OutlineColor { get => (Color)GetValue(OutlineColorProperty); set => SetValue(OutlineColorProperty, value); }
-        public Color BorderColor { get => OutlineColor; set => OutlineColor = value; }
-        public float CornerRadius { get => (float)GetValue(CornerRadiusProperty); set => SetValue(CornerRadiusProperty, value); }
-    }
-
-    [ContentProperty(nameof(Content))]
     public class ScrollView : Layout
     {
         public static readonly BindableProperty ContentProperty = BP.Make<ScrollView, View>(nameof(Content), changed: (o, old, n) => o.Adopt(old, n));
-        public static readonly BindableProperty OrientationProperty = BP.Make<ScrollView, ScrollOrientation>(nameof(Orientation));
         public View Content { get => (View)GetValue(ContentProperty); set => SetValue(ContentProperty, value); }
-        public ScrollOrientation Orientation { get => (ScrollOrientation)GetValue(OrientationProperty); set => SetValue(OrientationProperty, value); }
         public override IReadOnlyList<Element> LogicalChildren => Content == null ? Array.Empty<Element>() : new Element[] { Content };
-        public System.Threading.Tasks.Task ScrollToAsync(double x, double y, bool animated) => System.Threading.Tasks.Task.CompletedTask;
     }
 
     [ContentProperty(nameof(Text))]
@@ -226,7 +163,6 @@ namespace Xamarin.Forms
         public static readonly BindableProperty FontFamilyProperty = BP.Make<Label, string>(nameof(FontFamily));
         public static readonly BindableProperty HorizontalTextAlignmentProperty = BP.Make<Label, TextAlignment>(nameof(HorizontalTextAlignment));
         public static readonly BindableProperty VerticalTextAlignmentProperty = BP.Make<Label, TextAlignment>(nameof(VerticalTextAlignment));
-        public static readonly BindableProperty LineBreakModeProperty = BP.Make<Label, LineBreakMode>(nameof(LineBreakMode), LineBreakMode.WordWrap);
         public string Text { get => (string)GetValue(TextProperty); set => SetValue(TextProperty, value); }
         public Color TextColor { get => (Color)GetValue(TextColorProperty); set => SetValue(TextColorProperty, value); }
         public double FontSize { get => (double)GetValue(FontSizeProperty); set => SetValue(FontSizeProperty, value); }
@@ -234,39 +170,26 @@ namespace Xamarin.Forms
         public string FontFamily { get => (string)GetValue(FontFamilyProperty); set => SetValue(FontFamilyProperty, value); }
         public TextAlignment HorizontalTextAlignment { get => (TextAlignment)GetValue(HorizontalTextAlignmentProperty); set => SetValue(HorizontalTextAlignmentProperty, value); }
         public TextAlignment VerticalTextAlignment { get => (TextAlignment)GetValue(VerticalTextAlignmentProperty); set => SetValue(VerticalTextAlignmentProperty, value); }
-        public LineBreakMode LineBreakMode { get => (LineBreakMode)GetValue(LineBreakModeProperty); set => SetValue(LineBreakModeProperty, value); }
     }
 
     public class Button : View
     {
         public static readonly BindableProperty TextProperty = BP.Make<Button, string>(nameof(Text));
-        public static readonly BindableProperty TextColorProperty = BP.Make<Button, Color>(nameof(TextColor), Color.Default);
-        public static readonly BindableProperty FontSizeProperty = BP.Make<Button, double>(nameof(FontSize), 14d);
-        public static readonly BindableProperty FontAttributesProperty = BP.Make<Button, FontAttributes>(nameof(FontAttributes));
-        public static readonly BindableProperty FontFamilyProperty = BP.Make<Button, string>(nameof(FontFamily));
         public static readonly BindableProperty ImageProperty = BP.Make<Button, FileImageSource>(nameof(Image));
         public static readonly BindableProperty BorderColorProperty = BP.Make<Button, Color>(nameof(BorderColor), Color.Default);
         public static readonly BindableProperty BorderWidthProperty = BP.Make<Button, double>(nameof(BorderWidth), -1d);
         public static readonly BindableProperty BorderRadiusProperty = BP.Make<Button, int>(nameof(BorderRadius), 5);
-        public static readonly BindableProperty CornerRadiusProperty = BP.Make<Button, int>(nameof(CornerRadius), -1);
         public static readonly BindableProperty CommandProperty = BP.Make<Button, ICommand>(nameof(Command));
         public static readonly BindableProperty CommandParameterProperty = BP.Make<Button, object>(nameof(CommandParameter));
         public string Text { get => (string)GetValue(TextProperty); set => SetValue(TextProperty, value); }
-        public Color TextColor { get => (Color)GetValue(TextColorProperty); set => SetValue(TextColorProperty, value); }
-        public double FontSize { get => (double)GetValue(FontSizeProperty); set => SetValue(FontSizeProperty, value); }
-        public FontAttributes FontAttributes { get => (FontAttributes)GetValue(FontAttributesProperty); set => SetValue(FontAttributesProperty, value); }
-        public string FontFamily { get => (string)GetValue(FontFamilyProperty); set => SetValue(FontFamilyProperty, value); }
         public FileImageSource Image { get => (FileImageSource)GetValue(ImageProperty); set => SetValue(ImageProperty, value); }
         public Color BorderColor { get => (Color)GetValue(BorderColorProperty); set => SetValue(BorderColorProperty, value); }
         public double BorderWidth { get => (double)GetValue(BorderWidthProperty); set => SetValue(BorderWidthProperty, value); }
         public int BorderRadius { get => (int)GetValue(BorderRadiusProperty); set => SetValue(BorderRadiusProperty, value); }
-        public int CornerRadius { get => (int)GetValue(CornerRadiusProperty); set => SetValue(CornerRadiusProperty, value); }
         public ICommand Command { get => (ICommand)GetValue(CommandProperty); set => SetValue(CommandProperty, value); }
         public object CommandParameter { get => GetValue(CommandParameterProperty); set => SetValue(CommandParameterProperty, value); }
 
         public event EventHandler Clicked;
-        public event EventHandler Pressed;
-        public event EventHandler Released;
 
         // The person taps the button: Clicked, then Command(CommandParameter).
         public void SendClicked()
@@ -276,32 +199,23 @@ namespace Xamarin.Forms
             if (cmd != null && cmd.CanExecute(CommandParameter))
                 cmd.Execute(CommandParameter);
         }
-
-        public void SendPressed() => Pressed?.Invoke(this, EventArgs.Empty);
-        public void SendReleased() => Released?.Invoke(this, EventArgs.Empty);
     }
 
     public class InputView : View
     {
         public static readonly BindableProperty KeyboardProperty = BP.Make<InputView, Keyboard>(nameof(Keyboard), Keyboard.Default);
-        public static readonly BindableProperty MaxLengthProperty = BP.Make<InputView, int>(nameof(MaxLength), int.MaxValue);
-        public static readonly BindableProperty IsSpellCheckEnabledProperty = BP.Make<InputView, bool>(nameof(IsSpellCheckEnabled), true);
         public Keyboard Keyboard { get => (Keyboard)GetValue(KeyboardProperty); set => SetValue(KeyboardProperty, value); }
-        public int MaxLength { get => (int)GetValue(MaxLengthProperty); set => SetValue(MaxLengthProperty, value); }
-        public bool IsSpellCheckEnabled { get => (bool)GetValue(IsSpellCheckEnabledProperty); set => SetValue(IsSpellCheckEnabledProperty, value); }
     }
 
     public class Entry : InputView
     {
         public static readonly BindableProperty TextProperty = BP.Make<Entry, string>(nameof(Text), null, BindingMode.TwoWay,
-            (e, o, n) => e.TextChanged?.Invoke(e, new TextChangedEventArgs(o, n)));
+            (e, o, n) => e.TextChanged?.Invoke(e, new TextChangedEventArgs()));
         public static readonly BindableProperty PlaceholderProperty = BP.Make<Entry, string>(nameof(Placeholder));
         public static readonly BindableProperty PlaceholderColorProperty = BP.Make<Entry, Color>(nameof(PlaceholderColor), Color.Default);
         public static readonly BindableProperty IsPasswordProperty = BP.Make<Entry, bool>(nameof(IsPassword));
         public static readonly BindableProperty TextColorProperty = BP.Make<Entry, Color>(nameof(TextColor), Color.Default);
         public static readonly BindableProperty FontSizeProperty = BP.Make<Entry, double>(nameof(FontSize), 14d);
-        public static readonly BindableProperty FontAttributesProperty = BP.Make<Entry, FontAttributes>(nameof(FontAttributes));
-        public static readonly BindableProperty FontFamilyProperty = BP.Make<Entry, string>(nameof(FontFamily));
         public static readonly BindableProperty HorizontalTextAlignmentProperty = BP.Make<Entry, TextAlignment>(nameof(HorizontalTextAlignment));
         public string Text { get => (string)GetValue(TextProperty); set => SetValue(TextProperty, value); }
         public string Placeholder { get => (string)GetValue(PlaceholderProperty); set => SetValue(PlaceholderProperty, value); }
@@ -309,76 +223,44 @@ namespace Xamarin.Forms
         public bool IsPassword { get => (bool)GetValue(IsPasswordProperty); set => SetValue(IsPasswordProperty, value); }
         public Color TextColor { get => (Color)GetValue(TextColorProperty); set => SetValue(TextColorProperty, value); }
         public double FontSize { get => (double)GetValue(FontSizeProperty); set => SetValue(FontSizeProperty, value); }
-        public FontAttributes FontAttributes { get => (FontAttributes)GetValue(FontAttributesProperty); set => SetValue(FontAttributesProperty, value); }
-        public string FontFamily { get => (string)GetValue(FontFamilyProperty); set => SetValue(FontFamilyProperty, value); }
         public TextAlignment HorizontalTextAlignment { get => (TextAlignment)GetValue(HorizontalTextAlignmentProperty); set => SetValue(HorizontalTextAlignmentProperty, value); }
         public event EventHandler<TextChangedEventArgs> TextChanged;
-        public event EventHandler Completed;
-        public void SendCompleted() => Completed?.Invoke(this, EventArgs.Empty);
     }
 
     public class Editor : InputView
     {
         public static readonly BindableProperty TextProperty = BP.Make<Editor, string>(nameof(Text), null, BindingMode.TwoWay,
-            (e, o, n) => e.TextChanged?.Invoke(e, new TextChangedEventArgs(o, n)));
+            (e, o, n) => e.TextChanged?.Invoke(e, new TextChangedEventArgs()));
         public static readonly BindableProperty PlaceholderProperty = BP.Make<Editor, string>(nameof(Placeholder));
-        public static readonly BindableProperty PlaceholderColorProperty = BP.Make<Editor, Color>(nameof(PlaceholderColor), Color.Default);
         public static readonly BindableProperty TextColorProperty = BP.Make<Editor, Color>(nameof(TextColor), Color.Default);
-        public static readonly BindableProperty FontSizeProperty = BP.Make<Editor, double>(nameof(FontSize), 14d);
-        public static readonly BindableProperty FontAttributesProperty = BP.Make<Editor, FontAttributes>(nameof(FontAttributes));
-        public static readonly BindableProperty FontFamilyProperty = BP.Make<Editor, string>(nameof(FontFamily));
         public string Text { get => (string)GetValue(TextProperty); set => SetValue(TextProperty, value); }
         public string Placeholder { get => (string)GetValue(PlaceholderProperty); set => SetValue(PlaceholderProperty, value); }
-        public Color PlaceholderColor { get => (Color)GetValue(PlaceholderColorProperty); set => SetValue(PlaceholderColorProperty, value); }
         public Color TextColor { get => (Color)GetValue(TextColorProperty); set => SetValue(TextColorProperty, value); }
-        public double FontSize { get => (double)GetValue(FontSizeProperty); set => SetValue(FontSizeProperty, value); }
-        public FontAttributes FontAttributes { get => (FontAttributes)GetValue(FontAttributesProperty); set => SetValue(FontAttributesProperty, value); }
-        public string FontFamily { get => (string)GetValue(FontFamilyProperty); set => SetValue(FontFamilyProperty, value); }
         public event EventHandler<TextChangedEventArgs> TextChanged;
-        public event EventHandler Completed;
-        public void SendCompleted() => Completed?.Invoke(this, EventArgs.Empty);
     }
 
     public class SearchBar : InputView
     {
         public static readonly BindableProperty TextProperty = BP.Make<SearchBar, string>(nameof(Text), null, BindingMode.TwoWay,
-            (e, o, n) => e.TextChanged?.Invoke(e, new TextChangedEventArgs(o, n)));
+            (e, o, n) => e.TextChanged?.Invoke(e, new TextChangedEventArgs()));
         public static readonly BindableProperty PlaceholderProperty = BP.Make<SearchBar, string>(nameof(Placeholder));
         public static readonly BindableProperty PlaceholderColorProperty = BP.Make<SearchBar, Color>(nameof(PlaceholderColor), Color.Default);
         public static readonly BindableProperty TextColorProperty = BP.Make<SearchBar, Color>(nameof(TextColor), Color.Default);
-        public static readonly BindableProperty CancelButtonColorProperty = BP.Make<SearchBar, Color>(nameof(CancelButtonColor), Color.Default);
-        public static readonly BindableProperty FontSizeProperty = BP.Make<SearchBar, double>(nameof(FontSize), 14d);
-        public static readonly BindableProperty HorizontalTextAlignmentProperty = BP.Make<SearchBar, TextAlignment>(nameof(HorizontalTextAlignment));
-        public static readonly BindableProperty SearchCommandProperty = BP.Make<SearchBar, ICommand>(nameof(SearchCommand));
-        public static readonly BindableProperty SearchCommandParameterProperty = BP.Make<SearchBar, object>(nameof(SearchCommandParameter));
         public string Text { get => (string)GetValue(TextProperty); set => SetValue(TextProperty, value); }
         public string Placeholder { get => (string)GetValue(PlaceholderProperty); set => SetValue(PlaceholderProperty, value); }
         public Color PlaceholderColor { get => (Color)GetValue(PlaceholderColorProperty); set => SetValue(PlaceholderColorProperty, value); }
         public Color TextColor { get => (Color)GetValue(TextColorProperty); set => SetValue(TextColorProperty, value); }
-        public Color CancelButtonColor { get => (Color)GetValue(CancelButtonColorProperty); set => SetValue(CancelButtonColorProperty, value); }
-        public double FontSize { get => (double)GetValue(FontSizeProperty); set => SetValue(FontSizeProperty, value); }
-        public TextAlignment HorizontalTextAlignment { get => (TextAlignment)GetValue(HorizontalTextAlignmentProperty); set => SetValue(HorizontalTextAlignmentProperty, value); }
-        public ICommand SearchCommand { get => (ICommand)GetValue(SearchCommandProperty); set => SetValue(SearchCommandProperty, value); }
-        public object SearchCommandParameter { get => GetValue(SearchCommandParameterProperty); set => SetValue(SearchCommandParameterProperty, value); }
         public event EventHandler<TextChangedEventArgs> TextChanged;
         public event EventHandler SearchButtonPressed;
 
-        // The person presses the search key: SearchCommand(SearchCommandParameter), then SearchButtonPressed.
-        public void OnSearchButtonPressed()
-        {
-            var cmd = SearchCommand;
-            if (cmd != null && cmd.CanExecute(SearchCommandParameter))
-                cmd.Execute(SearchCommandParameter);
-            SearchButtonPressed?.Invoke(this, EventArgs.Empty);
-        }
+        // The person presses the search key.
+        public void OnSearchButtonPressed() => SearchButtonPressed?.Invoke(this, EventArgs.Empty);
     }
 
     public class Picker : View
     {
         public static readonly BindableProperty TitleProperty = BP.Make<Picker, string>(nameof(Title));
         public static readonly BindableProperty TextColorProperty = BP.Make<Picker, Color>(nameof(TextColor), Color.Default);
-        public static readonly BindableProperty TitleColorProperty = BP.Make<Picker, Color>(nameof(TitleColor), Color.Default);
-        public static readonly BindableProperty FontSizeProperty = BP.Make<Picker, double>(nameof(FontSize), 14d);
         public static readonly BindableProperty ItemsSourceProperty = BP.Make<Picker, IList>(nameof(ItemsSource), changed: (p, o, n) => p.ItemsSourceChanged(o, n));
         public static readonly BindableProperty SelectedIndexProperty = BP.Make<Picker, int>(nameof(SelectedIndex), -1, BindingMode.TwoWay,
             (p, o, n) => { p.UpdateSelectedItem(); p.SelectedIndexChanged?.Invoke(p, EventArgs.Empty); },
@@ -400,8 +282,6 @@ namespace Xamarin.Forms
         public object SelectedItem { get => GetValue(SelectedItemProperty); set => SetValue(SelectedItemProperty, value); }
         public string Title { get => (string)GetValue(TitleProperty); set => SetValue(TitleProperty, value); }
         public Color TextColor { get => (Color)GetValue(TextColorProperty); set => SetValue(TextColorProperty, value); }
-        public Color TitleColor { get => (Color)GetValue(TitleColorProperty); set => SetValue(TitleColorProperty, value); }
-        public double FontSize { get => (double)GetValue(FontSizeProperty); set => SetValue(FontSizeProperty, value); }
         public BindingBase ItemDisplayBinding { get; set; }
         public event EventHandler SelectedIndexChanged;
 
@@ -458,29 +338,23 @@ namespace Xamarin.Forms
     public class DatePicker : View
     {
         public static readonly BindableProperty DateProperty = BP.Make<DatePicker, DateTime>(nameof(Date), DateTime.Today, BindingMode.TwoWay,
-            (d, o, n) => d.DateSelected?.Invoke(d, new DateChangedEventArgs(o, n)),
-            (d, v) => v.Date < d.MinimumDate ? d.MinimumDate : v.Date > d.MaximumDate ? d.MaximumDate : v.Date);
+            coerce: (d, v) => v.Date < d.MinimumDate ? d.MinimumDate : v.Date > d.MaximumDate ? d.MaximumDate : v.Date);
         public static readonly BindableProperty MinimumDateProperty = BP.Make<DatePicker, DateTime>(nameof(MinimumDate), new DateTime(1900, 1, 1));
         public static readonly BindableProperty MaximumDateProperty = BP.Make<DatePicker, DateTime>(nameof(MaximumDate), new DateTime(2100, 12, 31));
         public static readonly BindableProperty FormatProperty = BP.Make<DatePicker, string>(nameof(Format), "d");
         public static readonly BindableProperty TextColorProperty = BP.Make<DatePicker, Color>(nameof(TextColor), Color.Default);
-        public static readonly BindableProperty FontSizeProperty = BP.Make<DatePicker, double>(nameof(FontSize), 14d);
         public DateTime Date { get => (DateTime)GetValue(DateProperty); set => SetValue(DateProperty, value); }
         public DateTime MinimumDate { get => (DateTime)GetValue(MinimumDateProperty); set => SetValue(MinimumDateProperty, value); }
         public DateTime MaximumDate { get => (DateTime)GetValue(MaximumDateProperty); set => SetValue(MaximumDateProperty, value); }
         public string Format { get => (string)GetValue(FormatProperty); set => SetValue(FormatProperty, value); }
         public Color TextColor { get => (Color)GetValue(TextColorProperty); set => SetValue(TextColorProperty, value); }
-        public double FontSize { get => (double)GetValue(FontSizeProperty); set => SetValue(FontSizeProperty, value); }
-        public event EventHandler<DateChangedEventArgs> DateSelected;
     }
 
     public class Switch : View
     {
         public static readonly BindableProperty IsToggledProperty = BP.Make<Switch, bool>(nameof(IsToggled), false, BindingMode.TwoWay,
             (s, o, n) => s.Toggled?.Invoke(s, new ToggledEventArgs(n)));
-        public static readonly BindableProperty OnColorProperty = BP.Make<Switch, Color>(nameof(OnColor), Color.Default);
         public bool IsToggled { get => (bool)GetValue(IsToggledProperty); set => SetValue(IsToggledProperty, value); }
-        public Color OnColor { get => (Color)GetValue(OnColorProperty); set => SetValue(OnColorProperty, value); }
         public event EventHandler<ToggledEventArgs> Toggled;
     }
 
@@ -488,17 +362,12 @@ namespace Xamarin.Forms
     {
         public static readonly BindableProperty SourceProperty = BP.Make<Image, ImageSource>(nameof(Source));
         public static readonly BindableProperty AspectProperty = BP.Make<Image, Aspect>(nameof(Aspect));
-        public static readonly BindableProperty IsOpaqueProperty = BP.Make<Image, bool>(nameof(IsOpaque));
         public ImageSource Source { get => (ImageSource)GetValue(SourceProperty); set => SetValue(SourceProperty, value); }
         public Aspect Aspect { get => (Aspect)GetValue(AspectProperty); set => SetValue(AspectProperty, value); }
-        public bool IsOpaque { get => (bool)GetValue(IsOpaqueProperty); set => SetValue(IsOpaqueProperty, value); }
-        public bool IsLoading => false;
     }
 
     public class BoxView : View
     {
-        public static readonly BindableProperty ColorProperty = BP.Make<BoxView, Color>(nameof(Color), Color.Default);
-        public Color Color { get => (Color)GetValue(ColorProperty); set => SetValue(ColorProperty, value); }
     }
 
     public class WebView : View
@@ -510,9 +379,7 @@ namespace Xamarin.Forms
     public class ActivityIndicator : View
     {
         public static readonly BindableProperty IsRunningProperty = BP.Make<ActivityIndicator, bool>(nameof(IsRunning));
-        public static readonly BindableProperty ColorProperty = BP.Make<ActivityIndicator, Color>(nameof(Color), Color.Default);
         public bool IsRunning { get => (bool)GetValue(IsRunningProperty); set => SetValue(IsRunningProperty, value); }
-        public Color Color { get => (Color)GetValue(ColorProperty); set => SetValue(ColorProperty, value); }
     }
 
     public abstract class ItemsView<TVisual> : View where TVisual : BindableObject
@@ -537,7 +404,6 @@ namespace Xamarin.Forms
         public static readonly BindableProperty IsPullToRefreshEnabledProperty = BP.Make<ListView, bool>(nameof(IsPullToRefreshEnabled));
         public static readonly BindableProperty IsRefreshingProperty = BP.Make<ListView, bool>(nameof(IsRefreshing), false, BindingMode.TwoWay);
         public static readonly BindableProperty RefreshCommandProperty = BP.Make<ListView, ICommand>(nameof(RefreshCommand));
-        public static readonly BindableProperty IsGroupingEnabledProperty = BP.Make<ListView, bool>(nameof(IsGroupingEnabled));
         public static readonly BindableProperty HeaderProperty = BP.Make<ListView, object>(nameof(Header), changed: (l, o, n) => l.Adopt(o as Element, n as Element));
         public static readonly BindableProperty FooterProperty = BP.Make<ListView, object>(nameof(Footer), changed: (l, o, n) => l.Adopt(o as Element, n as Element));
         readonly List<Cell> cells = new List<Cell>();
@@ -555,7 +421,6 @@ namespace Xamarin.Forms
         public bool IsPullToRefreshEnabled { get => (bool)GetValue(IsPullToRefreshEnabledProperty); set => SetValue(IsPullToRefreshEnabledProperty, value); }
         public bool IsRefreshing { get => (bool)GetValue(IsRefreshingProperty); set => SetValue(IsRefreshingProperty, value); }
         public ICommand RefreshCommand { get => (ICommand)GetValue(RefreshCommandProperty); set => SetValue(RefreshCommandProperty, value); }
-        public bool IsGroupingEnabled { get => (bool)GetValue(IsGroupingEnabledProperty); set => SetValue(IsGroupingEnabledProperty, value); }
         public object Header { get => GetValue(HeaderProperty); set => SetValue(HeaderProperty, value); }
         public object Footer { get => GetValue(FooterProperty); set => SetValue(FooterProperty, value); }
 
@@ -578,7 +443,6 @@ namespace Xamarin.Forms
 
         public event EventHandler<SelectedItemChangedEventArgs> ItemSelected;
         public event EventHandler<ItemTappedEventArgs> ItemTapped;
-        public event EventHandler Refreshing;
 
         internal override void OnItemsSourceChanged(IEnumerable oldValue, IEnumerable newValue)
         {
@@ -613,35 +477,15 @@ namespace Xamarin.Forms
         public void NotifyRowTapped(int index)
         {
             var item = items[index];
-            cells[index].OnTapped();
             SelectedItem = item;
-            ItemTapped?.Invoke(this, new ItemTappedEventArgs(null, item));
-        }
-
-        public void BeginRefresh()
-        {
-            IsRefreshing = true;
-            Refreshing?.Invoke(this, EventArgs.Empty);
-            var cmd = RefreshCommand;
-            if (cmd != null && cmd.CanExecute(null))
-                cmd.Execute(null);
+            ItemTapped?.Invoke(this, new ItemTappedEventArgs(item));
         }
 
         public void EndRefresh() => IsRefreshing = false;
-        public void ScrollTo(object item, ScrollToPosition position, bool animated) { }
     }
-
-    public enum ScrollToPosition { MakeVisible, Start, Center, End }
 
     public abstract class Cell : Element
     {
-        public static readonly BindableProperty IsEnabledProperty = BP.Make<Cell, bool>(nameof(IsEnabled), true);
-        public bool IsEnabled { get => (bool)GetValue(IsEnabledProperty); set => SetValue(IsEnabledProperty, value); }
-        public double Height { get; set; } = -1;
-        public IList<MenuItem> ContextActions => contextActions ??= new ElementCollection<MenuItem>(this);
-        ElementCollection<MenuItem> contextActions;
-        public event EventHandler Tapped;
-        protected internal virtual void OnTapped() => Tapped?.Invoke(this, EventArgs.Empty);
     }
 
     [ContentProperty(nameof(View))]
@@ -665,11 +509,7 @@ namespace Xamarin.Forms
     public class TextCell : Cell
     {
         public static readonly BindableProperty TextProperty = BP.Make<TextCell, string>(nameof(Text));
-        public static readonly BindableProperty DetailProperty = BP.Make<TextCell, string>(nameof(Detail));
-        public static readonly BindableProperty TextColorProperty = BP.Make<TextCell, Color>(nameof(TextColor), Color.Default);
         public string Text { get => (string)GetValue(TextProperty); set => SetValue(TextProperty, value); }
-        public string Detail { get => (string)GetValue(DetailProperty); set => SetValue(DetailProperty, value); }
-        public Color TextColor { get => (Color)GetValue(TextColorProperty); set => SetValue(TextColorProperty, value); }
     }
 
     public class DataTemplate
@@ -677,19 +517,12 @@ namespace Xamarin.Forms
         readonly Func<object> load;
         public DataTemplate() { }
         public DataTemplate(Func<object> loadTemplate) => load = loadTemplate ?? throw new ArgumentNullException(nameof(loadTemplate));
-        public DataTemplate(Type type) : this(() => Activator.CreateInstance(type)) { }
         public object CreateContent() => load?.Invoke();
     }
 
     public interface IGestureRecognizer { }
 
     public class GestureRecognizer : Element, IGestureRecognizer { }
-
-    public class TappedEventArgs : EventArgs
-    {
-        public TappedEventArgs(object parameter) => Parameter = parameter;
-        public object Parameter { get; }
-    }
 
     public class TapGestureRecognizer : GestureRecognizer
     {
@@ -704,7 +537,7 @@ namespace Xamarin.Forms
         // The person taps `sender` (the view carrying this recognizer): Tapped, then Command(CommandParameter).
         public void SendTapped(View sender)
         {
-            Tapped?.Invoke(sender, new TappedEventArgs(CommandParameter));
+            Tapped?.Invoke(sender, EventArgs.Empty);
             var cmd = Command;
             if (cmd != null && cmd.CanExecute(CommandParameter))
                 cmd.Execute(CommandParameter);
@@ -715,24 +548,12 @@ namespace Xamarin.Forms
     {
         public static readonly BindableProperty TextProperty = BP.Make<MenuItem, string>(nameof(Text));
         public static readonly BindableProperty IconProperty = BP.Make<MenuItem, FileImageSource>(nameof(Icon));
-        public static readonly BindableProperty CommandProperty = BP.Make<MenuItem, ICommand>(nameof(Command));
-        public static readonly BindableProperty CommandParameterProperty = BP.Make<MenuItem, object>(nameof(CommandParameter));
-        public static readonly BindableProperty IsDestructiveProperty = BP.Make<MenuItem, bool>(nameof(IsDestructive));
         public string Text { get => (string)GetValue(TextProperty); set => SetValue(TextProperty, value); }
         public FileImageSource Icon { get => (FileImageSource)GetValue(IconProperty); set => SetValue(IconProperty, value); }
-        public ICommand Command { get => (ICommand)GetValue(CommandProperty); set => SetValue(CommandProperty, value); }
-        public object CommandParameter { get => GetValue(CommandParameterProperty); set => SetValue(CommandParameterProperty, value); }
-        public bool IsDestructive { get => (bool)GetValue(IsDestructiveProperty); set => SetValue(IsDestructiveProperty, value); }
         public event EventHandler Clicked;
 
-        // The person chooses the item: Clicked, then Command(CommandParameter).
-        public void Activate()
-        {
-            Clicked?.Invoke(this, EventArgs.Empty);
-            var cmd = Command;
-            if (cmd != null && cmd.CanExecute(CommandParameter))
-                cmd.Execute(CommandParameter);
-        }
+        // The person chooses the item.
+        public void Activate() => Clicked?.Invoke(this, EventArgs.Empty);
     }
 
     public class ToolbarItem : MenuItem
@@ -743,14 +564,8 @@ namespace Xamarin.Forms
         {
             Text = name;
             Icon = icon;
-            Order = order;
-            Priority = priority;
             if (activated != null)
                 Clicked += (s, e) => activated();
         }
-
-        public string Name { get => Text; set => Text = value; }
-        public ToolbarItemOrder Order { get; set; }
-        public int Priority { get; set; }
     }
 }

@@ -12,13 +12,12 @@ using System.Xml.Linq;
 
 namespace Xamarin.Forms.Xaml
 {
-    public enum XamlCompilationOptions { Skip = 1, Compile = 2 }
+    public enum XamlCompilationOptions { Compile = 2 }
 
     [AttributeUsage(AttributeTargets.Assembly | AttributeTargets.Module | AttributeTargets.Class, Inherited = false, AllowMultiple = true)]
     public sealed class XamlCompilationAttribute : Attribute
     {
-        public XamlCompilationAttribute(XamlCompilationOptions xamlCompilationOptions) => XamlCompilationOptions = xamlCompilationOptions;
-        public XamlCompilationOptions XamlCompilationOptions { get; set; }
+        public XamlCompilationAttribute(XamlCompilationOptions xamlCompilationOptions) { }
     }
 
     public class XamlParseException : Exception
@@ -34,11 +33,6 @@ namespace Xamarin.Forms.Xaml
         public static TXaml LoadFromXaml<TXaml>(this TXaml view, Type callingType)
         {
             var xaml = Find(callingType) ?? throw new XamlParseException("No embedded XAML with x:Class=\"" + callingType.FullName + "\"");
-            return LoadFromXaml(view, xaml);
-        }
-
-        public static TXaml LoadFromXaml<TXaml>(this TXaml view, string xaml)
-        {
             XamlLoader.Load(view, xaml);
             return view;
         }
@@ -70,7 +64,6 @@ namespace Xamarin.Forms.Xaml
     sealed class XamlLoader
     {
         const string X = "http://schemas.microsoft.com/winfx/2009/xaml";
-        const string X2006 = "http://schemas.microsoft.com/winfx/2006/xaml";
         const string Forms = "http://xamarin.com/schemas/2014/forms";
 
         readonly object root;                         // the x:Class object; event handlers are its methods
@@ -144,13 +137,7 @@ namespace Xamarin.Forms.Xaml
             }
         }
 
-        static Type XType(string name) => name switch
-        {
-            "String" => typeof(string), "Double" => typeof(double), "Int32" => typeof(int), "Boolean" => typeof(bool),
-            "Object" => typeof(object), "Single" => typeof(float), "Int64" => typeof(long), "Decimal" => typeof(decimal),
-            "Char" => typeof(char), "Byte" => typeof(byte), "TimeSpan" => typeof(TimeSpan), "DateTime" => typeof(DateTime),
-            "Int16" => typeof(short), "Uri" => typeof(Uri), _ => null
-        };
+        static Type XType(string name) => name switch { "String" => typeof(string), "Double" => typeof(double), _ => null };
 
         static Type ResolveType(XNamespace ns, string name, XElement context, string typeArguments = null)
         {
@@ -162,11 +149,11 @@ namespace Xamarin.Forms.Xaml
             }
             Type t = null;
             var uri = ns.NamespaceName;
-            if (uri == X || uri == X2006)
+            if (uri == X)
                 t = XType(name);
             else if (uri == Forms || uri.Length == 0)
                 t = Lookup("Xamarin.Forms", "Xamarin.Forms", name) ?? Lookup("Xamarin.Forms.Xaml", "Xamarin.Forms", name);
-            else if (uri.StartsWith("clr-namespace:") || uri.StartsWith("using:"))
+            else if (uri.StartsWith("clr-namespace:"))
             {
                 var parts = uri.Substring(uri.IndexOf(':') + 1).Split(';').Select(p => p.Trim()).ToArray();
                 var asm = parts.Skip(1).FirstOrDefault(p => p.StartsWith("assembly="))?.Substring(9);
@@ -196,9 +183,6 @@ namespace Xamarin.Forms.Xaml
             var type = existing?.GetType() ?? ResolveType(el.Name.Namespace, el.Name.LocalName, el, typeArgs);
             if (existing == null && typeof(DataTemplate).IsAssignableFrom(type))
                 return Register(el, MakeTemplate(el));
-            if (existing == null && !el.HasElements && (type.IsPrimitive || type.IsEnum || type == typeof(string) || type == typeof(decimal)
-                || (type.IsValueType && !el.Attributes().Any(a => !a.IsNamespaceDeclaration && a.Name.Namespace != X))))
-                return Register(el, ValueConverter.FromString(el.Value, type));
 
             var consumed = new HashSet<string>();
             var obj = existing ?? Create(type, el, consumed);
@@ -206,7 +190,7 @@ namespace Xamarin.Forms.Xaml
             parents.Add(obj);
             try
             {
-                var attributes = el.Attributes().Where(a => !a.IsNamespaceDeclaration && a.Name.Namespace != X && a.Name.Namespace != X2006
+                var attributes = el.Attributes().Where(a => !a.IsNamespaceDeclaration && a.Name.Namespace != X
                                                             && !consumed.Contains(a.Name.LocalName)).ToList();
                 if (obj is Setter)
                     attributes = attributes.OrderBy(a => a.Name.LocalName == "Property" ? 0 : 1).ToList();
@@ -240,8 +224,6 @@ namespace Xamarin.Forms.Xaml
             if (name != null)
             {
                 scope[name] = obj;
-                if (obj is Element e && e.StyleId == null)
-                    e.StyleId = name;
             }
             return obj;
         }
@@ -274,16 +256,13 @@ namespace Xamarin.Forms.Xaml
                                                                              && string.Equals(a.Name.LocalName, p.Name, StringComparison.OrdinalIgnoreCase))).ToArray();
                 if (attrs.Any(a => a == null))
                     continue;
-                var values = ps.Select((p, i) => p.ParameterType == typeof(Type) ? ResolveTypeOrMarkup(attrs[i].Value, el) : Convert(attrs[i].Value, p.ParameterType, el)).ToArray();
+                var values = ps.Select((p, i) => p.ParameterType == typeof(Type) ? ResolveTypeName(attrs[i].Value.Trim(), el) : Convert(attrs[i].Value, p.ParameterType, el)).ToArray();
                 foreach (var a in attrs)
                     consumed.Add(a.Name.LocalName);
                 return ctor.Invoke(values);
             }
             throw new XamlParseException("Cannot create " + type.FullName);
         }
-
-        Type ResolveTypeOrMarkup(string value, XElement el)
-            => value.TrimStart().StartsWith("{") ? (Type)Evaluate(value, el, typeof(Type)) : ResolveTypeName(value.Trim(), el);
 
         DataTemplate MakeTemplate(XElement el)
         {
@@ -389,16 +368,9 @@ namespace Xamarin.Forms.Xaml
         void SetPropertyElement(object obj, XElement pe)
         {
             var name = pe.Name.LocalName.Substring(pe.Name.LocalName.LastIndexOf('.') + 1);
-            var ownerName = pe.Name.LocalName.Substring(0, pe.Name.LocalName.LastIndexOf('.'));
             var values = pe.Elements().Select(e => Build(e)).ToList();
             if (values.Count == 0 && !string.IsNullOrWhiteSpace(pe.Value))
                 values.Add(pe.Value.Trim());
-            var owner = ResolveType(pe.Name.Namespace, ownerName, pe);
-            if (!owner.IsInstanceOfType(obj) && obj is BindableObject target && BindableProperty.Find(owner, name, false) is BindableProperty attached)
-            {
-                SetBindable(target, attached, values.LastOrDefault(), pe);
-                return;
-            }
             var prop = BindableProperty.ClrProperty(obj.GetType(), name) ?? throw new XamlParseException($"{obj.GetType().Name} has no property {name}");
             if (values.Count == 1 && (prop.PropertyType.IsInstanceOfType(values[0]) || !(prop.GetValue(obj) is IEnumerable) || values[0] is string)
                 && (prop.CanWrite || BindableProperty.Find(obj.GetType(), name, false) != null))
@@ -421,8 +393,7 @@ namespace Xamarin.Forms.Xaml
             if (collection is IList list)
                 list.Add(value);
             else
-                (collection?.GetType().GetMethod("Add", new[] { value.GetType() }) ?? throw new XamlParseException("Cannot add to " + collection?.GetType().Name))
-                    .Invoke(collection, new[] { value });
+                throw new XamlParseException("Cannot add to " + collection?.GetType().Name);
         }
 
         static void AddResource(ResourceDictionary rd, object value, XElement el)
@@ -451,11 +422,6 @@ namespace Xamarin.Forms.Xaml
                     AddToCollection(current, value);
                 else
                     SetMember(obj, cp.Name, value, el);
-                return;
-            }
-            if (obj is IList list)
-            {
-                list.Add(value);
                 return;
             }
             throw new XamlParseException($"{obj.GetType().Name} takes no content ({el.Name.LocalName})");
@@ -601,13 +567,10 @@ namespace Xamarin.Forms.Xaml
         object Evaluate(Markup m, XElement el, Type targetType)
         {
             var name = m.Name.Substring(m.Name.IndexOf(':') + 1);
-            if (name.EndsWith("Extension"))
-                name = name.Substring(0, name.Length - 9);
             string Arg(string key) => (m.Named.TryGetValue(key, out var v) ? v : m.Positional.FirstOrDefault()) as string;
             switch (name)
             {
                 case "Binding":
-                case "TemplateBinding":
                 {
                     var b = new Binding { Path = Arg("Path") ?? "." };
                     foreach (var kv in m.Named)
@@ -615,11 +578,7 @@ namespace Xamarin.Forms.Xaml
                         {
                             case "mode": b.Mode = (BindingMode)Enum.Parse(typeof(BindingMode), (string)kv.Value, true); break;
                             case "converter": b.Converter = Evaluate(kv.Value, el, typeof(IValueConverter)) as IValueConverter; break;
-                            case "converterparameter": b.ConverterParameter = Evaluate(kv.Value, el, typeof(object)) is var cp && cp != Missing ? cp : null; break;
                             case "stringformat": b.StringFormat = (string)kv.Value; break;
-                            case "fallbackvalue": b.FallbackValue = Evaluate(kv.Value, el, typeof(object)); break;
-                            case "targetnullvalue": b.TargetNullValue = Evaluate(kv.Value, el, typeof(object)); break;
-                            case "updatesourceeventname": b.UpdateSourceEventName = (string)kv.Value; break;
                             case "source":
                                 b.Source = kv.Value is Markup sm && sm.Name.EndsWith("Reference")
                                     ? new ReferenceSource(Referrer((string)(sm.Named.TryGetValue("Name", out var n) ? n : sm.Positional.FirstOrDefault())))
@@ -629,7 +588,6 @@ namespace Xamarin.Forms.Xaml
                     return b;
                 }
                 case "StaticResource":
-                case "DynamicResource":
                     return FindResource(Arg("Key"));
                 case "Static":
                 {
@@ -645,15 +603,6 @@ namespace Xamarin.Forms.Xaml
                 }
                 case "Reference":
                     return Referrer(Arg("Name"))();
-                case "Type":
-                    return ResolveTypeName(Arg("TypeName"), el);
-                case "Null":
-                    return null;
-                case "OnPlatform":
-                {
-                    var v = m.Named.TryGetValue(Device.RuntimePlatform, out var pv) ? pv : m.Named.TryGetValue("Default", out var dv) ? dv : null;
-                    return v == null ? Missing : Evaluate(v, el, targetType);
-                }
                 default:
                     throw new XamlParseException("Unknown markup extension " + m.Name);
             }

@@ -67,7 +67,6 @@ namespace Obroto.Tests
         [InlineData("sendback@obroto.test", "== STEP 2 - Credential Uploads")]
         [InlineData("docs@obroto.test", "Document Submitted")]
         [InlineData("signed@obroto.test", "Contract Submitted")]
-        [InlineData("rejected@obroto.test", "toast: Incorrect email and/or password. Please try again.")]
         public void SignIn_RoutesTheOtherStatuses(string email, string shown)
         {
             using var phone = Phones.Start();

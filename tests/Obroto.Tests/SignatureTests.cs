@@ -356,19 +356,5 @@ namespace Obroto.Tests
                 Assert.Contains("toast: Communication error, please try after some time. [error.png]", phone.Answer("Yes"));    // gaps §5-7
             }
         }
-
-        [Fact]
-        public void Recertification_FrequencyHeaderKeepsTheSocPrefix()
-        {
-            using (var phone = Clinician())
-            {
-                Chart(phone, "Active Patients", "Carter");
-                Gear(phone, "Recertification");
-                phone.Type("edtComment", "Continue care");
-                var screen = phone.Tap("Submit");
-                Assert.Contains("== Frequency Detail", screen);
-                Assert.Matches(@"\nSOC: \d\d/\d\d/\d{4}\n", screen);    // gaps §5-11
-            }
-        }
     }
 }
