@@ -13,13 +13,19 @@ namespace Obroto.ViewModels
     public class MessageBoardViewModel : ObrotoBaseViewModel
     {
         ContentPage CallingPage;
+        readonly Func<Task<WebServiceResponseResult>> LoadMessages;
 
         public ObservableRangeCollection<MessageBoardInfoEntity> MessageInfoList { get; set; }
         public Command LoadItemsCommand { get; set; }
 
-        public MessageBoardViewModel(ContentPage page)
+        public MessageBoardViewModel(ContentPage page) : this(TherapistManager.MessageBoardList)
         {
             CallingPage = page;
+        }
+
+        protected MessageBoardViewModel(Func<Task<WebServiceResponseResult>> loadMessages)
+        {
+            LoadMessages = loadMessages;
             Title = "Message Board";
             MessageInfoList = new ObservableRangeCollection<MessageBoardInfoEntity>();
             LoadItemsCommand = new Command(async () => await ExecuteLoadItemsCommand());
@@ -33,7 +39,7 @@ namespace Obroto.ViewModels
 
             try
             {
-                var responseData = await TherapistManager.MessageBoardList();
+                var responseData = await LoadMessages();
                 if (responseData.responseCode == 200)
                 {
                     MessageInfoList.ReplaceRange(JsonConvert.DeserializeObject<List<MessageBoardInfoEntity>>(responseData.responseData));
@@ -41,7 +47,7 @@ namespace Obroto.ViewModels
             }
             catch (Exception ex)
             {
-                SharedUtility.SendExceptionData("MessageBoardViewModel-ExecuteLoadItemsCommand", ex.Message);
+                SharedUtility.SendExceptionData(GetType().Name + "-ExecuteLoadItemsCommand", ex.Message);
             }
             finally
             {
