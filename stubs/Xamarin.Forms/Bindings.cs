@@ -77,7 +77,7 @@ namespace Xamarin.Forms
                 npc.PropertyChanged += TargetPropertyChanged;
         }
 
-        BindingMode Mode => Binding.Mode == BindingMode.Default ? property.DefaultBindingMode : Binding.Mode;
+        internal BindingMode Mode => Binding.Mode == BindingMode.Default ? property.DefaultBindingMode : Binding.Mode;
 
         void TargetPropertyChanged(object sender, PropertyChangedEventArgs e)
         {

@@ -138,7 +138,13 @@ namespace Xamarin.Forms
             return property.DefaultValue;
         }
 
-        public void SetValue(BindableProperty property, object value) => SetValueCore(property, value, Origin.Local);
+        // A value set from code replaces a OneWay binding of the property, as in Forms.
+        public void SetValue(BindableProperty property, object value)
+        {
+            if (slots.TryGetValue(property, out var slot) && slot.Binding?.Mode == BindingMode.OneWay)
+                RemoveBinding(property);
+            SetValueCore(property, value, Origin.Local);
+        }
 
         internal void SetValueCore(BindableProperty property, object value, Origin origin)
         {

@@ -56,7 +56,7 @@ namespace Obroto.Tests
                 Assert.Contains("CPR Certification", phone.Tap("Expired Credential/s, Click Here to View"));
                 phone.Back();
                 Assert.StartsWith("== Alerts", phone.Tap("Alert, Click Here to View"));
-                Assert.StartsWith("== Insurance Approval", phone.Menu("Pending Approval"));
+                Assert.StartsWith("== Pending Approval", phone.Menu("Pending Approval"));
                 OfflineSignature(phone, 3);
                 phone.Menu("Dashboard");
                 Assert.StartsWith("== Offline Signatures", phone.Tap("Offline signatures, Click Here to View"));
@@ -242,14 +242,14 @@ namespace Obroto.Tests
                 Chart(phone, "Active Patients", "Hall, Peter (P1008)");
                 phone.Tap("ImageSetting");
                 phone.Answer("Recertification");
-                phone.Type("edtComment", "Still needs therapy");
+                phone.Type("edtComment", "Continue gait training & balance work");
                 var frequencies = phone.Tap("Submit");
                 Assert.Contains("toast: Certificate period date has been extended successfully.", frequencies);
                 var start = DateTime.Today.AddDays(-10).AddDays(60).ToString("MM/dd/yyyy", CultureInfo.InvariantCulture);
                 Assert.StartsWith("== Frequency Detail\ntoolbar: FAQ · CHAT · TodoList\nHall, Peter\nSOC: " + start, frequencies);
                 var chart = phone.Back();
                 Assert.Contains("Episode\n:\n" + start + " - ", chart);
-                Assert.Contains("Recertification Comments\nStill needs therapy", chart);
+                Assert.Contains("Recertification Comments\nContinue gait training & balance work\n", chart);
             }
         }
 

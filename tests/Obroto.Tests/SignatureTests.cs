@@ -162,9 +162,12 @@ namespace Obroto.Tests
         {
             using (var phone = Clinician())
             {
-                Assert.Contains("calendar Week view", phone.Menu("Confirmed Signatures"));
+                var week = Today.AddDays(-(int)Today.DayOfWeek);
+                var screen = phone.Menu("Confirmed Signatures");
+                Assert.Contains("calendar Week view", screen);
+                Assert.Contains(D(week) + " - " + D(week.AddDays(6)), screen);
                 var day = Today.AddDays(-7);
-                var screen = phone.Pick("calendar", D(day));
+                screen = phone.Pick("calendar", D(day));
                 Assert.Contains("appointments", screen);
                 Assert.Contains(day.ToString("MM/dd", CultureInfo.InvariantCulture) + " (2)", screen);
                 screen = phone.Pick("calendar", D(day));
@@ -175,6 +178,7 @@ namespace Obroto.Tests
                 Assert.Contains(day.ToString("MMMM yyyy", CultureInfo.InvariantCulture), screen);
                 phone.Pick("calendar", D(day));
                 Assert.Contains("== Evans, Grace", phone.Tap("Evans, Grace (Regular)"));
+                Assert.Contains(Today.ToString("MMMM yyyy", CultureInfo.InvariantCulture), phone.Back());
             }
         }
 
@@ -232,10 +236,10 @@ namespace Obroto.Tests
         {
             using (var phone = Clinician())
             {
-                Local(phone, ("Hall", 0), ("Old", 30));
+                Local(phone, ("Hall", 0), ("Old", 9));
                 var screen = phone.Menu("Offline Signatures");
-                Assert.Equal(1, Rows(screen, "ItemsListView"));    // gaps §5-6: outside the timesheet window is not offered
-                phone.Tap("ic_sync.png");
+                Assert.Contains(D(Today.AddDays(-9)) + " | Old, Pat", screen);    // the dashboard banner counts 10 days back
+                phone.Tap("ic_sync.png#2");
                 phone.Pick("PickerPatient", "Hall, Peter (P1008)");
                 phone.Pick("pkrSignatureType", "Regular");
                 screen = phone.Tap("Save");

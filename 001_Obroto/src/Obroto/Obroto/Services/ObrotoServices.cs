@@ -1141,7 +1141,7 @@ namespace Obroto.Services
             string patientNotAdmint = string.Empty;
             HttpResponseMessage response = null;
 
-            response = await client.PostAsync(WebServiceURL + patientControllerName + "/PatientNonAdmit/?patientId=" + PatientId + "&clientId=" + App.ClientId + "&comment=" + nonAdmitReason, null);
+            response = await client.PostAsync(WebServiceURL + patientControllerName + "/PatientNonAdmit/?patientId=" + PatientId + "&clientId=" + App.ClientId + "&comment=" + Uri.EscapeDataString(nonAdmitReason ?? ""), null);
 
             if (response.IsSuccessStatusCode)
             {
@@ -1176,7 +1176,7 @@ namespace Obroto.Services
             HttpResponseMessage response = null;
 
 
-            response = await client.PostAsync(WebServiceURL + patientControllerName + "/PatientDischarged/?patientId=" + PatienId + "&therapistId=" + TheripestId + "&dischargeReason=" + dischargeReason + "&clientId=" + App.ClientId, null);
+            response = await client.PostAsync(WebServiceURL + patientControllerName + "/PatientDischarged/?patientId=" + PatienId + "&therapistId=" + TheripestId + "&dischargeReason=" + Uri.EscapeDataString(dischargeReason ?? "") + "&clientId=" + App.ClientId, null);
 
             if (response.IsSuccessStatusCode)
             {
@@ -1210,7 +1210,7 @@ namespace Obroto.Services
             string patientRecertification = string.Empty;
             HttpResponseMessage response = null;
 
-            response = await client.PostAsync(WebServiceURL + patientControllerName + "/PatientRecertification/?patientId=" + PatienId + "&therapistId=" + TheripestId + "&recertificationReason=" + recertificationReason + "&clientId=" + App.ClientId, null);
+            response = await client.PostAsync(WebServiceURL + patientControllerName + "/PatientRecertification/?patientId=" + PatienId + "&therapistId=" + TheripestId + "&recertificationReason=" + Uri.EscapeDataString(recertificationReason ?? "") + "&clientId=" + App.ClientId, null);
 
             if (response.IsSuccessStatusCode)
             {

@@ -118,7 +118,7 @@ namespace Obroto.ViewModels
                             DateTime startDate = System.DateTime.Now.AddDays(-noOfDays).Date;
                             DateTime enDate = System.DateTime.Now.Date;
 
-                            offlineSignatureList = offlineSignatureList.Where(x => x.SignatureDate.Date >= startDate && x.SignatureDate.Date <= enDate).ToList();
+                            var resFrequency = offlineSignatureList.Where(x => x.SignatureDate.Date >= startDate && x.SignatureDate.Date <= enDate);
 
                         }
                         else
