@@ -112,12 +112,18 @@ namespace Android.App
         public interface IActivityLifecycleCallbacks
         {
             void OnActivityCreated(Activity activity, Bundle savedInstanceState);
+            void OnActivityStarted(Activity activity);
+            void OnActivityResumed(Activity activity);
+            void OnActivityPaused(Activity activity);
+            void OnActivityStopped(Activity activity);
+            void OnActivitySaveInstanceState(Activity activity, Bundle outState);
+            void OnActivityDestroyed(Activity activity);
         }
     }
 
     public class Activity : Context
     {
-        // What Android does to start an activity: the lifecycle callbacks hear of it, then its OnCreate runs.
+        // What Android does to start an activity: the lifecycle callbacks hear of it, its OnCreate runs, then it is started and resumed.
         internal void PerformCreate(Bundle savedInstanceState)
         {
             foreach (var callback in Application.Callbacks)
@@ -125,6 +131,11 @@ namespace Android.App
                 callback.OnActivityCreated(this, savedInstanceState);
             }
             OnCreate(savedInstanceState);
+            foreach (var callback in Application.Callbacks)
+            {
+                callback.OnActivityStarted(this);
+                callback.OnActivityResumed(this);
+            }
         }
 
         protected virtual void OnCreate(Bundle savedInstanceState) { }

@@ -191,6 +191,15 @@ namespace Xamarin.Forms.Platform.Android
     }
 }
 
+namespace Xamarin
+{
+    public static class FormsMaps
+    {
+        // Google Play services' map set-up: the phone's maps need none.
+        public static void Init(Activity activity, Bundle bundle) { }
+    }
+}
+
 namespace Xamarin.Forms.Maps.Android
 {
     public class MapRenderer : ViewRenderer<Map, MapView>

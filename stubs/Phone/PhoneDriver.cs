@@ -33,7 +33,6 @@ namespace Phone
             ObrotoApi.ApiHost.Start();
             Host.MainContext = ui;
             Host.Reset();
-            Rg.Plugins.Popup.Services.PopupNavigation.Instance = new Rg.Plugins.Popup.Services.PopupNavigation();
             Host.PickFile = kind =>
             {
                 pendingPick = new TaskCompletionSource<string>();

@@ -49,7 +49,7 @@ namespace Acr.UserDialogs
 
     public static class UserDialogs
     {
-        public static IUserDialogs Instance { get; set; } = new UserDialogsImpl();
+        public static IUserDialogs Instance { get; set; }
     }
 
     public class UserDialogsImpl : IUserDialogs

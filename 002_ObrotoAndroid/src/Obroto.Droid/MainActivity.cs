@@ -1,3 +1,4 @@
+using Acr.UserDialogs;
 using Android.App;
 using Android.OS;
 
@@ -10,6 +11,9 @@ namespace Obroto.Droid
         {
             base.OnCreate(savedInstanceState);
             global::Xamarin.Forms.Forms.Init(this, savedInstanceState);
+            UserDialogs.Init(this);
+            Rg.Plugins.Popup.Popup.Init(this, savedInstanceState);
+            Xamarin.FormsMaps.Init(this, savedInstanceState);
             LoadApplication(new App());
         }
     }

@@ -27,5 +27,31 @@ namespace Obroto.Droid
         {
             CurrentContextActivity = activity;
         }
+
+        public void OnActivityStarted(Activity activity)
+        {
+            CurrentContextActivity = activity;
+        }
+
+        public void OnActivityResumed(Activity activity)
+        {
+            CurrentContextActivity = activity;
+        }
+
+        public void OnActivityPaused(Activity activity)
+        {
+        }
+
+        public void OnActivityStopped(Activity activity)
+        {
+        }
+
+        public void OnActivitySaveInstanceState(Activity activity, Bundle outState)
+        {
+        }
+
+        public void OnActivityDestroyed(Activity activity)
+        {
+        }
     }
 }
