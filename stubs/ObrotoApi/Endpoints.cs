@@ -53,7 +53,6 @@ namespace ObrotoApi
             ["GetTherapistType"] = r => Ok(db.TherapistTypes),
             ["GetDiscipline"] = r => Ok(db.Disciplines),
             ["getstate"] = r => Ok(db.States),
-            ["PatientSystemNumberList"] = r => Ok(db.Patients.Select(p => p.SystemNo).Distinct().Select(s => new { SystemNo = s })),
 
             // ---- account (T6-T14, M1-M3) ----
             ["LoginValidate"] = r =>
@@ -64,7 +63,6 @@ namespace ObrotoApi
                 return Ok(LoginUser(t, false));
             },
             ["LoginValidateUsingId"] = r => db.Therapist(r.TherapistId) is Therapist t ? Ok(LoginUser(t, true)) : Err("User not found.", 404),
-            ["AddDeviceDetail"] = r => db.Therapist(r.TherapistId) == null ? Err("User not found.", 404) : Str("Device has been registered."),
             ["UpdatePassword"] = r =>
             {
                 var t = db.Therapist(r.TherapistId);
@@ -111,14 +109,6 @@ namespace ObrotoApi
                 doc.Date = date; doc.Status = r.S("Status") == null ? 1 : r.I("Status"); doc.Comment = r.S("Comment") ?? "NEW";
                 return Str("Credential has been uploaded successfully.");
             },
-            ["UpdateSingleDocumentStatus"] = r =>
-            {
-                var doc = db.Documents.FirstOrDefault(d => d.TherapistId == r.TherapistId && d.DocumentId == r.I("documentId"));
-                if (doc == null) return Err("Credential not found.", 404);
-                doc.Status = r.I("Status"); doc.Comment = r.S("Comment");
-                if (Store.ParseDate(r.S("documentDate")) is DateTime d) doc.Date = d;
-                return Str("Credential status has been updated.");
-            },
             ["TherapistStatusUpdate"] = r =>
             {
                 var t = db.Therapist(r.TherapistId);
@@ -147,7 +137,6 @@ namespace ObrotoApi
             ["GetSignature"] = r => db.Therapist(r.TherapistId) is Therapist t
                 ? Ok(new { SignaturePhoto = t.SignaturePhoto ?? "" })
                 : Err("User not found.", 404),
-            ["NotificationViewed"] = r => Str("Notification viewed."),
 
             // ---- credentials (M4-M6) ----
             ["SignUpDocumentList"] = r => Ok(DocumentList(r.TherapistId)),
@@ -220,7 +209,6 @@ namespace ObrotoApi
             ["GetPatientPendingList"] = r => Ok(db.ByStatus(r.TherapistId, 0).Select(p => Info(p))),
             ["GetPatientActiveList"] = r => Ok(db.ByStatus(r.TherapistId, 1).Select(p => Info(p))),
             ["GetPatientHospitalizedList"] = r => Ok(db.ByStatus(r.TherapistId, 3).Select(p => Info(p))),
-            ["FrequencyEnded"] = r => Ok(db.FrequencyEnded(r.TherapistId).Select(p => Info(p))),
             ["FrequencyEnding"] = r => Ok(db.FrequencyEnding(r.TherapistId, Store.ParseDate(r.S("fromDate")) ?? Store.WeekStart(Store.Today)).Select(p => Info(p))),
             ["ThirtyDaysReEvaluationFilter"] = r =>
             {
@@ -262,13 +250,6 @@ namespace ObrotoApi
                 p.CareStartDate = p.CareStartDate.AddDays(60); p.CertificationCount++; p.ReEvalDate = null;
                 p.RecertificationReason = r.S("recertificationReason");
                 return Str("Patient has been recertified.");
-            },
-            ["SignatureTypeEvalUpdate"] = r =>
-            {
-                var p = db.Patient(r.PatientId);
-                if (p == null) return Err("Patient not found.", 404);
-                p.ReEvalDate = Store.ParseDate(r.S("ReEvalDate"));
-                return Str("Re-evaluation date has been updated.");
             },
             ["GetPatientGroupChart"] = r => Ok((db.Patient(r.PatientId)?.OtherTherapistIds ?? new List<int>()).Select(db.Therapist).Where(t => t != null).Select(t => new
             {
@@ -328,16 +309,6 @@ namespace ObrotoApi
                 var ids = (r.S("strFrequencyIds") ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries).Select(s => int.TryParse(s.Trim(), out var i) ? i : -1).ToHashSet();
                 return db.Frequencies.RemoveAll(f => !f.Temp && ids.Contains(f.FrequencyId)) > 0 ? Str("Record has been deleted successfully.") : Err("Frequency not found.", 404);
             },
-            ["AddFrequency"] = r =>
-            {
-                var p = db.Patient(r.PatientId);
-                if (p == null) return Err("Patient not found.", 404);
-                if (db.Temp(p.PatientId).Count == 0)
-                    foreach (var f in db.Approved(p.PatientId, p.TherapistId))
-                        db.Frequencies.Add(new Frequency { FrequencyId = db.NewId(), PatientId = f.PatientId, TherapistId = f.TherapistId, DayCount = f.DayCount, WeekCount = f.WeekCount,
-                            EvaluationDate = f.EvaluationDate, EffectiveDate = f.EffectiveDate, StartDate = f.StartDate, EndDate = f.EndDate, Temp = true, RegDate = Store.Today });
-                return Str("Record has been inserted successfully.");
-            },
             ["PatientFrequencyStatusUpdate"] = r =>
             {
                 var p = db.Patient(r.PatientId);
@@ -353,7 +324,6 @@ namespace ObrotoApi
             ["CheckPatientSignatureDetail"] = r => CheckSignature(r, out _, out _) is string e ? Err(e) : Str("Valid"),
             ["CheckPatientSignature"] = r => new Res(200, db.HasEval(r.PatientId) ? "true" : "false"),
             ["GetSignatureList"] = r => Ok(db.Signatures.Where(s => s.PatientId == r.PatientId).OrderByDescending(s => s.SignatureDate).Select(s => SignatureRow(s, r.TherapistId))),
-            ["GetPatientManualSignature"] = r => Ok(ManualSignatures(r.PatientId, r.TherapistId)),
             ["PatientSignatureDelete"] = r => DeleteSignature(r),
             ["TimesheetSignatureListByWeek"] = r => Ok(db.SignaturesOf(r.TherapistId, Store.ParseDate(r.S("dateFrom")) ?? Store.WeekStart(Store.Today),
                 Store.ParseDate(r.S("dateTo")) ?? Store.Today).Select(s => SignatureRow(s, r.TherapistId))),
@@ -380,10 +350,6 @@ namespace ObrotoApi
                 t.SheetNotes = r.S("sheetNotes") ?? "";
                 return Str("Comment has been updated successfully.");
             },
-            ["TimesheetWeekList"] = r => Ok(db.Timesheets.Where(t => t.TherapistId == r.TherapistId).OrderByDescending(t => t.SheetDateFrom).Select(t => new
-            {
-                t.TimesheetId, DateFrom = Iso(t.SheetDateFrom), DateTo = Iso(t.SheetDateFrom.AddDays(6)), DisplayDate = $"{D(t.SheetDateFrom)} - {D(t.SheetDateFrom.AddDays(6))}"
-            })),
             ["TimesheetSubmitDay"] = r => Str(db.TimesheetSubmitDay + "," + db.OpenRange().todayNo),
 
             // ---- patient documents (P27-P30) ----
@@ -572,23 +538,6 @@ namespace ObrotoApi
                 PatientSignatureFileFullPath = db.FileUrl(Files, "patientSigned", s.File), s.Latitude, s.Longitude,
                 CanDelete = open && (viewer == 0 || viewer == s.TherapistId) ? 1 : 0
             };
-        }
-
-        static List<object> ManualSignatures(long patientId, int tid)
-        {
-            var (from, to, _) = db.OpenRange();
-            var list = new List<object>();
-            for (var day = from; day <= to; day = day.AddDays(1))
-            {
-                var sigs = db.Signatures.Where(s => s.PatientId == patientId && s.TherapistId == tid && s.SignatureDate == day).ToList();
-                if (sigs.Count == 0)
-                    list.Add(new { SignatureId = 0, WeekName = day.DayOfWeek.ToString(), WeekDate = D(day), PatientSignatureFile = "", PatientSignatureType = 1, PatientSignatureAction = "" });
-                list.AddRange(sigs.Select(s => new
-                {
-                    s.SignatureId, WeekName = day.DayOfWeek.ToString(), WeekDate = D(day), PatientSignatureFile = s.File, PatientSignatureType = 0, PatientSignatureAction = s.SignatureTypeAction
-                }));
-            }
-            return list;
         }
 
         static string CheckSignature(Req r, out Patient p, out DateTime date)

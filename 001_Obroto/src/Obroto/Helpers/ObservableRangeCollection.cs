@@ -14,10 +14,6 @@ namespace Obroto.Helpers
         {
         }
 
-        public ObservableRangeCollection(IEnumerable<T> collection) : base(collection)
-        {
-        }
-
         public void AddRange(IEnumerable<T> collection)
         {
             foreach (var item in collection)
@@ -34,11 +30,6 @@ namespace Obroto.Helpers
             var items = new List<T>(collection);
             Items.Clear();
             AddRange(items);
-        }
-
-        public void Replace(T item)
-        {
-            ReplaceRange(new[] { item });
         }
     }
 }

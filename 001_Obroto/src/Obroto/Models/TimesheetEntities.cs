@@ -61,7 +61,6 @@ namespace Obroto.Models
             PatientId = patientId;
             PatientName = patientName;
             StartDate = start;
-            EndDate = start;
             Title = title;
             LeadBorderColor = leadBorderColor;
             ItemBackgroundColor = itemBackgroundColor;
@@ -71,11 +70,8 @@ namespace Obroto.Models
         public long PatientId { get; set; }
         public string PatientName { get; set; }
         public DateTime StartDate { get; set; }
-        public DateTime EndDate { get; set; }
         public string Title { get; set; }
-        public string Detail { get; set; }
         public bool IsAllDay { get; set; }
-        public Color Color { get; set; }
         public Color LeadBorderColor { get; set; }
         public Color ItemBackgroundColor { get; set; }
         public bool IsEventAllDay => IsAllDay;

@@ -12,7 +12,6 @@ namespace Obroto.ViewModels
 {
     public class MessageBoardViewModel : ObrotoBaseViewModel
     {
-        ContentPage CallingPage;
         readonly Func<Task<WebServiceResponseResult>> LoadMessages;
 
         public ObservableRangeCollection<MessageBoardInfoEntity> MessageInfoList { get; set; }
@@ -20,7 +19,6 @@ namespace Obroto.ViewModels
 
         public MessageBoardViewModel(ContentPage page) : this(TherapistManager.MessageBoardList)
         {
-            CallingPage = page;
         }
 
         protected MessageBoardViewModel(Func<Task<WebServiceResponseResult>> loadMessages)

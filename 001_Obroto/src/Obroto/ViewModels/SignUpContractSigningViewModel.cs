@@ -12,7 +12,7 @@ namespace Obroto.ViewModels
     /// <summary>
     /// Sign-up step 3: the contract uploaded by the admin, and its submission.
     /// </summary>
-    public class SignUpContractSigningViewModel : ObrotoBaseViewModel
+    public class SignUpContractSigningViewModel
     {
         /// <summary>
         /// Therapist detail (/Detail/) holding adminContractFile, adminContractComment and contractFile.

@@ -12,14 +12,11 @@ namespace Obroto.ViewModels
 {
     public class WeeklyInvoiceCompletedViewModel : ObrotoBaseViewModel
     {
-        ContentPage CallingPage;
-
         public ObservableRangeCollection<TimesheetListInfoEntity> lstTimesheet { get; set; }
         public Command LoadItemsCommand { get; set; }
 
         public WeeklyInvoiceCompletedViewModel(ContentPage page)
         {
-            CallingPage = page;
             Title = "Invoice Report";
             lstTimesheet = new ObservableRangeCollection<TimesheetListInfoEntity>();
             LoadItemsCommand = new Command(async () => await ExecuteLoadItemsCommand());

@@ -9,15 +9,14 @@ namespace Obroto.Utility
     {
         public enum GeoCodeCalcMeasurement
         {
-            Miles = 0,
-            Kilometers = 1
+            Miles = 0
         }
 
         public static class GeoCodeCalc
         {
             public static double CalcDistance(double lat1, double lng1, double lat2, double lng2, GeoCodeCalcMeasurement m)
             {
-                double radius = m == GeoCodeCalcMeasurement.Miles ? 3956.0 : 6367.0;
+                double radius = 3956.0;
                 double dLat = ToRadian(lat2 - lat1);
                 double dLng = ToRadian(lng2 - lng1);
                 double a = Math.Pow(Math.Sin(dLat / 2), 2) + Math.Cos(ToRadian(lat1)) * Math.Cos(ToRadian(lat2)) * Math.Pow(Math.Sin(dLng / 2), 2);

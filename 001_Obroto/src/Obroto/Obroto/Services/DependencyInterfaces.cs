@@ -35,7 +35,6 @@ namespace Obroto.Services
         Task<SessionEntity> GetSessionData();
     }
 
-    // The template's item store; nothing registers one, so BaseViewModel.DataStore stays null.
     public interface IDataStore<T>
     {
     }

@@ -25,7 +25,6 @@ namespace Obroto.Services
 
         public static implicit operator ResponseCode(HttpStatusCode code) => new ResponseCode((int)code);
         public static implicit operator int(ResponseCode code) => code.value;
-        public override string ToString() => value.ToString();
     }
 
     /// <summary>
