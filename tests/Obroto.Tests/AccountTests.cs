@@ -212,6 +212,7 @@ namespace Obroto.Tests
             phone.Photo(PngFile());
             Assert.Contains("toast: Record has been successfully saved.", phone.Tap("Save"));
             Assert.Contains("== STEP 2 - Credential Uploads", phone.Tap("Save and Next"));
+
             var profile = Detail(103);
             Assert.Equal("Irvine", (string)profile["City"]);
             Assert.Equal("Orange County", (string)profile["BranchName"]);
@@ -260,6 +261,9 @@ namespace Obroto.Tests
             Check("Phone number required.");
             phone.Type("TxPhone", "12345");
             Check("Required valid phone number XXX-XXX-XXXX.");
+            phone.Type("TxPhone", "9495550123");
+            ObrotoApi.ApiHost.Stop();
+            Assert.Contains("toast: Communication error, please try after some time.", phone.Tap("Save"));
         }
 
         [Fact]

@@ -69,6 +69,8 @@ namespace Obroto.Tests
                 Assert.Contains("toast: Comment has been updated successfully", phone.Tap("btnSaveComment"));
                 phone.Back();
                 Assert.Contains("[txComment] : Late & early #2 + more\n", phone.Tap("rightarrow.png"));
+                ObrotoApi.ApiHost.Stop();
+                Assert.Contains("toast: Communication error, please try after some time.", phone.Tap("btnSaveComment"));
             }
         }
 

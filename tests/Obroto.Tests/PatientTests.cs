@@ -310,6 +310,59 @@ namespace Obroto.Tests
         }
 
         [Fact]
+        public void ApiDown_DocumentDeleteEditPatientAndFrequencySubmit_HideTheLoaderAndSaySo()
+        {
+            using (var phone = Clinician())
+            {
+                Chart(phone, "Active Patients", "Carter, Linda (P1003)");
+                phone.Tap("delete_button.png");
+                ObrotoApi.ApiHost.Stop();
+                phone.Answer("Yes");
+                Assert.False(Phones.Loading);
+                phone.Tap("ImageSetting");
+                Assert.Contains("toast: Communication error, please try after some time.", phone.Answer("Edit Patient"));
+                Assert.False(Phones.Loading);
+            }
+            using (var phone = Clinician())
+            {
+                phone.Menu("Pending Approval");
+                phone.Tap("Update Freq.");
+                ObrotoApi.ApiHost.Stop();
+                var screen = phone.Tap("ButtonSubmit");
+                Assert.StartsWith("== Add Frequency", screen);
+                Assert.Contains("toast: Communication error, please try after some time.", screen);
+            }
+        }
+
+        [Fact]
+        public void Maps_ReadDotDecimalsUnderACommaLocale_AndShowAnEmptyWeek()
+        {
+            var culture = CultureInfo.CurrentCulture;
+            try
+            {
+                using (var phone = Clinician())
+                {
+                    CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+                    phone.Menu("Active Patients");
+                    Assert.Contains("pin Carter, Linda at 34.147,-118.14", phone.Tap("View Patient On Map"));
+                    phone.Back();
+                    phone.Toolbar("TodoList");
+                    Assert.Contains("pin Evans, Grace (P1005) at 34.16,-118.12", phone.Toolbar("TodoMap"));
+                }
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
+            using (var phone = Clinician("ot@obroto.test"))
+            {
+                phone.Toolbar("TodoList");
+                Assert.Contains("Pending Evaluation", phone.Toolbar("TodoMap"));
+                Assert.False(Phones.Loading);
+            }
+        }
+
+        [Fact]
         public void Chat_OpensThroughTheToolbar()
         {
             using (var phone = Clinician())

@@ -21,5 +21,8 @@ namespace Obroto.Tests
             phone.Type("txPassword", password);
             return phone.Tap("btnNext");
         }
+
+        // Whether the app's loading indicator is still up.
+        public static bool Loading => ((Acr.UserDialogs.UserDialogsImpl)Acr.UserDialogs.UserDialogs.Instance).IsLoading;
     }
 }

@@ -107,7 +107,7 @@ namespace Obroto.Tests
                 Assert.Contains("Please select rate this visit", phone.Tap("ButtonSave"));
                 phone.Answer("Cancel");
                 phone.Pick("pkrRate", "8");
-                Assert.DoesNotContain("toast", phone.Tap("ButtonSave"));
+                Assert.Contains("toast: Please sign above.", phone.Tap("ButtonSave"));
                 phone.Draw("spSignature", "10,10 50,50 90,20");
                 var screen = phone.Tap("ButtonSave");
                 Assert.Contains("toast: Record has been saved successfully.", screen);

@@ -44,7 +44,7 @@ namespace Obroto.Views
                 img_setting.DesiredSizeOrScale = 2f;
 
 
-                Stream image_Stream = await spSignature.GetImageStreamAsync(SignatureImageFormat.Png, img_setting);
+                using Stream image_Stream = await spSignature.GetImageStreamAsync(SignatureImageFormat.Png, img_setting);
                 if (image_Stream != null)
                 {
                     byte[] sign = StreamHelpers.ReadFully(image_Stream);

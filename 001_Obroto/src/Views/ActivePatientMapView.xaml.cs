@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Threading.Tasks;
 using Acr.UserDialogs;
@@ -121,8 +122,8 @@ namespace Obroto.Views
 
                         foreach (var pat in PatientMapViewList)
                         {
-                            double lat = (!string.IsNullOrEmpty(pat.AddressLatitude) ? Convert.ToDouble(pat.AddressLatitude) : 0);
-                            double lng = (!string.IsNullOrEmpty(pat.AddressLongitude) ? Convert.ToDouble(pat.AddressLongitude) : 0);
+                            double lat = (!string.IsNullOrEmpty(pat.AddressLatitude) ? Convert.ToDouble(pat.AddressLatitude, CultureInfo.InvariantCulture) : 0);
+                            double lng = (!string.IsNullOrEmpty(pat.AddressLongitude) ? Convert.ToDouble(pat.AddressLongitude, CultureInfo.InvariantCulture) : 0);
 
                             CustomPin _customeClient = new CustomPin
                             {
@@ -184,10 +185,10 @@ namespace Obroto.Views
                     longitudes.Add(cpin.Pin.Position.Longitude);
                 }
 
-                double minLatitude = latitudes.Min();
-                double minLongitude = longitudes.Min();
-                double maxLatitude = latitudes.Max();
-                double maxLongitude = longitudes.Max();
+                double minLatitude = latitudes.DefaultIfEmpty().Min();
+                double minLongitude = longitudes.DefaultIfEmpty().Min();
+                double maxLatitude = latitudes.DefaultIfEmpty().Max();
+                double maxLongitude = longitudes.DefaultIfEmpty().Max();
 
                 double centerLatitude = (minLatitude + maxLatitude) / 2;
                 double centerLongitude = (minLongitude + maxLongitude) / 2;
@@ -203,6 +204,7 @@ namespace Obroto.Views
                     currentLat = centerLatitude;
                     currentLng = centerLongitude;
                 }
+                if (latitudes.Count > 0)
                 map.MoveToRegion(MapSpan.FromCenterAndRadius(new Position(currentLat, currentLng), Xamarin.Forms.Maps.Distance.FromMiles(Distance)));
 
                 StackLayout _stackMap = new StackLayout()
@@ -286,8 +288,8 @@ namespace Obroto.Views
 
                         foreach (var pat in PatientList)
                         {
-                            double lat = (!string.IsNullOrEmpty(pat.AddressLatitude) ? Convert.ToDouble(pat.AddressLatitude) : 0);
-                            double lng = (!string.IsNullOrEmpty(pat.AddressLongitude) ? Convert.ToDouble(pat.AddressLongitude) : 0);
+                            double lat = (!string.IsNullOrEmpty(pat.AddressLatitude) ? Convert.ToDouble(pat.AddressLatitude, CultureInfo.InvariantCulture) : 0);
+                            double lng = (!string.IsNullOrEmpty(pat.AddressLongitude) ? Convert.ToDouble(pat.AddressLongitude, CultureInfo.InvariantCulture) : 0);
 
                             CustomPin _customeClient = new CustomPin
                             {
@@ -318,10 +320,10 @@ namespace Obroto.Views
                     longitudes.Add(cpin.Pin.Position.Longitude);
                 }
 
-                double minLatitude = latitudes.Min();
-                double maxLatitude = latitudes.Max();
-                double minLongitude = longitudes.Min();
-                double maxLongitude = longitudes.Max();
+                double minLatitude = latitudes.DefaultIfEmpty().Min();
+                double maxLatitude = latitudes.DefaultIfEmpty().Max();
+                double minLongitude = longitudes.DefaultIfEmpty().Min();
+                double maxLongitude = longitudes.DefaultIfEmpty().Max();
 
                 double centerLatitude = (minLatitude + maxLatitude) / 2;
                 double centerLongitude = (minLongitude + maxLongitude) / 2;
@@ -331,6 +333,7 @@ namespace Obroto.Views
                 {
                     Distance = 25;
                 }
+                if (latitudes.Count > 0)
                 map.MoveToRegion(MapSpan.FromCenterAndRadius(new Position(centerLatitude, centerLongitude), Xamarin.Forms.Maps.Distance.FromMiles(Distance)));
 
 

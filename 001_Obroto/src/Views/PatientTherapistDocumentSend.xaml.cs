@@ -63,6 +63,7 @@ namespace Obroto.Views
 			catch (Exception ex)
 			{
 				SharedUtility.HideLoading();
+				SharedUtility.ShowError("Communication error, please try after some time.", 2500);
 				SharedUtility.SendExceptionData("PatientTherapistDocumentSend-ButtonSend_Clicked", ex.ToString());
 			}
 		}

@@ -56,7 +56,7 @@ namespace Obroto.Models
         {
             get
             {
-                return SignatureDateString + (SignatureTypeAction != "" ? " (" + SignatureTypeAction + ")" : "");
+                return SignatureDateString + (!string.IsNullOrEmpty(SignatureTypeAction) ? " (" + SignatureTypeAction + ")" : "");
             }
         }
         /// <summary>

@@ -158,13 +158,16 @@ namespace Obroto.ViewModels
                 }
                 else
                 {
+                    _blSuccess = false;
                     SharedUtility.HideLoading();
                     await CallingPage.DisplayAlert("Alert", "Please check your internet connection.", "Ok");
                 }
             }
             catch (Exception ex)
             {
+                _blSuccess = false;
                 SharedUtility.HideLoading();
+                SharedUtility.ShowError("Communication error, please try after some time.", 2500);
                 SharedUtility.SendExceptionData("AddFrequencyViewModel-SaveFrequencyData", ex.ToString());
             }
             return _blSuccess;
@@ -192,6 +195,9 @@ namespace Obroto.ViewModels
             }
             catch (Exception ex)
             {
+                _blSuccess = false;
+                SharedUtility.HideLoading();
+                SharedUtility.ShowError("Communication error, please try after some time.", 2500);
                 SharedUtility.SendExceptionData("AddFrequencyViewModel-FrequencyStatusUpdate", ex.ToString());
             }
             return _blSuccess;
@@ -220,6 +226,8 @@ namespace Obroto.ViewModels
             }
             catch (Exception ex)
             {
+                SharedUtility.HideLoading();
+                SharedUtility.ShowError("Communication error, please try after some time.", 2500);
                 SharedUtility.SendExceptionData("AddFrequencyViewModel-DeleteFrequency", ex.ToString());
             }
         }

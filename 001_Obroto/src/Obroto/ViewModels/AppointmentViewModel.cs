@@ -121,7 +121,7 @@ namespace Obroto.ViewModels
                         Events.Clear();
                     }
                     Events = lstEvent;
-                    UpdateSelectedEvents(DateTime.Today);
+                    UpdateSelectedEvents(selectedDate);
                     SharedUtility.HideLoading();
                 }
                 else

@@ -154,6 +154,7 @@ namespace Obroto.Views
                 catch (Exception ex)
                 {
                     Utility.SharedUtility.HideLoading();
+                    Utility.SharedUtility.ShowError("Communication error, please try after some time.", 2500);
                     Utility.SharedUtility.SendExceptionData("CertificateUpload-ButtonSave_Clicked", ex.ToString());
                 }
             }

@@ -32,6 +32,7 @@ namespace Obroto.Views
 
                 ((ListView)sender).SelectedItem = null;
 
+                viewModel.Directory = Directory;
                 viewModel.LoadDataAsync();
             }
             catch (Exception Ex)

@@ -75,6 +75,7 @@ namespace Obroto.Views
             catch (Exception Ex)
             {
                 Acr.UserDialogs.UserDialogs.Instance.HideLoading();
+                SharedUtility.ShowError("Communication error, please try after some time.", 2500);
                 SharedUtility.SendExceptionData("ForgotPassword-ButtonPasswordClicked", Ex.ToString());
             }
         }

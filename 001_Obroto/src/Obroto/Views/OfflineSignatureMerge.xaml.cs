@@ -96,7 +96,7 @@ namespace Obroto.Views
                 string patientName = this.PickerPatient.Items[this.PickerPatient.SelectedIndex];
                 string signatureType = this.pkrSignatureType.Items[this.pkrSignatureType.SelectedIndex];
 
-                var patientItem = PatientListGlobal.Where(i => i.PatientName.Trim() == patientName.Trim()).FirstOrDefault();
+                var patientItem = PatientListGlobal[this.PickerPatient.SelectedIndex - 1];
                 int PatientId = patientItem.PatientId;
                 int PatientStatus = patientItem.PatientStatus;
 
@@ -122,7 +122,7 @@ namespace Obroto.Views
                     var dayRange = await SignatureInfoManager.GenerateTimesheetDateRange();
                     if (dayRange != null)
                     {
-                        DateTime dtDate = Convert.ToDateTime(PatientSignatureDetail.SignatureDate);
+                        DateTime dtDate = Convert.ToDateTime(PatientSignatureDetail.SignatureDate, System.Globalization.CultureInfo.InvariantCulture);
                         if (dtDate < dayRange.DateRangeFrom)
                         {
                             SharedUtility.HideLoading();
@@ -171,12 +171,18 @@ namespace Obroto.Views
                         }
                         await this.Navigation.PopPopupAsync();
                     }
+                    else
+                    {
+                        SharedUtility.HideLoading();
+                        SharedUtility.ShowError("Communication error, please try after some time.", 2500);
+                    }
 
                 }
             }
             catch (Exception ex)
             {
                 UserDialogs.Instance.HideLoading();
+                SharedUtility.ShowError("Communication error, please try after some time.", 2500);
                 SharedUtility.SendExceptionData("OfflineSignatureMerge-OnSave", ex.ToString());
             }
         }
@@ -192,7 +198,7 @@ namespace Obroto.Views
             if (patientName == "Select")
                 return;
 
-            var patientItem = PatientListGlobal.Where(i => i.PatientName.Trim() == patientName.Trim()).FirstOrDefault();
+            var patientItem = PatientListGlobal[this.PickerPatient.SelectedIndex - 1];
             int PatientStatus = patientItem.PatientStatus;
             this.CurrentTherapistId = patientItem.TherapistId;
 

@@ -109,6 +109,8 @@ namespace Obroto.Views
             }
             catch (Exception ex)
             {
+                SharedUtility.HideLoading();
+                SharedUtility.ShowError("Communication error, please try after some time.", 2500);
                 SharedUtility.SendExceptionData("PatientList-ButtonWeekRange_Clicked", ex.Message);
             }
 

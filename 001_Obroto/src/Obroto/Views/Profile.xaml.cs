@@ -116,6 +116,10 @@ namespace Obroto.Views
 
                         SharedUtility.HideLoading();
                     }
+                    else
+                    {
+                        SharedUtility.HideLoading();
+                    }
                 }
                 else
                 {
@@ -176,15 +180,15 @@ namespace Obroto.Views
             {
                 SharedUtility.ShowLoading("Loading...");
                 var result = DependencyService.Get<ICheckInternet>().CheckInternetConnection();
-                if (PkrBranch.SelectedIndex == 0)
+                if (PkrBranch.SelectedIndex <= 0)
                 {
                     DisplayErrorMessage("Branch required.");
                 }
-                else if (PkrTherapistType.SelectedIndex == 0)
+                else if (PkrTherapistType.SelectedIndex <= 0)
                 {
                     DisplayErrorMessage("Clinician type required.");
                 }
-                else if (PkrDiscipline.SelectedIndex == 0)
+                else if (PkrDiscipline.SelectedIndex <= 0)
                 {
                     DisplayErrorMessage("Discipline required.");
                 }
@@ -212,7 +216,7 @@ namespace Obroto.Views
                 {
                     DisplayErrorMessage("City required.");
                 }
-                else if (PkrState.SelectedIndex == 0)
+                else if (PkrState.SelectedIndex <= 0)
                 {
                     DisplayErrorMessage("State required.");
                 }

@@ -143,6 +143,8 @@ namespace Obroto.Views
             }
             catch (Exception ex)
             {
+                SharedUtility.HideLoading();
+                SharedUtility.ShowError("Communication error, please try after some time.", 2500);
                 SharedUtility.SendExceptionData("SignUpCertificateUploadList-ButtonSubmit_Clicked", ex.Message);
             }
         }

@@ -162,6 +162,8 @@ namespace Obroto.Views
             }
             catch (Exception ex)
             {
+                SharedUtility.HideLoading();
+                SharedUtility.ShowError("Communication error, please try after some time.", 2500);
                 SharedUtility.SendExceptionData("SignupProfile-Layout()", "Device Type:" + Xamarin.Forms.Device.RuntimePlatform + "<br>" + ex.ToString());
             }
         }
@@ -237,19 +239,19 @@ namespace Obroto.Views
 
                 UserDialogs.Instance.ShowLoading("Loading...");
 
-                if (PkrBranch.SelectedIndex == 0)
+                if (PkrBranch.SelectedIndex <= 0)
                 {
                     DisplayErrorMessage("Branch required.");
                     return blResult;
                 }
 
-                if (PkrTherapistType.SelectedIndex == 0)
+                if (PkrTherapistType.SelectedIndex <= 0)
                 {
                     DisplayErrorMessage("Clinician type required.");
                     return blResult;
                 }
 
-                if (PkrDiscipline.SelectedIndex == 0)
+                if (PkrDiscipline.SelectedIndex <= 0)
                 {
                     DisplayErrorMessage("Discipline required.");
                     return blResult;
@@ -291,7 +293,7 @@ namespace Obroto.Views
                     return blResult;
                 }
 
-                if (PkrState.SelectedIndex == 0)
+                if (PkrState.SelectedIndex <= 0)
                 {
                     DisplayErrorMessage("State required.");
                     return blResult;
@@ -372,6 +374,8 @@ namespace Obroto.Views
             }
             catch (Exception ex)
             {
+                SharedUtility.HideLoading();
+                SharedUtility.ShowError("Communication error, please try after some time.", 2500);
                 SharedUtility.SendExceptionData("SignUpProfile-SaveDetail", "Device Type:" + Xamarin.Forms.Device.RuntimePlatform + "<br>" + ex.ToString());
             }
             return blResult;

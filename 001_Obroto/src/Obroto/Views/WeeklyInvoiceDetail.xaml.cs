@@ -310,15 +310,21 @@ namespace Obroto.Views
                         UserDialogs.Instance.HideLoading();
                         SharedUtility.ShowSuccess("Comment has been updated successfully");
                     }
-                    UserDialogs.Instance.HideLoading();
+                    else
+                    {
+                        UserDialogs.Instance.HideLoading();
+                        SharedUtility.ShowError("Communication error, please try after some time.");
+                    }
                 }
                 else
                 {
                     UserDialogs.Instance.HideLoading();
+                    await DisplayAlert("Alert", "Please check your internet connection.", "Ok");
                 }
             }catch(Exception ex)
             {
                 UserDialogs.Instance.HideLoading();
+                SharedUtility.ShowError("Communication error, please try after some time.");
                 SharedUtility.SendExceptionData("WeeklyInvoiceDetail-btnSaveComment_Clicked", ex.ToString());
             }
         }

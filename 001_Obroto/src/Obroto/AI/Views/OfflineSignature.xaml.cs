@@ -24,13 +24,13 @@ namespace Obroto.Views
                 try
                 {
                     SharedUtility.ShowLoading("Loading...");
-                    if (string.IsNullOrEmpty(txtFirstName.Text))
+                    if (string.IsNullOrWhiteSpace(txtFirstName.Text))
                     {
 						SharedUtility.HideLoading();
                         DisplayAlert("Validation Error", "First name required.", "Cancel");
                         return;
                     }
-                    if (string.IsNullOrEmpty(txtLastName.Text))
+                    if (string.IsNullOrWhiteSpace(txtLastName.Text))
                     {
                         SharedUtility.HideLoading();
 						DisplayAlert("Validation Error", "Last name required.", "Cancel");
@@ -55,6 +55,11 @@ namespace Obroto.Views
                         txtFirstName.Text = txtLastName.Text = "";
                         Navigation.PopPopupAsync();
                         Navigation.PopAsync();
+                    }
+                    else
+                    {
+                        SharedUtility.HideLoading();
+                        SharedUtility.ShowError("Issue saving record. Please contact administrator.", 2500);
                     }
                 }
                 catch(Exception ex)

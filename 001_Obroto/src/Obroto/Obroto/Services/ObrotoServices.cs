@@ -1474,8 +1474,8 @@ namespace Obroto.Services
         {
             WebServiceResponseResult _responseResult = new WebServiceResponseResult();
             try {
-                var from = dateFrom.ToString("M/d/yyyy");
-                var to = dateTo.ToString("M/d/yyyy");
+                var from = dateFrom.ToString("M/d/yyyy", System.Globalization.CultureInfo.InvariantCulture);
+                var to = dateTo.ToString("M/d/yyyy", System.Globalization.CultureInfo.InvariantCulture);
 
                 var stringTag = therapistControllerName + "/TimesheetSignatureListByWeek/?therapistId=" + TherapistId+ "&dateFrom="+from+"&dateTo="+to+ "&clientId=" + App.ClientId;
                 HttpResponseMessage response = await client.GetAsync(WebServiceURL + stringTag);
@@ -1509,8 +1509,8 @@ namespace Obroto.Services
            
             try
             {
-                var from = dateFrom.ToString("M/d/yyyy");
-                var to = dateTo.ToString("M/d/yyyy");
+                var from = dateFrom.ToString("M/d/yyyy", System.Globalization.CultureInfo.InvariantCulture);
+                var to = dateTo.ToString("M/d/yyyy", System.Globalization.CultureInfo.InvariantCulture);
 
                 var stringTag = therapistControllerName + "/TimesheetSignatureListByWeekCal/?therapistId=" + TherapistId + "&dateFrom=" + from + "&dateTo=" + to + "&clientId=" + App.ClientId;
                 HttpResponseMessage response = await client.GetAsync(WebServiceURL + stringTag);
@@ -1688,7 +1688,7 @@ namespace Obroto.Services
             WebServiceResponseResult _responseResult = new WebServiceResponseResult();
             try
             {
-                var stringTag = patientControllerName + "/PatientTherapistFileSend/?fileId=" + fileId + "&therapistId=" + App.TherapistId + "&directory=" + App.Directory + "&clientId=" + App.ClientId+"&therapistEmail="+ therapistEmail;
+                var stringTag = patientControllerName + "/PatientTherapistFileSend/?fileId=" + fileId + "&therapistId=" + App.TherapistId + "&directory=" + App.Directory + "&clientId=" + App.ClientId+"&therapistEmail="+ Uri.EscapeDataString(therapistEmail ?? "");
                 HttpResponseMessage response = await client.PostAsync(WebServiceURL + stringTag, null);
 
                 var responseContent = await response.Content.ReadAsStringAsync();

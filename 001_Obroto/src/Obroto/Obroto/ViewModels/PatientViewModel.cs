@@ -113,8 +113,8 @@ namespace Obroto.ViewModels
                 {
                     if (SelectedWeekDate != null)
                     {
-                        _dateFrom = SelectedWeekDate.DateFrom.ToString("M/d/yyyy");
-                        _dateTo = SelectedWeekDate.DateTo.ToString("M/d/yyyy");
+                        _dateFrom = SelectedWeekDate.DateFrom.ToString("M/d/yyyy", System.Globalization.CultureInfo.InvariantCulture);
+                        _dateTo = SelectedWeekDate.DateTo.ToString("M/d/yyyy", System.Globalization.CultureInfo.InvariantCulture);
                     }
                 }
                 List<PatientInfoEntity> InfoDataList = new List<PatientInfoEntity>();

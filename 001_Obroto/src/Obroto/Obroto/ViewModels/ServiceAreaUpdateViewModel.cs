@@ -288,6 +288,7 @@ namespace Obroto.ViewModels
             catch (Exception ex)
             {
                 SharedUtility.HideLoading();
+                SharedUtility.ShowError("Communication error, please try after some time.", 2500);
                 SharedUtility.SendExceptionData("ServiceAreaUpdateViewModel-ExecuteSaveCommand", ex.Message);
             }
             finally

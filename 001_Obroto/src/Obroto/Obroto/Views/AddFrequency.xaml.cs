@@ -22,10 +22,6 @@ namespace Obroto.Views
         {
             InitializeComponent();
 
-            if (App.UserType)
-            {
-                Navigation.PopAsync();
-            }
             SharedUtility.ShowLoading("Loading...");
 
             PageTitle = _pageTitle;
@@ -37,8 +33,15 @@ namespace Obroto.Views
             LoadFormData();
 
             LoadPageData();
+        }
 
-            SharedUtility.HideLoading();
+        protected override async void OnAppearing()
+        {
+            base.OnAppearing();
+            if (App.UserType)
+            {
+                await Navigation.PopAsync();
+            }
         }
         void OnItemSelected(object sender, SelectedItemChangedEventArgs args)
         {
@@ -139,6 +142,7 @@ namespace Obroto.Views
 
             PickerDayCount.SelectedItem = "Select";
             PickerWeekCount.SelectedItem = "Select";
+            SharedUtility.HideLoading();
         }
 
 

@@ -84,6 +84,7 @@ namespace Obroto.Views
             catch (Exception ex)
             {
                 Acr.UserDialogs.UserDialogs.Instance.HideLoading();
+                SharedUtility.ShowError("Communication error, please try after some time.", 2500);
                 SharedUtility.SendExceptionData("ChangePassword-buttonSaveClicked", "Device Type:" + Device.RuntimePlatform + "<br>" + ex.Message);
             }
         }

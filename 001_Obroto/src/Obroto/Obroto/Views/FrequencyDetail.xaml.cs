@@ -10,6 +10,7 @@ namespace Obroto.Views
     public partial class FrequencyDetail : ContentPage
     {
         FrequencyDetailViewModel viewModel;
+        ContentPage PageToRemove;
 
         public FrequencyDetail()
         {
@@ -29,12 +30,17 @@ namespace Obroto.Views
             App.CallingPage = this;
 
             Utility.SharedUtility.ToolbarTopRight(this, true);
-            Navigation.RemovePage(pageToRemove);
+            PageToRemove = pageToRemove;
         }
 
         protected async override void OnAppearing()
         {
             base.OnAppearing();
+            if (PageToRemove != null)
+            {
+                Navigation.RemovePage(PageToRemove);
+                PageToRemove = null;
+            }
             Utility.SharedUtility.ShowLoading("Loading...");
             viewModel = new FrequencyDetailViewModel();
             await Task.Delay(2000);

@@ -56,9 +56,10 @@ namespace Obroto.Views
                     BackgroundColor = Color.FromRgb(255, 250, 205),
                     DesiredSizeOrScale = 2.0f
                 };
-                var stream = await spSignature.GetImageStreamAsync(SignatureImageFormat.Png, settings);
+                using var stream = await spSignature.GetImageStreamAsync(SignatureImageFormat.Png, settings);
                 if (stream == null)
                 {
+                    SharedUtility.ShowError("Please sign above.", 2500);
                     return;
                 }
 
@@ -103,6 +104,7 @@ namespace Obroto.Views
             catch (Exception ex)
             {
                 SharedUtility.HideLoading();
+                SharedUtility.ShowError("Communication error, please try after some time.", 2500);
                 SharedUtility.SendExceptionData("PatientSignaturePad-ButtonSave_Clicked", ex.ToString());
             }
             finally

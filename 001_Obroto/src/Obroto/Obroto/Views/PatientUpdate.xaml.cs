@@ -75,6 +75,11 @@ namespace Obroto.Views
                         EditorPatientSpecificNotes.Text = PatientDetailJsonResponce.PatientSpecificNotes;
                         SharedUtility.HideLoading();
                     }
+                    else
+                    {
+                        SharedUtility.HideLoading();
+                        SharedUtility.ShowError("Communication error, please try after some time.", 2500);
+                    }
                 }
                 else
                 {
@@ -295,6 +300,7 @@ namespace Obroto.Views
             catch (Exception ex)
             {
                 SharedUtility.HideLoading();
+                SharedUtility.ShowError("Communication error, please try after some time.", 2500);
                 SharedUtility.SendExceptionData("PatientUpdate-ButtonSaveClicked", ex.ToString());
             }
         }

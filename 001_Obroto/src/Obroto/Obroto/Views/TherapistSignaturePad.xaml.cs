@@ -36,9 +36,12 @@ namespace Obroto.Views
 					DesiredSizeOrScale = 2.0f,
 				};
 
-				var SignatureImageStream = await spSignature.GetImageStreamAsync(SignaturePad.Forms.SignatureImageFormat.Png, signatureImageSetting);
+				using var SignatureImageStream = await spSignature.GetImageStreamAsync(SignaturePad.Forms.SignatureImageFormat.Png, signatureImageSetting);
 				if (SignatureImageStream == null)
+				{
+					SharedUtility.ShowError("Please sign above.", 2500);
 					return;
+				}
 
                 SharedUtility.ShowLoading("Loading...");
 
@@ -84,6 +87,7 @@ namespace Obroto.Views
 			catch (Exception ex)
 			{
 				SharedUtility.HideLoading();
+                SharedUtility.ShowError("Communication error, please try after some time.", 2500);
                 SharedUtility.SendExceptionData("TherapistSignaturePad-ButtonSave_Clicked", ex.ToString());
 			}
 		}

@@ -420,6 +420,7 @@ namespace Obroto.ViewModels
                         SharedUtility.ShowLoading("Loading...");
                         ObrotoServices webService = new ObrotoServices();
                         WebServiceResponseResult ResponseResult = await webService.PatientTherapistFileDelete(fileId);
+                        SharedUtility.HideLoading();
                         if (ResponseResult.responseCode == (int)HttpStatusCode.OK)
                         {
                             SharedUtility.ShowSuccess("Record has been successfully deleted.", 2500);

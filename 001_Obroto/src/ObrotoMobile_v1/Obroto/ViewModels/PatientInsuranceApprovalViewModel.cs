@@ -118,6 +118,7 @@ namespace Obroto.ViewModels
             }
             catch (Exception ex)
             {
+                UserDialogs.Instance.HideLoading();
                 SharedUtility.SendExceptionData(EnumManager.ScreenName.PatientInsuranceApprovalViewModel + "-" + EnumManager.FuncitonName.TaskCompletedCommand, ex.Message);
             }
         }

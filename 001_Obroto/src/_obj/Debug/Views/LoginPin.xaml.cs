@@ -138,7 +138,7 @@ namespace Obroto.Views
             catch (Exception ex)
             {
                 SharedUtility.HideLoading();
-
+                SharedUtility.ShowError("Communication error, please try after some time.", 2500);
                 SharedUtility.SendExceptionData("Login-btnNext_Clicked", ex.ToString());
             }
         }

@@ -143,6 +143,7 @@ namespace Obroto.ViewModels
                             SharedUtility.ShowLoading("Loading...");
                             ObrotoServices service = new ObrotoServices();
                             var DeleteFrequency = await service.RemoveFrequency(frequencyId, App.PatientId);
+                            SharedUtility.HideLoading();
                             if (DeleteFrequency != null && DeleteFrequency != "")
                             {
                                 SharedUtility.ShowSuccess("Frequency has been removed successfully.", 2500);
@@ -166,6 +167,8 @@ namespace Obroto.ViewModels
               }
               catch (Exception ex)
               {
+                  SharedUtility.HideLoading();
+                  SharedUtility.ShowError("Communication error, please try after some time.", 2500);
                   SharedUtility.SendExceptionData("FrequencyDetailViewModel-DeleteFrequency", ex.Message);
               }
           }

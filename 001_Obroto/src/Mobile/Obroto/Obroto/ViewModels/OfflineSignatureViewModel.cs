@@ -160,6 +160,7 @@ namespace Obroto.ViewModels
             }
             catch (Exception ex)
             {
+                SharedUtility.HideLoading();
                 SharedUtility.SendExceptionData("OfflineSignatureViewModel-ExecuteLoadItemsCommand", ex.Message);
             }
             finally

@@ -141,7 +141,7 @@ namespace Obroto.Utility
 
             var actionText = await CallingPage.DisplayActionSheet("Select Signature Type", "Cancel", null, actions);
 
-            if (actionText != "Cancel")
+            if (actionText != null && actionText != "Cancel")
             {
                 App.SignatureActionType = actionText;
                 PatientSignature(CallingPage);
@@ -208,9 +208,9 @@ namespace Obroto.Utility
                 }
                 
             }
-            catch
+            catch (Exception ex)
             {
-
+                SendExceptionData("SharedUtility-CheckSignatureType", ex.ToString());
             }
         }
         
@@ -394,6 +394,8 @@ namespace Obroto.Utility
             }
             catch (Exception ex)
             {
+                HideLoading();
+                ShowError("Communication error, please try after some time.", 2500);
                 SendExceptionData("ButtonClicked-Activate", ex.ToString());
             }
         }
@@ -427,6 +429,8 @@ namespace Obroto.Utility
             }
             catch (Exception ex)
             {
+                HideLoading();
+                ShowError("Communication error, please try after some time.", 2500);
                 SendExceptionData("ButtonClicked-Discharged", ex.ToString());
             }
         }
@@ -702,13 +706,13 @@ namespace Obroto.Utility
         public static void ShowSuccess(string message, int timeInMiliSecond = 2500)
         {
             var icon = Splat.BitmapLoader.Current.LoadFromResource("success.png", null, null).Result;
-            UserDialogs.Instance.ShowImage(icon, message, 2000);
+            UserDialogs.Instance.ShowImage(icon, message, timeInMiliSecond);
         }
 
         public static void ShowError(string message, int timeInMiliSecond = 2500)
         {
             var icon = Splat.BitmapLoader.Current.LoadFromResource("error.png", null, null).Result;
-            UserDialogs.Instance.ShowImage(icon, message, 2000);
+            UserDialogs.Instance.ShowImage(icon, message, timeInMiliSecond);
         }
 
         public static void Redirect(Object PageId)
