@@ -374,6 +374,10 @@ namespace Obroto.Tests
             Assert.Equal(250, ((string)Detail(101)["ClinicianNotes"]).Length);
             phone.Back();
             Assert.Contains("[TxCity] City: Pasadena", phone.Tap("Edit Profile"));
+            phone.Back();
+            ObrotoApi.ApiHost.Stop();
+            phone.Tap("Edit Profile");
+            Assert.False(Phones.Loading);
         }
 
         [Fact]

@@ -335,7 +335,7 @@ namespace Obroto.Tests
         }
 
         [Fact]
-        public void Maps_ReadDotDecimalsUnderACommaLocale_AndShowAnEmptyWeek()
+        public void Maps_ReadDotDecimalsUnderACommaLocale_AndShowWithNoPins()
         {
             var culture = CultureInfo.CurrentCulture;
             try
@@ -356,6 +356,9 @@ namespace Obroto.Tests
             }
             using (var phone = Clinician("ot@obroto.test"))
             {
+                phone.Menu("Active Patients");
+                Assert.Contains("Pending Evaluation", phone.Tap("View Patient On Map"));
+                phone.Back();
                 phone.Toolbar("TodoList");
                 Assert.Contains("Pending Evaluation", phone.Toolbar("TodoMap"));
                 Assert.False(Phones.Loading);
