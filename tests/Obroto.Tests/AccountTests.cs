@@ -212,7 +212,6 @@ namespace Obroto.Tests
             phone.Photo(PngFile());
             Assert.Contains("toast: Record has been successfully saved.", phone.Tap("Save"));
             Assert.Contains("== STEP 2 - Credential Uploads", phone.Tap("Save and Next"));
-
             var profile = Detail(103);
             Assert.Equal("Irvine", (string)profile["City"]);
             Assert.Equal("Orange County", (string)profile["BranchName"]);

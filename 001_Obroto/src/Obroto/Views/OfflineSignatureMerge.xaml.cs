@@ -93,7 +93,6 @@ namespace Obroto.Views
             try
             {
                 SharedUtility.ShowLoading("Loading...");
-                string patientName = this.PickerPatient.Items[this.PickerPatient.SelectedIndex];
                 string signatureType = this.pkrSignatureType.Items[this.pkrSignatureType.SelectedIndex];
 
                 var patientItem = PatientListGlobal[this.PickerPatient.SelectedIndex - 1];
