@@ -53,6 +53,7 @@ namespace Obroto.Views
 
                 var filepath = file.Path;
                 lbSelectedFile.Text = System.IO.Path.GetFileName(filepath);
+                file.Dispose();
             }
             catch (Exception ex)
             {

@@ -48,6 +48,7 @@ namespace Obroto.Views
                 _fileDataInByte = DependencyService.Get<IDependencyServices>().GetDataAsByte(file.Path);
                 _fileType = SharedUtility.FileType(System.IO.Path.GetExtension(file.Path));
                 lbSelectedFile.Text = System.IO.Path.GetFileName(file.Path);
+                file.Dispose();
             }
             catch (Exception ex)
             {

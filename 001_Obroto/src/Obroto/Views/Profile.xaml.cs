@@ -160,7 +160,9 @@ namespace Obroto.Views
                     return;
                 ImgProfile.Source = ImageSource.FromStream(() =>
                 {
-                    return file.GetStream();
+                    var stream = file.GetStream();
+                    file.Dispose();
+                    return stream;
                 });
 
                 var IDependencyServices = DependencyService.Get<IDependencyServices>();

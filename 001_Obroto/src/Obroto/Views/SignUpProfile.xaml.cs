@@ -200,7 +200,7 @@ namespace Obroto.Views
                     return;
                 }
 
-                ImgProfile.Source = ImageSource.FromStream(() => { return file.GetStream(); });
+                ImgProfile.Source = ImageSource.FromStream(() => { var stream = file.GetStream(); file.Dispose(); return stream; });
 
                 var service = DependencyService.Get<IDependencyServices>();
                 if (service != null)

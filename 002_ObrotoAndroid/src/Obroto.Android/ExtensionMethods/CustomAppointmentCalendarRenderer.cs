@@ -42,8 +42,8 @@ namespace Obroto.Droid.ExtensionMethods
                 control.SelectedCellBackgroundColor = (int)calendarColor;
                 control.DayNameBackgroundColor = (int)calendarColor;
 
-                control.SelectedCellTextColor = (int)Color.White;
-                control.TodayCellSelectedTextColor = (int)Color.White;
+                control.SelectedCellTextColor = (int)Color.Black;
+                control.TodayCellSelectedTextColor = (int)Color.Black;
 
                 control.SetDateTextColor((int)Color.Black, (int)Color.DarkGray);
 

@@ -128,11 +128,16 @@ namespace Obroto.ViewModels
                     InfoDataList = Newtonsoft.Json.JsonConvert.DeserializeObject<List<PatientInfoEntity>>(ProfileResultData.responseData);
                     InfoDataList = InfoDataList.OrderBy(x => x.PatientLastName).ThenBy(x => x.PatientName).ToList();
                 }
+                else
+                {
+                    SharedUtility.ShowError("Communication error, please try after some time.", 2500);
+                }
 
                 LstPatient.ReplaceRange(InfoDataList);
             }
             catch (Exception e)
             {
+                SharedUtility.ShowError("Communication error, please try after some time.", 2500);
                 SharedUtility.SendExceptionData("PatientViewModel-ExecuteLoadItemsCommand", e.Message);
             }
             finally

@@ -68,11 +68,16 @@ namespace Obroto.ViewModels
                     //list data convert into the list 
                     InfoDataList = JsonConvert.DeserializeObject<ObservableRangeCollection<SignatureListInfoEntity>>(ProfileResultData.responseData);
                 }
+                else
+                {
+                    SharedUtility.ShowError("Communication error, please try after some time.", 2500);
+                }
 
                 LstSignature.ReplaceRange(InfoDataList);
             }
             catch (Exception ex)
             {
+                SharedUtility.ShowError("Communication error, please try after some time.", 2500);
                 SharedUtility.SendExceptionData("SignatureListByWeekViewModel-BindSignatureList", ex.Message);
             }
         }

@@ -28,13 +28,13 @@ namespace Obroto.ViewModels
 
         protected async Task ExecuteLoadItemsCommand()
         {
+            if (IsBusy)
+                return;
+
+            IsBusy = true;
+
             try
             {
-                if (IsBusy)
-                    return;
-
-                IsBusy = true;
-
                 LstPatientSignWeekday.Clear();
                 var lstTemp = new ObservableRangeCollection<PatientSignWeekday>();
 
