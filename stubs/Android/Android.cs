@@ -20,7 +20,7 @@ namespace Android.OS
 {
     public class Bundle { }
 
-    public enum BuildVersionCodes { P = 28 }
+    public enum BuildVersionCodes { JellyBean = 16, P = 28 }
 
     public static class Build
     {

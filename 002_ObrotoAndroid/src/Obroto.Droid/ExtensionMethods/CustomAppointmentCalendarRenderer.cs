@@ -22,7 +22,6 @@ namespace Obroto.Droid.ExtensionMethods
 
                 this.Control.DayView.DayEventsViewStyle.StartTime = (long)TimeSpan.FromHours(8).TotalMilliseconds;
                 this.Control.DayView.DayEventsViewStyle.EndTime = (long)TimeSpan.FromHours(22).TotalMilliseconds;
-                this.Control.DayView.DayEventsViewStyle.EndTime = (long)TimeSpan.FromHours(22).TotalMilliseconds;
                 this.Control.DayView.DayEventsViewStyle.TimeLinesColor = (int)Color.Transparent;
 
                 this.Control.DayView.AllDayEventsViewStyle.AllDayTextIsVisible = false;

@@ -23,7 +23,7 @@ namespace Obroto.Droid.ExtensionMethods
             }
             view = (Obroto.ExtensionMethods.TextSwitch)Element;
 
-            if ((int)Android.OS.Build.VERSION.SdkInt >= 16)
+            if (Android.OS.Build.VERSION.SdkInt >= Android.OS.BuildVersionCodes.JellyBean)
             {
 
                 if (Control != null)
