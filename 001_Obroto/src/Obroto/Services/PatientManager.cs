@@ -1,6 +1,7 @@
 using System;
 using System.Threading.Tasks;
 using Obroto.Models;
+using Obroto.Utility;
 
 namespace Obroto.Services
 {
@@ -73,7 +74,7 @@ namespace Obroto.Services
         {
             signature.ClientId = App.ClientId;
             var response = await ManagerWebRequest.Post(ObrotoServices.patientControllerName + "/AddPatientSignatureNew/", signature);
-            return response.responseCode == 200;
+            return response.responseCode == ResponseResultCode.OK;
         }
     }
 }

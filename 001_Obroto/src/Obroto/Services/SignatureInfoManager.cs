@@ -2,6 +2,7 @@ using System;
 using System.Threading.Tasks;
 using Newtonsoft.Json;
 using Obroto.Models;
+using Obroto.Utility;
 
 namespace Obroto.Services
 {
@@ -16,7 +17,7 @@ namespace Obroto.Services
         public static async Task<bool> Delete(int signatureId)
         {
             var response = await new ObrotoServices().PatientSignatureDelete(signatureId);
-            return response.responseCode == 200;
+            return response.responseCode == ResponseResultCode.OK;
         }
 
         /// <summary>
@@ -27,7 +28,7 @@ namespace Obroto.Services
         public static async Task<TimesheetDateRange> GenerateTimesheetDateRange()
         {
             var response = await TimesheetManager.TimesheetSubmitDay();
-            if (response.responseCode != 200)
+            if (response.responseCode != ResponseResultCode.OK)
                 return null;
 
             string submitDayWithCount = JsonConvert.DeserializeObject<string>(response.responseData);

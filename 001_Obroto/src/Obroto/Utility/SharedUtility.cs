@@ -327,7 +327,7 @@ namespace Obroto.Utility
                 ObrotoServices ZW = new ObrotoServices();
                 WebServiceResponseResult ResponseResult = await ZW.GetSignature(App.TherapistId);
 
-                if (ResponseResult.responseCode == 200)
+                if (ResponseResult.responseCode == ResponseResultCode.OK)
                 {
                     TherapistSignatureInfoEntity Res = JsonConvert.DeserializeObject<TherapistSignatureInfoEntity>(ResponseResult.responseData);
                     if (!String.IsNullOrEmpty(Res.SignaturePhoto))
@@ -505,7 +505,7 @@ namespace Obroto.Utility
                                 {
                                     WebServiceResponseResult objWebServiceResponseResult = await webServices.PatientDetail(App.PatientId);
 
-                                    if (objWebServiceResponseResult.responseCode == 200)
+                                    if (objWebServiceResponseResult.responseCode == ResponseResultCode.OK)
                                     {
                                         PatientDetailEntity data = JsonConvert.DeserializeObject<PatientDetailEntity>(objWebServiceResponseResult.responseData);
                                         App.CareStartDate = (string.IsNullOrEmpty(data.ROCDate) ? "SOC: " : "ROC: ") + DataFormat.DateToString(data.CareStartDate);
@@ -589,7 +589,7 @@ namespace Obroto.Utility
                             WebServiceResponseResult ResponseResult = await ZW.FrequencyTaskComplete(App.PatientId, (int)PageEnumeration.FrequencyStatus.TaskCompleteState,App.TherapistId);
                             HideLoading();
 
-                            if (ResponseResult.responseCode == 200)
+                            if (ResponseResult.responseCode == ResponseResultCode.OK)
                             {
                                 ShowSuccess("Frequency info status has been successfully updated to Task Completed.", 2500);
                                 await CallingPage.Navigation.PushAsync(new PatientInsuranceApprovalList());

@@ -22,7 +22,7 @@ namespace Obroto.ViewModels
             {
                 //Get the Patient Details
                 var serviceTask = await APIService.PatientDetail(App.PatientId);
-                if (serviceTask.responseCode == 200)
+                if (serviceTask.responseCode == ResponseResultCode.OK)
                 {
                     var patientData = JsonConvert.DeserializeObject<PatientDetailEntity>(serviceTask.responseData);
                     InfoDataFrequency.PatientName = patientData.PatientDisplayName;
@@ -37,7 +37,7 @@ namespace Obroto.ViewModels
 
                 //Temporary Frequency Data
                 serviceTask = await APIService.GetTempFrequencyData(App.PatientId);
-                if (serviceTask.responseCode == 200)
+                if (serviceTask.responseCode == ResponseResultCode.OK)
                 {
                     var frequencyDetails = JsonConvert.DeserializeObject<List<GetFrequencyDetail>>(
                         serviceTask.responseData);
@@ -91,7 +91,7 @@ namespace Obroto.ViewModels
                 InfoDataFrequency.FrequencyCountApproved = 0;
                 //Retrieve existing approved frequency count
                 serviceTask = await APIService.GetFrequencyData(App.PatientId);
-                if (serviceTask.responseCode == 200)
+                if (serviceTask.responseCode == ResponseResultCode.OK)
                 {
                     var frequencyDetails = JsonConvert.DeserializeObject<ObservableRangeCollection<GetFrequencyDetail>>(serviceTask.responseData);
                     InfoDataFrequency.FrequencyCountApproved = frequencyDetails.Count;
@@ -181,7 +181,7 @@ namespace Obroto.ViewModels
                 var service = new ObrotoServices();
                 var ResponseStatusUpdate = await service.FrequencyTaskComplete(App.PatientId, 1, App.TherapistId);
                 SharedUtility.HideLoading();
-                if (ResponseStatusUpdate.responseCode == 200)
+                if (ResponseStatusUpdate.responseCode == ResponseResultCode.OK)
                 {
                     SharedUtility.ShowSuccess(ResponseStatusUpdate.responseData, 2500);
                     await Task.Delay(2000);

@@ -104,7 +104,7 @@ namespace Obroto.ViewModels
                     var service = new ObrotoServices();
                     var responseData = await service.SignatureListByWeekCal(App.TherapistId, startOfMonth, endOfMonth);
                     ObservableCollection<SignatureListInfoCalEntity> lstSignatures = new ObservableCollection<SignatureListInfoCalEntity>();
-                    if (responseData.responseCode == 200)
+                    if (responseData.responseCode == ResponseResultCode.OK)
                     {
                         lstSignatures = JsonConvert.DeserializeObject<ObservableCollection<SignatureListInfoCalEntity>>(responseData.responseData);
                     }

@@ -32,7 +32,7 @@ namespace Obroto.ViewModels
                 DocumentInfoList.Clear();
                 List<DocumentExpiryInfoEntity> _listDocumentInfo = new List<DocumentExpiryInfoEntity>();
                 var responseData = await TherapistManager.DocumentExpiredList();
-                if (responseData.responseCode == 200)
+                if (responseData.responseCode == ResponseResultCode.OK)
                 {
                     _listDocumentInfo = JsonConvert.DeserializeObject<List<DocumentExpiryInfoEntity>>(responseData.responseData);
                     DocumentInfoList.ReplaceRange(_listDocumentInfo);

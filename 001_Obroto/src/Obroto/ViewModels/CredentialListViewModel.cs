@@ -32,7 +32,7 @@ namespace Obroto.ViewModels
                 DocumentInfoList.Clear();
                 List<DocumentInfoEntity> _listDocumentInfo = new List<DocumentInfoEntity>();
                 var responseData = await TherapistManager.SignInDocumentList();
-                if (responseData.responseCode == 200)
+                if (responseData.responseCode == ResponseResultCode.OK)
                 {
                     _listDocumentInfo = JsonConvert.DeserializeObject<List<DocumentInfoEntity>>(responseData.responseData);
                     DocumentInfoList.ReplaceRange(_listDocumentInfo);

@@ -36,7 +36,7 @@ namespace Obroto.ViewModels
             try
             {
                 var responseData = await TherapistManager.GetDashboardSummary();
-                if (responseData.responseCode == 200)
+                if (responseData.responseCode == ResponseResultCode.OK)
                 {
                     Dashboard = JsonConvert.DeserializeObject<DashboardItem>(responseData.responseData);
                 }
@@ -73,7 +73,7 @@ namespace Obroto.ViewModels
         {
             bool ShowMessageBoardAlert = false;
             var responseData = await TherapistManager.MessageBoardNew();
-            if (responseData.responseCode == 200)
+            if (responseData.responseCode == ResponseResultCode.OK)
             {
                 var lstMessageBoard = JsonConvert.DeserializeObject<List<MessageBoardInfoEntity>>(responseData.responseData);
                 if (lstMessageBoard.Count > 0)

@@ -43,7 +43,7 @@ namespace Obroto.ViewModels
                 ObservableRangeCollection<FAQsEntity> InfoDataList = new ObservableRangeCollection<FAQsEntity>();
 
                 var res = await FaqManager.FaqList();
-                if (res.responseCode == 200)
+                if (res.responseCode == ResponseResultCode.OK)
                 {
                     InfoDataList = JsonConvert.DeserializeObject<ObservableRangeCollection<FAQsEntity>>(res.responseData);
                 }

@@ -68,7 +68,7 @@ namespace Obroto.ViewModels
                 ObservableRangeCollection<GetFrequencyDetail> InfoDataList = new ObservableRangeCollection<GetFrequencyDetail>();
                 var service = new ObrotoServices();
                 var res = await service.GetFrequencyData(App.PatientId);
-                if (res.responseCode == 200)
+                if (res.responseCode == ResponseResultCode.OK)
                 {
                     InfoDataList = JsonConvert.DeserializeObject<ObservableRangeCollection<GetFrequencyDetail>>(res.responseData);
 

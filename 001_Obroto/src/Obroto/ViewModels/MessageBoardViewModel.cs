@@ -38,7 +38,7 @@ namespace Obroto.ViewModels
             try
             {
                 var responseData = await LoadMessages();
-                if (responseData.responseCode == 200)
+                if (responseData.responseCode == ResponseResultCode.OK)
                 {
                     MessageInfoList.ReplaceRange(JsonConvert.DeserializeObject<List<MessageBoardInfoEntity>>(responseData.responseData));
                 }

@@ -46,7 +46,7 @@ namespace Obroto.ViewModels
                 ObrotoServices service = new ObrotoServices();
 
                     var res = await service.MissedVisitReportByWeekStartDateTherapist(App.TherapistId,App.ClientId);
-                    if (res.responseCode == 200)
+                    if (res.responseCode == ResponseResultCode.OK)
                     {
                         InfoDataList = JsonConvert.DeserializeObject<List<TherapistMissedVisitEntity>>(res.responseData);
                     }

@@ -72,7 +72,7 @@ namespace Obroto.ViewModels
                         {
                             SharedUtility.ShowLoading("Loading...");
                             var resTimesheetSubmitDay = await TimesheetManager.TimesheetSubmitDay();
-                            if (resTimesheetSubmitDay.responseCode == 200)
+                            if (resTimesheetSubmitDay.responseCode == ResponseResultCode.OK)
                             {
                                 timesheetSubmitDaywithCount = JsonConvert.DeserializeObject<string>(resTimesheetSubmitDay.responseData);
                             }

@@ -95,7 +95,7 @@ namespace Obroto.ViewModels
                 ObrotoServices service = new ObrotoServices();
 
                 var res = await service.PatientListAlert(App.TherapistId);
-                if (res.responseCode == 200)
+                if (res.responseCode == ResponseResultCode.OK)
                 {
                     InfoDataList = JsonConvert.DeserializeObject<ObservableRangeCollection<PatientAlertInfoEntity>>(res.responseData);
                   

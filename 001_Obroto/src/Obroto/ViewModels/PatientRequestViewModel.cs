@@ -37,7 +37,7 @@ namespace Obroto.ViewModels
                 ObservableRangeCollection<PatientRequestEntity> lstTest = new ObservableRangeCollection<PatientRequestEntity>();
 
                 var res = await PatientManager.NewPatientRequestList(App.TherapistId,App.DeviceId);
-                if (res.responseCode == 200)
+                if (res.responseCode == ResponseResultCode.OK)
                 {
                     lstTest = JsonConvert.DeserializeObject<ObservableRangeCollection<PatientRequestEntity>>(res.responseData);
                 }

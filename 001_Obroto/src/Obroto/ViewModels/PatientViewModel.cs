@@ -122,7 +122,7 @@ namespace Obroto.ViewModels
                 ObrotoServices webService = new ObrotoServices();
                 WebServiceResponseResult ProfileResultData = await webService.PatientListByType(App.TherapistId, App.PatientListPageId, _dateFrom, _dateTo);
 
-                if (ProfileResultData.responseCode == 200)
+                if (ProfileResultData.responseCode == ResponseResultCode.OK)
                 {
                     //list data convert into the list 
                     InfoDataList = Newtonsoft.Json.JsonConvert.DeserializeObject<List<PatientInfoEntity>>(ProfileResultData.responseData);

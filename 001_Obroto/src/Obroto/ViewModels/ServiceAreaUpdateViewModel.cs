@@ -54,7 +54,7 @@ namespace Obroto.ViewModels
                 LstServiceArea.Clear();
                 WebServiceResponseResult ProfileResultData = await webService.GetServiceAreaDetail(App.TherapistId);
 
-                if (ProfileResultData.responseCode == 200)
+                if (ProfileResultData.responseCode == ResponseResultCode.OK)
                 {
                     ObservableRangeCollection<ServiceAreaInfoEntity> infoDataList = JsonConvert.DeserializeObject<ObservableRangeCollection<ServiceAreaInfoEntity>>(ProfileResultData.responseData);
 
@@ -273,7 +273,7 @@ namespace Obroto.ViewModels
                     ServiceAreaDetail.Address4, ServiceAreaDetail.ZipCode4, ServiceAreaDetail.DistanceInMiles4,
                     ServiceAreaDetail.Address5, ServiceAreaDetail.ZipCode5, ServiceAreaDetail.DistanceInMiles5);
 
-                if (resultData.responseCode == 200)
+                if (resultData.responseCode == ResponseResultCode.OK)
                 {
                     SharedUtility.HideLoading();
                     SharedUtility.ShowSuccess("Record has been updated successfully.", 2500);

@@ -22,7 +22,7 @@ namespace Obroto.ViewModels
             try
             {
                 var responseData = await new ObrotoServices().TherapistProfileDetail(App.TherapistId);
-                if (responseData.responseCode == 200)
+                if (responseData.responseCode == ResponseResultCode.OK)
                 {
                     return JsonConvert.DeserializeObject<TherapistContractInfoEntity>(responseData.responseData) ?? new TherapistContractInfoEntity();
                 }
@@ -50,7 +50,7 @@ namespace Obroto.ViewModels
                 SharedUtility.ShowLoading("Loading...");
                 var responseData = await new ObrotoServices().SubmitContract(App.TherapistId, Uri.EscapeDataString(comment ?? ""));
                 SharedUtility.HideLoading();
-                if (responseData.responseCode == 200)
+                if (responseData.responseCode == ResponseResultCode.OK)
                 {
                     Application.Current.MainPage = new Thankyou("Contract Submitted", MessageSuccess.ThankYouContractSignedLine1, MessageSuccess.ThankYouContractSignedLine2);
                 }

@@ -63,7 +63,7 @@ namespace Obroto.ViewModels
                 ObrotoServices webService = new ObrotoServices();
                 WebServiceResponseResult ProfileResultData = await webService.SignatureListByWeek(App.TherapistId, SelectedWeekDate.DateFrom, SelectedWeekDate.DateTo);
                 ObservableRangeCollection<SignatureListInfoEntity> InfoDataList = new ObservableRangeCollection<SignatureListInfoEntity>();
-                if (ProfileResultData.responseCode == 200)
+                if (ProfileResultData.responseCode == ResponseResultCode.OK)
                 {
                     //list data convert into the list 
                     InfoDataList = JsonConvert.DeserializeObject<ObservableRangeCollection<SignatureListInfoEntity>>(ProfileResultData.responseData);
@@ -95,7 +95,7 @@ namespace Obroto.ViewModels
 
                         ObrotoServices webService = new ObrotoServices();
                         WebServiceResponseResult ProfileResultData = await webService.PatientSignatureDelete(signatureId);
-                        if (ProfileResultData.responseCode == 200)
+                        if (ProfileResultData.responseCode == ResponseResultCode.OK)
                         {
                             await BindSignatureList();
                             SharedUtility.ShowSuccess("Record has been successfully deleted.", 2500);
@@ -128,7 +128,7 @@ namespace Obroto.ViewModels
                 ObrotoServices webService = new ObrotoServices();
                 WebServiceResponseResult ProfileResultData = await webService.SignatureListByWeek(App.TherapistId, SelectedDate.DateFrom, SelectedDate.DateTo);
 
-                if (ProfileResultData.responseCode == 200)
+                if (ProfileResultData.responseCode == ResponseResultCode.OK)
                 {
                     //list data convert into the list 
                     TempDataList = JsonConvert.DeserializeObject<ObservableRangeCollection<SignatureListInfoEntity>>(ProfileResultData.responseData);

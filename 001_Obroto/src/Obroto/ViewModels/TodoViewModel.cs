@@ -48,7 +48,7 @@ namespace Obroto.ViewModels
             try
             {
                 var responseData = await new ObrotoServices().ToDoList(App.TherapistId, App.UserType ? 1 : 0, isNextWeek);
-                if (responseData.responseCode == 200)
+                if (responseData.responseCode == ResponseResultCode.OK)
                 {
                     todoList = JsonConvert.DeserializeObject<List<TodoPatientInfoEntity>>(responseData.responseData) ?? todoList;
                 }

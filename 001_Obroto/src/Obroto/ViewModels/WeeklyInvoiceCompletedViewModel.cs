@@ -34,7 +34,7 @@ namespace Obroto.ViewModels
             try
             {
                 var responseData = await new ObrotoServices().TimesheetList(App.TherapistId, 1);
-                if (responseData.responseCode == 200)
+                if (responseData.responseCode == ResponseResultCode.OK)
                 {
                     lstTimesheet.ReplaceRange(JsonConvert.DeserializeObject<List<TimesheetListInfoEntity>>(responseData.responseData));
                 }

@@ -103,7 +103,7 @@ namespace Obroto.Views
                 ObrotoServices _service = new ObrotoServices();
                 WebServiceResponseResult patientListResponse = await _service.GetPatientListForMap(App.TherapistId);
 
-                if (patientListResponse.responseCode == 200)
+                if (patientListResponse.responseCode == ResponseResultCode.OK)
                 {
                     PatientMapViewList = JsonConvert.DeserializeObject<List<PatientActiveMapEntity>>(patientListResponse.responseData);
                 }

@@ -40,7 +40,7 @@ namespace Obroto.Views
                 SharedUtility.ShowLoading("Loading...");
                 var responseData = await FaqManager.AskQuestion(question);
                 SharedUtility.HideLoading();
-                if (responseData.responseCode == 200)
+                if (responseData.responseCode == ResponseResultCode.OK)
                 {
                     SharedUtility.ShowSuccess(MessageSuccess.SubmitAskQuestion, 2500);
                     await Navigation.PopAsync();

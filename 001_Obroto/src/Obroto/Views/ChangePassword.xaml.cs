@@ -59,7 +59,7 @@ namespace Obroto.Views
                         ObrotoServices objChangePassword = new ObrotoServices();
                         WebServiceResponseResult _objChangePassword = await objChangePassword.ChangePassword(CurrentPwd,Newpwd,TherapistID);
                         Acr.UserDialogs.UserDialogs.Instance.HideLoading();
-                        if (_objChangePassword.responseCode == 200)
+                        if (_objChangePassword.responseCode == ResponseResultCode.OK)
                         {
                             txOldPwd.Text = txNewPwd.Text = txConfirmPwd.Text = "";
                             App.UserPassword = Newpwd;

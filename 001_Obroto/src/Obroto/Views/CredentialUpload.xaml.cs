@@ -120,7 +120,7 @@ namespace Obroto.Views
                         WebServiceResponseResult DocumentResultData = await obrotoServices.SaveSingleDocumentTemp(documentUpdateInfoData);
 
                         Utility.SharedUtility.HideLoading();
-                        if (DocumentResultData.responseCode == 200)
+                        if (DocumentResultData.responseCode == ResponseResultCode.OK)
                         {
                             Utility.SharedUtility.ShowSuccess("Thank you for uploading the credential", 2500);
                             await System.Threading.Tasks.Task.Delay(2000);                            

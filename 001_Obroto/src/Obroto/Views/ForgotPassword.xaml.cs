@@ -58,7 +58,7 @@ namespace Obroto.Views
 
                 WebServiceResponseResult webServiceResponse = await TherapistManager.ForgotPassword(userEmail);
 
-                if (webServiceResponse.responseCode == 200)
+                if (webServiceResponse.responseCode == ResponseResultCode.OK)
                 {
                     string message = JsonConvert.DeserializeObject<string>(webServiceResponse.responseData);
                     Acr.UserDialogs.UserDialogs.Instance.HideLoading();

@@ -82,7 +82,7 @@ namespace Obroto.Views
                         ObrotoServices service = new ObrotoServices();
 
                         var WebServiceResponse = await service.Login(UserName, UserPassword);
-                        if (WebServiceResponse.responseCode == 200)
+                        if (WebServiceResponse.responseCode == ResponseResultCode.OK)
                         {
                             var responseData = JsonConvert.DeserializeObject<LoginUser>(WebServiceResponse.responseData);
                             if (responseData.TherapistId!=0)

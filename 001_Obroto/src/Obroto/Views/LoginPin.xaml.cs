@@ -54,7 +54,7 @@ namespace Obroto.Views
                         WebServiceResponseResult objResponse = await objservice.LoginUsingId(objPin.TherapistId);
 
 
-                        if (objResponse.responseCode == 200)
+                        if (objResponse.responseCode == ResponseResultCode.OK)
                         {
                             LoginUser objlogin = JsonConvert.DeserializeObject<LoginUser>(objResponse.responseData);
 

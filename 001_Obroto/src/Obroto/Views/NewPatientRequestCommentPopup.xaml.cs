@@ -39,7 +39,7 @@ namespace Obroto.Views
                 }
 
                 var apiResponse = await PatientManager.UpdatePatientResponse(viewModel.PatientDetail.SMSId, "Y", deviceType, TherapistNotes);
-                if (apiResponse.responseCode == 200)
+                if (apiResponse.responseCode == ResponseResultCode.OK)
                 {
                     await Navigation.PopPopupAsync(true);
 

@@ -65,7 +65,7 @@ namespace Obroto.Views
                 var response = await Obroto.Services.PatientManager.UpdatePatientResponse(viewModel.PatientDetail.SMSId, respondStatus, source, "");
 
 
-                if (response.responseCode == 200)
+                if (response.responseCode == ResponseResultCode.OK)
                 {
                     Utility.SharedUtility.HideLoading();
 

@@ -60,7 +60,7 @@ namespace Obroto.Views
                 bool blFlag = true;
                 ObrotoServices obrotoServices = new ObrotoServices();
                 WebServiceResponseResult result = await obrotoServices.GetSignature(App.TherapistId);
-                if (result.responseCode == 200)
+                if (result.responseCode == ResponseResultCode.OK)
                 {
                     TherapistSignatureInfoEntity signature = JsonConvert.DeserializeObject<TherapistSignatureInfoEntity>(result.responseData);
                     if (!string.IsNullOrEmpty(signature.SignaturePhoto))

@@ -47,7 +47,7 @@ namespace Obroto.Views
                 }
                 this.PickerPatient.Items.Insert(0, "Select");
                 var patientResponse = await service.GetPatientListOfflineSignature(App.TherapistId);
-                if (patientResponse.responseCode == 200)
+                if (patientResponse.responseCode == ResponseResultCode.OK)
                 {
                     var resultEntity = JsonConvert.DeserializeObject<List<PatientListOfflineSignatureEntity>>(patientResponse.responseData);
                     foreach (var item in resultEntity)
@@ -147,7 +147,7 @@ namespace Obroto.Views
                     }
                     PatientSignatureType = PatientSignatureDetail.SignatureTypeAction;
                     var response = await PatientManager.CheckPatientSignature(PatientSignatureDetail);
-                    if (response.responseCode != 200)
+                    if (response.responseCode != ResponseResultCode.OK)
                     {
                         SharedUtility.HideLoading();
                         SharedUtility.ShowError(JsonConvert.DeserializeObject<ResponseErrorResult>(response.responseData).Message, 2500);

@@ -91,7 +91,7 @@ namespace Obroto.Views
                 };
                 WebServiceResponseResult responseData = await new ObrotoServices().PatientTherapistFileAddUpdate(fileInfo);
                 SharedUtility.HideLoading();
-                if (responseData.responseCode == 200)
+                if (responseData.responseCode == ResponseResultCode.OK)
                 {
                     SharedUtility.ShowSuccess(MessageSuccess.TherapistDocumentSaved, 2500);
                     await Navigation.PopPopupAsync();

@@ -46,7 +46,7 @@ namespace Obroto.Views
 					ObrotoServices TherapistServices = new ObrotoServices();
 					WebServiceResponseResult DocumentResultData = await TherapistServices.PatientTherapistFileSend(FileId, emailId);
 					SharedUtility.HideLoading();
-					if (DocumentResultData.responseCode == 200)
+					if (DocumentResultData.responseCode == ResponseResultCode.OK)
 					{
 						SharedUtility.ShowSuccess("Document has been sent successfully", 2500);
 						await Navigation.PopPopupAsync();

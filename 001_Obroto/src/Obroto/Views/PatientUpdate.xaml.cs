@@ -37,7 +37,7 @@ namespace Obroto.Views
                 if (DependencyService.Get<ICheckInternet>().CheckInternetConnection())
                 {
                     WebServiceResponseResult result = await service.PatientDetail(App.PatientId);
-                    if (result.responseCode == 200)
+                    if (result.responseCode == ResponseResultCode.OK)
                     {
                         PatientDetailEntity PatientDetailJsonResponce = JsonConvert.DeserializeObject<PatientDetailEntity>(result.responseData);
 
@@ -287,7 +287,7 @@ namespace Obroto.Views
                 WebServiceResponseResult result = await service.PatientProfileUpdateByTherapist(p);
                 SharedUtility.HideLoading();
 
-                if (result.responseCode == 200)
+                if (result.responseCode == ResponseResultCode.OK)
                 {
                     SharedUtility.ShowSuccess("Record has been successfully saved.", 2500);
                 }

@@ -33,12 +33,12 @@ namespace Obroto.Views
                 if (DependencyService.Get<ICheckInternet>().CheckInternetConnection())
                 {
                     var resultReponse = await service.TherapistProfileDetail(App.TherapistId);
-                    if (resultReponse.responseCode == 200)
+                    if (resultReponse.responseCode == ResponseResultCode.OK)
                     {
                         var ProfileDetail = JsonConvert.DeserializeObject<TherapistProfile>(resultReponse.responseData);
                         PkrBranch.Items.Insert(0, "Select");
                         var branch = await service.GetBranch();
-                        if (branch.responseCode == 200)
+                        if (branch.responseCode == ResponseResultCode.OK)
                         {
                             foreach (var item1 in JsonConvert.DeserializeObject<List<BranchInfoEntity>>(branch.responseData))
                             {
@@ -56,7 +56,7 @@ namespace Obroto.Views
 
                         PkrTherapistType.Items.Insert(0, "Select");
                         var type = await service.GetTheripestType();
-                        if (type.responseCode == 200)
+                        if (type.responseCode == ResponseResultCode.OK)
                         {
                             foreach (var item2 in JsonConvert.DeserializeObject<List<TherapistTypeInfoEntity>>(type.responseData))
                             {
@@ -72,7 +72,7 @@ namespace Obroto.Views
 
                         PkrDiscipline.Items.Insert(0, "Select");
                         var discipline = await service.GetDiscipline();
-                        if (discipline.responseCode == 200)
+                        if (discipline.responseCode == ResponseResultCode.OK)
                         {
                             foreach (var item3 in JsonConvert.DeserializeObject<List<DisciplineInfoEntity>>(discipline.responseData))
                             {
@@ -87,7 +87,7 @@ namespace Obroto.Views
 
                         PkrState.Items.Insert(0, "Select");
                         var state = await service.GetState();
-                        if (state.responseCode == 200)
+                        if (state.responseCode == ResponseResultCode.OK)
                         {
                             foreach (var item4 in JsonConvert.DeserializeObject<List<StateInfoEntity>>(state.responseData))
                             {
@@ -267,7 +267,7 @@ namespace Obroto.Views
                         var result1 = await service.TherapistProfileUpdate(profile);
 
                         SharedUtility.HideLoading();
-                        if (result1.responseCode == 200)
+                        if (result1.responseCode == ResponseResultCode.OK)
                         {
                             SharedUtility.ShowSuccess("Record has been successfully saved.", 2500);
                         }

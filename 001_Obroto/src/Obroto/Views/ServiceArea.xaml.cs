@@ -44,7 +44,7 @@ namespace Obroto.Views
                 {
                     ObrotoServices obrotoServices = new ObrotoServices();
                     WebServiceResponseResult webresult = await obrotoServices.GetServiceAreaDetail(App.TherapistId);
-                    if (webresult.responseCode == 200)
+                    if (webresult.responseCode == ResponseResultCode.OK)
                         ServiceAreaDetails = JsonConvert.DeserializeObject<ObservableRangeCollection<ServiceAreaInfoEntity>>(webresult.responseData);
                     else
                         SharedUtility.ShowError(JsonConvert.DeserializeObject<ResponseErrorResult>(webresult.responseData).Message);

@@ -119,7 +119,7 @@ namespace Obroto.Views
 
 							SharedUtility.HideLoading();
 
-							if (ResultObj != null && ResultObj.responseCode == 200)
+							if (ResultObj != null && ResultObj.responseCode == ResponseResultCode.OK)
 							{
 								Application.Current.MainPage = new Thankyou("Documents Submitted", "Thank you for submitting your documents.", "We will verify these documents and notify you via email.");
 							}

@@ -41,13 +41,13 @@ namespace Obroto.Views
                 if (Xamarin.Forms.DependencyService.Get<ICheckInternet>().CheckInternetConnection())
                 {
                     WebServiceResponseResult WebServiceResponse = await service.TherapistProfileDetail(App.TherapistId);
-                    if (WebServiceResponse.responseCode == 200)
+                    if (WebServiceResponse.responseCode == ResponseResultCode.OK)
                     {
                         TherapistProfile ProfileDetail = JsonConvert.DeserializeObject<TherapistProfile>(WebServiceResponse.responseData);
 
                         PkrBranch.Items.Insert(0, "Select");
                         WebServiceResponse = await service.GetBranch();
-                        if (WebServiceResponse.responseCode == 200)
+                        if (WebServiceResponse.responseCode == ResponseResultCode.OK)
                         {
                             List<BranchInfoEntity> lstBranch = JsonConvert.DeserializeObject<List<BranchInfoEntity>>(WebServiceResponse.responseData);
                             foreach (var Branch in lstBranch)
@@ -74,7 +74,7 @@ namespace Obroto.Views
 
                         PkrTherapistType.Items.Insert(0, "Select");
                         WebServiceResponse = await service.GetTheripestType();
-                        if (WebServiceResponse.responseCode == 200)
+                        if (WebServiceResponse.responseCode == ResponseResultCode.OK)
                         {
                             List<TherapistTypeInfoEntity> lstTherapistType = JsonConvert.DeserializeObject<List<TherapistTypeInfoEntity>>(WebServiceResponse.responseData);
                             foreach (var therapistType in lstTherapistType)
@@ -95,7 +95,7 @@ namespace Obroto.Views
 
                         PkrDiscipline.Items.Insert(0, "Select");
                         WebServiceResponse = await service.GetDiscipline();
-                        if (WebServiceResponse.responseCode == 200)
+                        if (WebServiceResponse.responseCode == ResponseResultCode.OK)
                         {
                             List<DisciplineInfoEntity> lstDiscipline = JsonConvert.DeserializeObject<List<DisciplineInfoEntity>>(WebServiceResponse.responseData);
                             foreach (var discipline in lstDiscipline)
@@ -115,7 +115,7 @@ namespace Obroto.Views
 
                         PkrState.Items.Insert(0, "Select");
                         WebServiceResponse = await service.GetState();
-                        if (WebServiceResponse.responseCode == 200)
+                        if (WebServiceResponse.responseCode == ResponseResultCode.OK)
                         {
                             List<StateInfoEntity> lstState = JsonConvert.DeserializeObject<List<StateInfoEntity>>(WebServiceResponse.responseData);
                             foreach (var state in lstState)
@@ -351,7 +351,7 @@ namespace Obroto.Views
                     var service = new ObrotoServices();
                     WebServiceResponseResult WebServiceResponse = await service.TherapistProfileUpdate(therapistProfile);
                     UserDialogs.Instance.HideLoading();
-                    if (WebServiceResponse.responseCode == 200)
+                    if (WebServiceResponse.responseCode == ResponseResultCode.OK)
                     {
                         blResult = true;
                         SharedUtility.ShowSuccess("Record has been successfully saved.", 2500);

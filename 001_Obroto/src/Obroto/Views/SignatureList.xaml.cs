@@ -43,7 +43,7 @@ namespace Obroto.Views
                 SharedUtility.ShowLoading("Loading...");
                 List<SignatureInfoEntity> signatureList = new List<SignatureInfoEntity>();
                 WebServiceResponseResult responseData = await new ObrotoServices().GetSignatureList(App.PatientId, App.TherapistId);
-                if (responseData.responseCode == 200)
+                if (responseData.responseCode == ResponseResultCode.OK)
                 {
                     signatureList = JsonConvert.DeserializeObject<List<SignatureInfoEntity>>(responseData.responseData) ?? signatureList;
                 }
@@ -82,7 +82,7 @@ namespace Obroto.Views
                 SharedUtility.ShowLoading("Loading...");
                 WebServiceResponseResult responseData = await new ObrotoServices().PatientSignatureDelete(signatureId);
                 SharedUtility.HideLoading();
-                if (responseData.responseCode == 200)
+                if (responseData.responseCode == ResponseResultCode.OK)
                 {
                     await BindSignatureList();
                     SharedUtility.ShowSuccess(MessageSuccess.Delete, 2500);

@@ -57,7 +57,7 @@ namespace Obroto.Views
 
 					if (WebServiceResponseTherapistSignature != null)
 					{
-						if (WebServiceResponseTherapistSignature.responseCode == 200)
+						if (WebServiceResponseTherapistSignature.responseCode == ResponseResultCode.OK)
 						{
                             SharedUtility.HideLoading();
 							await Navigation.PopAsync();

@@ -34,7 +34,7 @@ namespace Obroto.Views
                 {
                     var result = await service.TimesheetDetail(this.TimesheetId);
 
-                    if (result.responseCode == 200)
+                    if (result.responseCode == ResponseResultCode.OK)
                     {
                         var timesheetDetail = JsonConvert.DeserializeObject<InvoiceDetailInfoEntity>(result.responseData);
                         if (timesheetDetail != null)
@@ -305,7 +305,7 @@ namespace Obroto.Views
                 if (DependencyService.Get<ICheckInternet>().CheckInternetConnection())
                 {
                     var result = await service.UpdateTimesheetNote(this.TimesheetId, txComment.Text);
-                    if(result.responseCode == 200)
+                    if(result.responseCode == ResponseResultCode.OK)
                     {
                         UserDialogs.Instance.HideLoading();
                         SharedUtility.ShowSuccess("Comment has been updated successfully");
