@@ -1,5 +1,6 @@
 using System;
 using Obroto.Helpers;
+using Obroto.Utility;
 
 namespace Obroto.Models
 {
@@ -122,7 +123,7 @@ namespace Obroto.Models
                     return false;
                 }
 
-                else if (App.PatientListPageId != 1)
+                else if (App.PatientListPageId != (int)PageEnumeration.ListPageId.PendingEvaluation)
                 {
                     return false;
                 }
@@ -250,7 +251,7 @@ namespace Obroto.Models
                     return false;
                 }
 
-                else if (App.PatientListPageId != 1)
+                else if (App.PatientListPageId != (int)PageEnumeration.ListPageId.PendingEvaluation)
                 {
                     return false;
                 }

@@ -905,20 +905,20 @@ namespace Obroto.Services
             {
                 var tag = patientControllerName + "/GetPatientPendingList/?therapistId=" + TherapistId + "&clientId=" + App.ClientId;
 
-                if (ListType == 2) {
+                if (ListType == (int)PageEnumeration.ListPageId.PatientActive) {
                     tag = patientControllerName + "/GetPatientActiveList/?therapistId=" + TherapistId + "&clientId=" + App.ClientId;
                 }
-                else if (ListType == 3){
+                else if (ListType == (int)PageEnumeration.ListPageId.PatientHospitalized){
                     tag = patientControllerName + "/GetPatientHospitalizedList/?therapistId=" + TherapistId + "&clientId=" + App.ClientId;
                 }
                 else if (ListType == 4) {
                     tag = therapistControllerName + "/FrequencyEnded/?therapistId="+TherapistId+"&clientId="+App.ClientId;
                 }
-                else if (ListType == 5)
+                else if (ListType == (int)PageEnumeration.ListPageId.PatientFrequencyEnding)
                 {
                     tag = therapistControllerName + "/FrequencyEnding/?therapistId=" + TherapistId + "&fromDate=" + dateFrom + "&clientId=" + App.ClientId;
                 }
-                else if (ListType == 6)
+                else if (ListType == (int)PageEnumeration.ListPageId.PatientThirtyDayReEval)
                 {
                     tag = therapistControllerName + "/ThirtyDaysReEvaluationFilter/?therapistId=" + TherapistId + "&clientId=" + App.ClientId + "&fromDate=" + dateFrom + "&toDate=" + dateTo;
                 }

@@ -136,7 +136,7 @@ namespace Obroto.Utility
             PatientDetailEntity patientDetail = patientDetailView._PatientDetailViewModel.PatientDetail;
 
             string[] actions = new string[] {"Regular", "Re-Eval", "Re-Eval with ROC", "Discharge", "Discharge OASIS" };
-            if( patientDetail.PatientStatus == 0)
+            if( patientDetail.PatientStatus == (int)PageEnumeration.PatientStatus.PendingEvaluation)
                 actions = new string[] { "Evaluation", "Evaluation with SOC", "Regular", "Discharge", "Discharge OASIS" };
 
             var actionText = await CallingPage.DisplayActionSheet("Select Signature Type", "Cancel", null, actions);

@@ -179,7 +179,7 @@ namespace Obroto.ViewModels
             try
             {
                 var service = new ObrotoServices();
-                var ResponseStatusUpdate = await service.FrequencyTaskComplete(App.PatientId, 1, App.TherapistId);
+                var ResponseStatusUpdate = await service.FrequencyTaskComplete(App.PatientId, (int)PageEnumeration.FrequencyStatus.TaskCompleteState, App.TherapistId);
                 SharedUtility.HideLoading();
                 if (ResponseStatusUpdate.responseCode == ResponseResultCode.OK)
                 {

@@ -61,7 +61,7 @@ namespace Obroto.ViewModels
             try
               {
                 App.PatientId = objParameter != null ? Convert.ToInt64(objParameter) : 0;
-                await CurrentPage.Navigation.PushAsync(new PatientUpdateComment (3));
+                await CurrentPage.Navigation.PushAsync(new PatientUpdateComment ((int)PageEnumeration.PatientUpdateType.NonAdmit));
             }
             catch (Exception ex)
             {

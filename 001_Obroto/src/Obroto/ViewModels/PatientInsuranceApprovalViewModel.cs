@@ -85,7 +85,7 @@ namespace Obroto.ViewModels
                             var patientName = (from x in LstPatient where x.PatientId == App.PatientId select x).FirstOrDefault().PatientDisplayName;
 
                             ObrotoServices webService = new ObrotoServices();
-                            WebServiceResponseResult ResponseResult = await webService.FrequencyTaskComplete(Convert.ToInt32(App.PatientId), 1, App.TherapistId);
+                            WebServiceResponseResult ResponseResult = await webService.FrequencyTaskComplete(Convert.ToInt32(App.PatientId), (int)PageEnumeration.FrequencyStatus.TaskCompleteState, App.TherapistId);
 
                             UserDialogs.Instance.HideLoading();
                             if (ResponseResult.responseCode == (int)HttpStatusCode.OK)

@@ -19,11 +19,11 @@ namespace Obroto.ViewModels
 
         public PatientUpdateCommentViewModel(ContentPage page, int commentType)
         {
-            if (commentType == 1)
+            if (commentType == (int)PageEnumeration.PatientUpdateType.Discharge)
                 Title = "Discharge Reason";
-            else if (commentType == 2)
+            else if (commentType == (int)PageEnumeration.PatientUpdateType.Recertification)
                 Title = "Recertification Reason";
-            else if (commentType == 3)
+            else if (commentType == (int)PageEnumeration.PatientUpdateType.NonAdmit)
                 Title = "Non-Admit Reason";
             
             SubmitCommand = new Command(ExecuteSubmitCommand);
@@ -41,11 +41,11 @@ namespace Obroto.ViewModels
                     return;
                 }
 
-                if(CommentType == 3)
+                if(CommentType == (int)PageEnumeration.PatientUpdateType.NonAdmit)
                 {
                     SharedUtility.NonAdmit(CallingPage,Comment);
                 }
-                else if (CommentType == 1)
+                else if (CommentType == (int)PageEnumeration.PatientUpdateType.Discharge)
                 {
                     SharedUtility.Discharged(CallingPage, Comment);
                 }

@@ -31,7 +31,7 @@ namespace Obroto.ViewModels
             LstTimesheetWeek = TherapistInfoProvider.CurrentWeekToNextThreeWeek();
             LstPatient = new ObservableRangeCollection<PatientInfoEntity>();
 
-            if (App.PatientListPageId == 5 || App.PatientListPageId == 6)
+            if (App.PatientListPageId == (int)PageEnumeration.ListPageId.PatientFrequencyEnding || App.PatientListPageId == (int)PageEnumeration.ListPageId.PatientThirtyDayReEval)
             {
                 if (SelectedWeekDate == null && LstTimesheetWeek.Count > 0)
                 {
@@ -77,7 +77,7 @@ namespace Obroto.ViewModels
             try
             {
                 App.PatientId = objParameter != null ? Convert.ToInt64(objParameter) : 0;
-                await CurrentPage.Navigation.PushAsync(new PatientUpdateComment(3));
+                await CurrentPage.Navigation.PushAsync(new PatientUpdateComment((int)PageEnumeration.PatientUpdateType.NonAdmit));
             }
             catch (Exception e)
             {
@@ -109,7 +109,7 @@ namespace Obroto.ViewModels
 
                 LstPatient.Clear();
 
-                if (App.PatientListPageId == 5 || App.PatientListPageId == 6)
+                if (App.PatientListPageId == (int)PageEnumeration.ListPageId.PatientFrequencyEnding || App.PatientListPageId == (int)PageEnumeration.ListPageId.PatientThirtyDayReEval)
                 {
                     if (SelectedWeekDate != null)
                     {

@@ -29,7 +29,7 @@ namespace Obroto.Views
         {
             MapForActivePatient = true;
 
-            this.Title = (App.PatientListPageId == 2 ? "Active Patients Map View" : "Pending Evaluations Map View");
+            this.Title = (App.PatientListPageId == (int)PageEnumeration.ListPageId.PatientActive ? "Active Patients Map View" : "Pending Evaluations Map View");
         }
 
         //For viewing todo patient map

@@ -5,6 +5,7 @@ using System.Runtime.CompilerServices;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Rg.Plugins.Popup.Services;
+using Obroto.Utility;
 
 namespace Obroto.Views
 {
@@ -37,15 +38,15 @@ namespace Obroto.Views
                 MenuItems = new ObservableCollection<MainPageMenuItem>(new[]
                 {
                    new MainPageMenuItem { ListPageId = 11, Icon = "lm_dashboard", Title = "Dashboard",TargetType = typeof(MainPageDetail),IsVisible=false},
-                   new MainPageMenuItem { ListPageId = 0, Icon = "lm_patient_request", Title = "New Patient Requests",TargetType = typeof(NewPatientRequested),IsVisible=false},
-                   new MainPageMenuItem {ListPageId=1, Icon = "lm_pending_evaluation" , Title="Pending Evaluations" ,TargetType=typeof(PatientList),IsVisible=false},
-                   new MainPageMenuItem { ListPageId = 10, Icon = "lm_pending_approval", Title = "Pending Approval",TargetType = typeof(PatientInsuranceApprovalList),IsVisible=false},
-                   new MainPageMenuItem { ListPageId = 2, Icon = "lm_active_patients", Title = "Active Patients",TargetType = typeof(PatientList),IsVisible=false},
-                   new MainPageMenuItem { ListPageId = 3, Icon = "lm_hospitalized_patients", Title = "Hospitalized Patients",TargetType = typeof(PatientList),IsVisible=false},
-                   new MainPageMenuItem { ListPageId = 5, Icon = "lm_frequency_ending", Title = "Frequency Ending",TargetType = typeof(PatientList),IsVisible=false},
-                   new MainPageMenuItem {ListPageId=6, Icon= "lm_30th_day" , Title="30th Day",TargetType=typeof(PatientList),IsVisible=false},
-                   new MainPageMenuItem {ListPageId=8, Icon = "lm_confirmed_signatures" , Title="Confirmed Signatures" ,TargetType=typeof(DemoCalendar),IsVisible=false},
-                   new MainPageMenuItem { ListPageId = 7, Icon = "lm_invoice_report", Title = "Invoice Report",TargetType = typeof(WeeklyInvoiceCompleted),IsVisible=false},
+                   new MainPageMenuItem { ListPageId = (int)PageEnumeration.ListPageId.NewPatientRequested, Icon = "lm_patient_request", Title = "New Patient Requests",TargetType = typeof(NewPatientRequested),IsVisible=false},
+                   new MainPageMenuItem {ListPageId=(int)PageEnumeration.ListPageId.PendingEvaluation, Icon = "lm_pending_evaluation" , Title="Pending Evaluations" ,TargetType=typeof(PatientList),IsVisible=false},
+                   new MainPageMenuItem { ListPageId = (int)PageEnumeration.ListPageId.PendingApproval, Icon = "lm_pending_approval", Title = "Pending Approval",TargetType = typeof(PatientInsuranceApprovalList),IsVisible=false},
+                   new MainPageMenuItem { ListPageId = (int)PageEnumeration.ListPageId.PatientActive, Icon = "lm_active_patients", Title = "Active Patients",TargetType = typeof(PatientList),IsVisible=false},
+                   new MainPageMenuItem { ListPageId = (int)PageEnumeration.ListPageId.PatientHospitalized, Icon = "lm_hospitalized_patients", Title = "Hospitalized Patients",TargetType = typeof(PatientList),IsVisible=false},
+                   new MainPageMenuItem { ListPageId = (int)PageEnumeration.ListPageId.PatientFrequencyEnding, Icon = "lm_frequency_ending", Title = "Frequency Ending",TargetType = typeof(PatientList),IsVisible=false},
+                   new MainPageMenuItem {ListPageId=(int)PageEnumeration.ListPageId.PatientThirtyDayReEval, Icon= "lm_30th_day" , Title="30th Day",TargetType=typeof(PatientList),IsVisible=false},
+                   new MainPageMenuItem {ListPageId=(int)PageEnumeration.ListPageId.SignatureListByWeek, Icon = "lm_confirmed_signatures" , Title="Confirmed Signatures" ,TargetType=typeof(DemoCalendar),IsVisible=false},
+                   new MainPageMenuItem { ListPageId = (int)PageEnumeration.ListPageId.WeeklyInvoiceCompleted, Icon = "lm_invoice_report", Title = "Invoice Report",TargetType = typeof(WeeklyInvoiceCompleted),IsVisible=false},
                    new MainPageMenuItem { ListPageId = 14, Icon = "lm_credential_document", Title = "Credentials ",TargetType = typeof(CredentialList),IsVisible=false},
                    new MainPageMenuItem { ListPageId = 19, Icon = "lm_inbox", Title = "Message Board",TargetType = typeof(MessageBoard),IsVisible=true},
                    new MainPageMenuItem { ListPageId = 17, Icon = "lm_confirmed_signatures", Title = "Offline Signatures",TargetType = typeof(OfflineSignatureList),IsVisible=false},

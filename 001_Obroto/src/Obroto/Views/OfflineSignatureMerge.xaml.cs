@@ -162,7 +162,7 @@ namespace Obroto.Views
                         SharedUtility.ShowSuccess("Record has been successfully merged.", 2500);
                         
                         var navigation = pageReferrer.Navigation;
-                        App.PatientListPageId = PatientStatus == 3 ? PatientStatus : PatientStatus + 1;
+                        App.PatientListPageId = PatientStatus == (int)PageEnumeration.PatientStatus.PatientHospitalized ? PatientStatus : PatientStatus + 1;
                         App.PatientId = PatientId;
                         if (!await CheckSignatureType(pageReferrer, PatientSignatureDetail))
                         {
@@ -212,7 +212,7 @@ namespace Obroto.Views
             if (!App.UserType)
             {
                 patientSignatureType = new string[] { "Regular", "Re-Eval", "Re-Eval with ROC", "Discharge", "Discharge OASIS" };
-                if (patientStatus == 0)
+                if (patientStatus == (int)PageEnumeration.PatientStatus.PendingEvaluation)
                     patientSignatureType = new string[] { "Evaluation", "Evaluation with SOC", "Regular", "Discharge", "Discharge OASIS" };
             }
 

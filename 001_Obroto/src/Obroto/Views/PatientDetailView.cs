@@ -337,7 +337,7 @@ namespace Obroto.Views
                 }
                 else
                 {
-                    if (App.PatientStatus == 0)
+                    if (App.PatientStatus == (int)PageEnumeration.PatientStatus.PendingEvaluation)
                     {
                         if (await SharedUtility.CheckPatientSignature(this) == true)
                         {

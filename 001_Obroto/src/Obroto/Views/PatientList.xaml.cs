@@ -30,9 +30,9 @@ namespace Obroto.Views
                 TxSearch.TextColor = Color.Black;
             }
             TxSearch.Placeholder = "Search for patients             ";
-            ButtonMapView.IsVisible = (App.PatientListPageId == 2 || App.PatientListPageId == 1);
+            ButtonMapView.IsVisible = (App.PatientListPageId == (int)PageEnumeration.ListPageId.PatientActive || App.PatientListPageId == (int)PageEnumeration.ListPageId.PendingEvaluation);
             ButtonWeekRange.IsVisible = false;
-            if(App.PatientListPageId == 5 || App.PatientListPageId == 6)
+            if(App.PatientListPageId == (int)PageEnumeration.ListPageId.PatientFrequencyEnding || App.PatientListPageId == (int)PageEnumeration.ListPageId.PatientThirtyDayReEval)
             {
                 ButtonWeekRange.IsVisible = true;
             }
@@ -53,7 +53,7 @@ namespace Obroto.Views
 
             if (viewModel.LstTimesheetWeek.Count > 0)
             {
-                if (App.PatientListPageId == 5 || App.PatientListPageId == 6)
+                if (App.PatientListPageId == (int)PageEnumeration.ListPageId.PatientFrequencyEnding || App.PatientListPageId == (int)PageEnumeration.ListPageId.PatientThirtyDayReEval)
                 {
                     ButtonWeekRange.Text = viewModel.SelectedWeekDate.DisplayDate;
                 }
