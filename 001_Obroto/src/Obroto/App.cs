@@ -31,7 +31,7 @@ namespace Obroto
         public static string CareStartDate { get; set; }
         public static int PatientStatus { get; set; }
         public static string SignatureActionType { get; set; }
-        public static string SigantureType { get; set; }
+        public static string SignatureType { get; set; }
         public static string SignatureDate { get; set; }
         public static bool SignatureSaved { get; set; }
         public static ContentPage CallingPage { get; set; }

@@ -273,7 +273,7 @@ namespace Obroto.Models
             }
         }
 
-        public string ReEvalDataDispaly
+        public string ReEvalDateDisplay
         {
             get
             {

@@ -204,10 +204,10 @@ namespace Obroto.Models
         }
 
         /// <summary>
-        /// Gets the patient sytem and number.
+        /// Gets the patient system and number.
         /// </summary>
-        /// <value>The patient sytem and number.</value>
-        public string PatientSytemAndNumber
+        /// <value>The patient system and number.</value>
+        public string PatientSystemAndNumber
         {
             get
             {
@@ -223,7 +223,7 @@ namespace Obroto.Models
         {
             get
             {
-                return string.Format("{0} ({1})", this.PatientLastFirstName, this.PatientSytemAndNumber);
+                return string.Format("{0} ({1})", this.PatientLastFirstName, this.PatientSystemAndNumber);
             }
         }
 

@@ -78,7 +78,7 @@ namespace Obroto.Models
         /// <summary>
         /// Date and Signature Action in one string
         /// </summary>
-        public string WeekateAndSignatureActionText { get { return string.Format("{0},{1}", this.WeekDate,this.PatientSignatureAction); } }
+        public string WeekDateAndSignatureActionText { get { return string.Format("{0},{1}", this.WeekDate,this.PatientSignatureAction); } }
         /// <summary>
         /// True if it has a file to delete
         /// </summary>

@@ -25,12 +25,9 @@ namespace Obroto.Models
         /// </returns>
         public async Task<int> SaveSessionData(SessionEntity CreateSession)
         {
-            var resultSession = JsonConvert.SerializeObject(CreateSession);
             return await Task.Run(async () =>
             {
-                var result = await DependencyService.Get<ISaveSession>().SaveSessionData(CreateSession.UserName, CreateSession.Password, CreateSession.TherapistId);
-
-                return result;
+                return await DependencyService.Get<ISaveSession>().SaveSessionData(CreateSession.UserName, CreateSession.Password, CreateSession.TherapistId);
             });
         }
         /// <summary>
@@ -43,8 +40,7 @@ namespace Obroto.Models
         {
             return Task.Run(async () =>
             {
-                var result = await DependencyService.Get<ISaveSession>().GetSessionData();
-                return result;
+                return await DependencyService.Get<ISaveSession>().GetSessionData();
             }).Result;
 
         }

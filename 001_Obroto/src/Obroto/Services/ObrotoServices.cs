@@ -68,7 +68,7 @@ namespace Obroto.Services
         /// <summary>
         /// URI: /api/TherapistWeb/GetTherapistType/?clientId={clientId}
         /// </summary>
-        public async Task<WebServiceResponseResult> GetTheripestType()
+        public async Task<WebServiceResponseResult> GetTherapistType()
         {
             WebServiceResponseResult _responseResult = new WebServiceResponseResult();
             try
@@ -281,10 +281,10 @@ namespace Obroto.Services
         /// <summary>
         /// URI: /api/TherapistWeb/UpdatePassword/
         /// </summary>
-        public async Task<WebServiceResponseResult> ChangePassword(string OldPassword, string NewPassword, int TheripestId)
+        public async Task<WebServiceResponseResult> ChangePassword(string OldPassword, string NewPassword, int TherapistId)
         {
             TherapistPasswordEntity therapistPassword = new TherapistPasswordEntity();
-            therapistPassword.TherapistId = TheripestId;
+            therapistPassword.TherapistId = TherapistId;
             therapistPassword.OldPassword = OldPassword;
             therapistPassword.NewPassword = NewPassword;
             therapistPassword.ClientId = App.ClientId;
@@ -320,12 +320,12 @@ namespace Obroto.Services
         /// <summary>
         /// URI: /api/TherapistWeb/Detail/?Id={id}&clientId={clientId}
         /// </summary>     
-        public async Task<WebServiceResponseResult> TherapistProfileDetail(int Tharapistid)
+        public async Task<WebServiceResponseResult> TherapistProfileDetail(int TherapistId)
         {
             WebServiceResponseResult _responseResult = new WebServiceResponseResult();
             try
             {
-                HttpResponseMessage response = await client.GetAsync(WebServiceURL + therapistControllerName + "/Detail/?Id=" + Tharapistid + "&clientId=" + App.ClientId);
+                HttpResponseMessage response = await client.GetAsync(WebServiceURL + therapistControllerName + "/Detail/?Id=" + TherapistId + "&clientId=" + App.ClientId);
 
                 var responseContent = await response.Content.ReadAsStringAsync();
                 if (response.StatusCode == HttpStatusCode.OK)
@@ -1138,27 +1138,27 @@ namespace Obroto.Services
         /// </summary>
         public async Task<string> PatientNonAdmit(int PatientId, string nonAdmitReason)
         {
-            string patientNotAdmint = string.Empty;
+            string patientNonAdmit = string.Empty;
             HttpResponseMessage response = null;
 
             response = await client.PostAsync(WebServiceURL + patientControllerName + "/PatientNonAdmit/?patientId=" + PatientId + "&clientId=" + App.ClientId + "&comment=" + Uri.EscapeDataString(nonAdmitReason ?? ""), null);
 
             if (response.IsSuccessStatusCode)
             {
-                patientNotAdmint = await response.Content.ReadAsStringAsync();
+                patientNonAdmit = await response.Content.ReadAsStringAsync();
             }
-            return patientNotAdmint;
+            return patientNonAdmit;
         }
 
         /// <summary>
         /// URI: /api/PatientWeb/PatientActive/?patientId={patientId}&therapistId={therapistId}
         /// </summary>
-        public async Task<string> PatientActivated(long PatienId, int TheripestId)
+        public async Task<string> PatientActivated(long PatientId, int TherapistId)
         {
             string activePatient = string.Empty;
             HttpResponseMessage response = null;
 
-            response = await client.PostAsync(WebServiceURL + patientControllerName + "/PatientActive/?patientId=" + PatienId + "&therapistId=" + TheripestId + "&clientId=" + App.ClientId, null);
+            response = await client.PostAsync(WebServiceURL + patientControllerName + "/PatientActive/?patientId=" + PatientId + "&therapistId=" + TherapistId + "&clientId=" + App.ClientId, null);
 
             if (response.IsSuccessStatusCode)
             {
@@ -1170,13 +1170,13 @@ namespace Obroto.Services
         /// <summary>
         /// URI: /api/PatientWeb/PatientDischarged/?patientId={patientId}&therapistId={therapistId}
         /// </summary>
-        public async Task<string> PatientDischarge(long PatienId, int TheripestId, string dischargeReason)
+        public async Task<string> PatientDischarge(long PatientId, int TherapistId, string dischargeReason)
         {
             string patientDischarge = string.Empty;
             HttpResponseMessage response = null;
 
 
-            response = await client.PostAsync(WebServiceURL + patientControllerName + "/PatientDischarged/?patientId=" + PatienId + "&therapistId=" + TheripestId + "&dischargeReason=" + Uri.EscapeDataString(dischargeReason ?? "") + "&clientId=" + App.ClientId, null);
+            response = await client.PostAsync(WebServiceURL + patientControllerName + "/PatientDischarged/?patientId=" + PatientId + "&therapistId=" + TherapistId + "&dischargeReason=" + Uri.EscapeDataString(dischargeReason ?? "") + "&clientId=" + App.ClientId, null);
 
             if (response.IsSuccessStatusCode)
             {
@@ -1188,12 +1188,12 @@ namespace Obroto.Services
         /// <summary>
         /// URI: /api/PatientWeb/PatientHospitalized/?patientId={patientId}&therapistId={therapistId}
         /// </summary>
-        public async Task<string> PatientHospitalized(long PatienId, int TheripestId)
+        public async Task<string> PatientHospitalized(long PatientId, int TherapistId)
         {
             string patientHospitalized = string.Empty;
             HttpResponseMessage response = null;
 
-            response = await client.PostAsync(WebServiceURL + patientControllerName + "/PatientHospitalized/?patientId=" + PatienId + "&therapistId=" + TheripestId + "&clientId=" + App.ClientId, null);
+            response = await client.PostAsync(WebServiceURL + patientControllerName + "/PatientHospitalized/?patientId=" + PatientId + "&therapistId=" + TherapistId + "&clientId=" + App.ClientId, null);
 
             if (response.IsSuccessStatusCode)
             {
@@ -1205,12 +1205,12 @@ namespace Obroto.Services
         /// <summary>
         /// URI: /api/PatientWeb/PatientRecertification/?patientId={patientId}&therapistId={therapistId}
         /// </summary>
-        public async Task<string> PatientRecertification(long PatienId, int TheripestId, string recertificationReason)
+        public async Task<string> PatientRecertification(long PatientId, int TherapistId, string recertificationReason)
         {
             string patientRecertification = string.Empty;
             HttpResponseMessage response = null;
 
-            response = await client.PostAsync(WebServiceURL + patientControllerName + "/PatientRecertification/?patientId=" + PatienId + "&therapistId=" + TheripestId + "&recertificationReason=" + Uri.EscapeDataString(recertificationReason ?? "") + "&clientId=" + App.ClientId, null);
+            response = await client.PostAsync(WebServiceURL + patientControllerName + "/PatientRecertification/?patientId=" + PatientId + "&therapistId=" + TherapistId + "&recertificationReason=" + Uri.EscapeDataString(recertificationReason ?? "") + "&clientId=" + App.ClientId, null);
 
             if (response.IsSuccessStatusCode)
             {
@@ -1250,16 +1250,16 @@ namespace Obroto.Services
         
         public async Task<string> RemoveFrequency(int FrequencyId, long PatientId)
         {
-            string activePatient = string.Empty;
+            string removeFrequency = string.Empty;
             HttpResponseMessage response = null;
 
             response = await client.PostAsync(WebServiceURL + patientControllerName + "/PatientFrequencyDelete/?strFrequencyIds=" + FrequencyId + "&patientId=" + PatientId + "&clientId=" + App.ClientId, null);
 
             if (response.IsSuccessStatusCode)
             {
-                activePatient = await response.Content.ReadAsStringAsync();
+                removeFrequency = await response.Content.ReadAsStringAsync();
             }
-            return activePatient;
+            return removeFrequency;
         }
 
         /// <summary>
@@ -1788,9 +1788,9 @@ namespace Obroto.Services
             ProfileData.ClientId = App.ClientId;
             WebServiceResponseResult _responseResult = new WebServiceResponseResult();
 
-            var feedbackInfo = new StringContent(JsonConvert.SerializeObject(ProfileData), Encoding.UTF8, "application/json");
+            var profileUpdate = new StringContent(JsonConvert.SerializeObject(ProfileData), Encoding.UTF8, "application/json");
 
-            HttpResponseMessage response = await client.PostAsync(WebServiceURL + patientControllerName + "/PatientProfileUpdateByClinician", feedbackInfo);
+            HttpResponseMessage response = await client.PostAsync(WebServiceURL + patientControllerName + "/PatientProfileUpdateByClinician", profileUpdate);
 
             var responseContent = await response.Content.ReadAsStringAsync();
             if (response.StatusCode == HttpStatusCode.OK)

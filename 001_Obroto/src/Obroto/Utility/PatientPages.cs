@@ -18,7 +18,7 @@ namespace Obroto.Utility
         public const string DetailPendingEvaluation = "PendingEvaluationDetail";
         public const string DetailActive = "Active Patient Detail";
         public const string DetailHospitalized = "Hospitalized Patients Detail";
-        public const string DetailAlter = "patient alert detail";
+        public const string DetailAlert = "patient alert detail";
         public const string DetailFrequencyEnding = "Frequency Ending Detail";
         public const string Detail30Days = "Patient Last Detail";
     }

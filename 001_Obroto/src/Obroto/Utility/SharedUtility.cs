@@ -95,8 +95,8 @@ namespace Obroto.Utility
                     }
                     else if (PatientStatus == (int)PageEnumeration.PatientStatus.PendingEvaluation)
                     {
-                        bool flag = await CheckPatientSignature(CallingPage);
-                        if (flag)
+                        bool hasEvalSignature = await CheckPatientSignature(CallingPage);
+                        if (hasEvalSignature)
                         {
                             bool flagFrequency = await CallingPage.DisplayAlert("Confirm", "Oops! You already submitted a signature page for the eval. We need you to submit a frequency for approval. Do this now?", "Yes", "No");
                             if (flagFrequency)
@@ -322,21 +322,21 @@ namespace Obroto.Utility
             if (DependencyService.Get<ICheckInternet>().CheckInternetConnection())
             {
                 GetCurrentLocation();
-                Boolean blFlag = true;
+                Boolean signatureMissing = true;
 
-                ObrotoServices ZW = new ObrotoServices();
-                WebServiceResponseResult ResponseResult = await ZW.GetSignature(App.TherapistId);
+                ObrotoServices webServices = new ObrotoServices();
+                WebServiceResponseResult ResponseResult = await webServices.GetSignature(App.TherapistId);
 
                 if (ResponseResult.responseCode == ResponseResultCode.OK)
                 {
-                    TherapistSignatureInfoEntity Res = JsonConvert.DeserializeObject<TherapistSignatureInfoEntity>(ResponseResult.responseData);
-                    if (!String.IsNullOrEmpty(Res.SignaturePhoto))
+                    TherapistSignatureInfoEntity signatureInfo = JsonConvert.DeserializeObject<TherapistSignatureInfoEntity>(ResponseResult.responseData);
+                    if (!String.IsNullOrEmpty(signatureInfo.SignaturePhoto))
                     {
-                        blFlag = false;
+                        signatureMissing = false;
                     }
                 }
 
-                if (blFlag)
+                if (signatureMissing)
                 {
                     var actionText = await CallingPage.DisplayActionSheet("Please update your signature to proceed.", "Cancel", null, new string[] { "Update Signature" });
                     if (actionText == "Update Signature")
@@ -367,8 +367,8 @@ namespace Obroto.Utility
                         ShowLoading("Loading...");
                         if (DependencyService.Get<ICheckInternet>().CheckInternetConnection())
                         {
-                            ObrotoServices ZW = new ObrotoServices();
-                            string ResponseResult = await ZW.PatientActivated(App.PatientId, App.TherapistId);
+                            ObrotoServices webServices = new ObrotoServices();
+                            string ResponseResult = await webServices.PatientActivated(App.PatientId, App.TherapistId);
                             HideLoading();
 
                             if (!string.IsNullOrEmpty(ResponseResult))
@@ -407,8 +407,8 @@ namespace Obroto.Utility
                 ShowLoading("Loading...");
                 if (DependencyService.Get<ICheckInternet>().CheckInternetConnection())
                 {
-                    ObrotoServices ZW = new ObrotoServices();
-                    string ResponseResult = await ZW.PatientDischarge(App.PatientId, App.TherapistId, dischargeReason);
+                    ObrotoServices webServices = new ObrotoServices();
+                    string ResponseResult = await webServices.PatientDischarge(App.PatientId, App.TherapistId, dischargeReason);
                     HideLoading();
 
                     if (!string.IsNullOrEmpty(ResponseResult))
@@ -447,8 +447,8 @@ namespace Obroto.Utility
                         ShowLoading("Loading...");
                         if (DependencyService.Get<ICheckInternet>().CheckInternetConnection())
                         {
-                            ObrotoServices ZW = new ObrotoServices();
-                            string responseResult = await ZW.PatientHospitalized(App.PatientId, App.TherapistId);
+                            ObrotoServices webServices = new ObrotoServices();
+                            string responseResult = await webServices.PatientHospitalized(App.PatientId, App.TherapistId);
                             HideLoading();
 
                             if (!string.IsNullOrEmpty(responseResult))
@@ -472,7 +472,7 @@ namespace Obroto.Utility
             }
             catch (Exception ex)
             {
-                SendExceptionData("ButtonClicked-ButtonHospitalizedClicked", ex.Message.ToString());
+                SendExceptionData("ButtonClicked-ButtonHospitalizedClicked", ex.Message);
             }
         }
 
@@ -495,11 +495,10 @@ namespace Obroto.Utility
                         {
                             if(!String.IsNullOrEmpty( App.CareStartDate))
                             {
-                                DateTime api1;
-                                if (DateTime.TryParse(App.CareStartDate, out api1))
+                                DateTime careStartDate;
+                                if (DateTime.TryParse(App.CareStartDate, out careStartDate))
                                 {
-                                    DateTime api11 = api1.AddDays(60);
-                                    App.CareStartDate = DataFormat.DateToString(api11.ToString());
+                                    App.CareStartDate = DataFormat.DateToString(careStartDate.AddDays(60).ToString());
                                 }
                                 else
                                 {
@@ -516,7 +515,7 @@ namespace Obroto.Utility
                         }
                         catch(Exception ex)
                         {
-                            SendExceptionData("ButtonClicked-Recertification-CareStartDate", ex.Message.ToString());
+                            SendExceptionData("ButtonClicked-Recertification-CareStartDate", ex.Message);
                         }
 
                         Page page = new FrequencyDetail();
@@ -536,7 +535,7 @@ namespace Obroto.Utility
             }
             catch (Exception ex)
             {
-                SendExceptionData("ButtonClicked-Recertification", ex.Message.ToString());
+                SendExceptionData("ButtonClicked-Recertification", ex.Message);
             }
         }
 
@@ -547,8 +546,8 @@ namespace Obroto.Utility
                 ShowLoading("Loading...");
                 if (DependencyService.Get<ICheckInternet>().CheckInternetConnection())
                 {
-                    ObrotoServices ZW = new ObrotoServices();
-                    var ResponseResult = await ZW.PatientNonAdmit(Convert.ToInt32(App.PatientId), nonAdmitReason);
+                    ObrotoServices webServices = new ObrotoServices();
+                    var ResponseResult = await webServices.PatientNonAdmit(Convert.ToInt32(App.PatientId), nonAdmitReason);
                     HideLoading();
 
                     if (ResponseResult != null && ResponseResult != "")
@@ -569,7 +568,7 @@ namespace Obroto.Utility
             }
             catch (Exception ex)
             {
-                SendExceptionData("ButtonClicked-NonAdmit", ex.Message.ToString());
+                SendExceptionData("ButtonClicked-NonAdmit", ex.Message);
             }
         }
 
@@ -585,8 +584,8 @@ namespace Obroto.Utility
                         ShowLoading("Loading...");
                         if (DependencyService.Get<ICheckInternet>().CheckInternetConnection())
                         {
-                            ObrotoServices ZW = new ObrotoServices();
-                            WebServiceResponseResult ResponseResult = await ZW.FrequencyTaskComplete(App.PatientId, (int)PageEnumeration.FrequencyStatus.TaskCompleteState,App.TherapistId);
+                            ObrotoServices webServices = new ObrotoServices();
+                            WebServiceResponseResult ResponseResult = await webServices.FrequencyTaskComplete(App.PatientId, (int)PageEnumeration.FrequencyStatus.TaskCompleteState,App.TherapistId);
                             HideLoading();
 
                             if (ResponseResult.responseCode == ResponseResultCode.OK)
@@ -613,24 +612,24 @@ namespace Obroto.Utility
             }
             catch (Exception ex)
             {
-                SendExceptionData("ButtonClicked-TaskCompleted", ex.Message.ToString());
+                SendExceptionData("ButtonClicked-TaskCompleted", ex.Message);
             }
         }
 
-        public async static Task Signature(ContentPage CallingPage, bool isTherapistSiganture)
+        public async static Task Signature(ContentPage CallingPage, bool isTherapistSignature)
         {
             try
             {
                 App.CallingPage = CallingPage;
-                App.SigantureType = "TherapistSignature";
+                App.SignatureType = "TherapistSignature";
                 App.SignatureSaved = false;
-                if (isTherapistSiganture)
+                if (isTherapistSignature)
                 {
                     await CallingPage.Navigation.PushAsync(new TherapistSignaturePad(false));
                 }
                 else
                 {
-                    App.SigantureType = "PatientSiganture";
+                    App.SignatureType = "PatientSiganture";
                     await CallingPage.Navigation.PushAsync(new PatientSignaturePad());
                 }
             }
@@ -668,7 +667,7 @@ namespace Obroto.Utility
             }
             catch(Exception ex)
             {
-                App.LocationErrorComment = Convert.ToString(ex.Message);
+                App.LocationErrorComment = ex.Message;
             }
         }
 
@@ -826,8 +825,8 @@ namespace Obroto.Utility
             if (Device.RuntimePlatform == Device.Android)
                 deviceType = "A";
             
-            ObrotoServices ZW = new ObrotoServices();
-            var ResponseResult = await ZW.NotificationViewed(App.TherapistId,deviceType,App.DeviceId);
+            ObrotoServices webServices = new ObrotoServices();
+            await webServices.NotificationViewed(App.TherapistId,deviceType,App.DeviceId);
         }
 
         public static void OpenWebURI(string fileName, string folderName)

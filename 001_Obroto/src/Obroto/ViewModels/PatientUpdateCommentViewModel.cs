@@ -56,7 +56,7 @@ namespace Obroto.ViewModels
             }
             catch (Exception ex)
             {
-                SharedUtility.SendExceptionData("PatientUpdateCommentViewModel - ExecuteSubmitCommand", ex.Message.ToString());
+                SharedUtility.SendExceptionData("PatientUpdateCommentViewModel - ExecuteSubmitCommand", ex.Message);
             }
         }
     }

@@ -109,7 +109,7 @@ namespace Obroto.Views
             }
             catch (Exception ex)
             {
-                SharedUtility.SendExceptionData("AddFrequency-ButtonDelete_Clicked", "Device Type:" + Device.RuntimePlatform + "<br>" + ex.Message.ToString());
+                SharedUtility.SendExceptionData("AddFrequency-ButtonDelete_Clicked", "Device Type:" + Device.RuntimePlatform + "<br>" + ex.Message);
             }
         }
 

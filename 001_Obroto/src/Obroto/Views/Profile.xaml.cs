@@ -55,7 +55,7 @@ namespace Obroto.Views
                         else { PkrBranch.SelectedIndex = 0; }
 
                         PkrTherapistType.Items.Insert(0, "Select");
-                        var type = await service.GetTheripestType();
+                        var type = await service.GetTherapistType();
                         if (type.responseCode == ResponseResultCode.OK)
                         {
                             foreach (var item2 in JsonConvert.DeserializeObject<List<TherapistTypeInfoEntity>>(type.responseData))

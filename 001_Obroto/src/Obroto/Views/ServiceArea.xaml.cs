@@ -167,7 +167,7 @@ namespace Obroto.Views
             }
             catch (Exception ex)
             {
-                SharedUtility.SendExceptionData("ServiceArea-Layout", ex.Message.ToString());
+                SharedUtility.SendExceptionData("ServiceArea-Layout", ex.Message);
             }
         }
         private void Update_Clicked(object sender, EventArgs e)

@@ -73,7 +73,7 @@ namespace Obroto.Views
                         }
 
                         PkrTherapistType.Items.Insert(0, "Select");
-                        WebServiceResponse = await service.GetTheripestType();
+                        WebServiceResponse = await service.GetTherapistType();
                         if (WebServiceResponse.responseCode == ResponseResultCode.OK)
                         {
                             List<TherapistTypeInfoEntity> lstTherapistType = JsonConvert.DeserializeObject<List<TherapistTypeInfoEntity>>(WebServiceResponse.responseData);
