@@ -21,12 +21,12 @@ namespace Obroto.ViewModels
             try
             {
                 //Get the Patient Details
-                var serviceTask = await APIService.PatientDetail(App.PatientId);
-                if (serviceTask.responseCode == ResponseResultCode.OK)
+                var responseData = await APIService.PatientDetail(App.PatientId);
+                if (responseData.responseCode == ResponseResultCode.OK)
                 {
-                    var patientData = JsonConvert.DeserializeObject<PatientDetailEntity>(serviceTask.responseData);
+                    var patientData = JsonConvert.DeserializeObject<PatientDetailEntity>(responseData.responseData);
                     InfoDataFrequency.PatientName = patientData.PatientDisplayName;
-                    InfoDataFrequency.RegisterdDate = DataFormat.DateToString(patientData.RegDate);
+                    InfoDataFrequency.RegisteredDate = DataFormat.DateToString(patientData.RegDate);
                     InfoDataFrequency.CareStartDate = "SOC: " + DataFormat.DateToString(patientData.CareStartDate);
                     InfoDataFrequency.CareEndDate = DataFormat.DateToString(patientData.CareEndDate);
                     if (!string.IsNullOrEmpty(patientData.ROCDate))
@@ -36,11 +36,11 @@ namespace Obroto.ViewModels
                 }
 
                 //Temporary Frequency Data
-                serviceTask = await APIService.GetTempFrequencyData(App.PatientId);
-                if (serviceTask.responseCode == ResponseResultCode.OK)
+                responseData = await APIService.GetTempFrequencyData(App.PatientId);
+                if (responseData.responseCode == ResponseResultCode.OK)
                 {
                     var frequencyDetails = JsonConvert.DeserializeObject<List<GetFrequencyDetail>>(
-                        serviceTask.responseData);
+                        responseData.responseData);
                     var i = 0;
                     foreach (var addFrequencyInfo in frequencyDetails)
                     {
@@ -90,10 +90,10 @@ namespace Obroto.ViewModels
 
                 InfoDataFrequency.FrequencyCountApproved = 0;
                 //Retrieve existing approved frequency count
-                serviceTask = await APIService.GetFrequencyData(App.PatientId);
-                if (serviceTask.responseCode == ResponseResultCode.OK)
+                responseData = await APIService.GetFrequencyData(App.PatientId);
+                if (responseData.responseCode == ResponseResultCode.OK)
                 {
-                    var frequencyDetails = JsonConvert.DeserializeObject<ObservableRangeCollection<GetFrequencyDetail>>(serviceTask.responseData);
+                    var frequencyDetails = JsonConvert.DeserializeObject<ObservableRangeCollection<GetFrequencyDetail>>(responseData.responseData);
                     InfoDataFrequency.FrequencyCountApproved = frequencyDetails.Count;
                 }
 
@@ -211,7 +211,7 @@ namespace Obroto.ViewModels
                 {
                     SharedUtility.ShowLoading("Loading...");
                     var service = new ObrotoServices();
-                    var responseData =await service.DeleteFrequency(Convert.ToInt32(frequencyId));
+                    var responseData =await service.DeleteFrequency(frequencyId);
                     if (responseData != null && responseData != "")
                     {
                         SharedUtility.HideLoading();
@@ -241,7 +241,7 @@ namespace Obroto.ViewModels
         }
         public string PageTitle { get; set; }
         public string PatientName { get; set; }
-        public string RegisterdDate { get; set; }
+        public string RegisteredDate { get; set; }
         public string CareStartDate { get; set; }
         public string CareEndDate { get; set; }
         public bool IsDateVisible { get; set; }

@@ -142,9 +142,9 @@ namespace Obroto.ViewModels
                         {
                             SharedUtility.ShowLoading("Loading...");
                             ObrotoServices service = new ObrotoServices();
-                            var DeleteFrequency = await service.RemoveFrequency(frequencyId, App.PatientId);
+                            var responseData = await service.RemoveFrequency(frequencyId, App.PatientId);
                             SharedUtility.HideLoading();
-                            if (DeleteFrequency != null && DeleteFrequency != "")
+                            if (responseData != null && responseData != "")
                             {
                                 SharedUtility.ShowSuccess("Frequency has been removed successfully.", 2500);
                                 await ExecuteLoadItemsCommand();

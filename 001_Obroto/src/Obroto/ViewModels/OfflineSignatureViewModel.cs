@@ -26,12 +26,12 @@ namespace Obroto.ViewModels
         public ObservableRangeCollection<LDSignatureDisplayEntity> LstOfflineSignature { get; set; }
         public Command LoadItemsCommand { get; set; }
         ContentPage CallingPage { get; set; }
-        bool IsLogedInPage = false;
+        bool IsLoggedInPage = false;
 
-        public OfflineSignatureViewModel(ContentPage _callingPage, bool isLogedInPage = false)
+        public OfflineSignatureViewModel(ContentPage _callingPage, bool isLoggedInPage = false)
         {
             CallingPage = _callingPage;
-            IsLogedInPage = isLogedInPage;
+            IsLoggedInPage = isLoggedInPage;
             Title = "Offline Signatures";
             LstOfflineSignature = new ObservableRangeCollection<LDSignatureDisplayEntity>();
             LoadItemsCommand = new Command(async () => await ExecuteLoadItemsCommand());
@@ -66,7 +66,7 @@ namespace Obroto.ViewModels
 
                 if (offlineSignatureList != null)
                 {
-                    if (IsLogedInPage)
+                    if (IsLoggedInPage)
                     {
                         if (DependencyService.Get<ICheckInternet>().CheckInternetConnection())
                         {
@@ -116,9 +116,9 @@ namespace Obroto.ViewModels
                                 noOfDays = 6 + countDayOfWeek;
                             }
                             DateTime startDate = System.DateTime.Now.AddDays(-noOfDays).Date;
-                            DateTime enDate = System.DateTime.Now.Date;
+                            DateTime endDate = System.DateTime.Now.Date;
 
-                            var resFrequency = offlineSignatureList.Where(x => x.SignatureDate.Date >= startDate && x.SignatureDate.Date <= enDate);
+                            var resFrequency = offlineSignatureList.Where(x => x.SignatureDate.Date >= startDate && x.SignatureDate.Date <= endDate);
 
                         }
                         else
@@ -142,17 +142,16 @@ namespace Obroto.ViewModels
                             SignatureTypeAction = item.SignatureTypeAction,
                             SignatureDateText = item.SignatureDate.ToString("MM/dd/yyyy")
                         };
-                        var sf = _LDSignatureDisplayEntity;
-                        if (SignatureDate == sf.SignatureDateText)
+                        if (SignatureDate == _LDSignatureDisplayEntity.SignatureDateText)
                         {
-                            sf.SignatureDateText = "";
+                            _LDSignatureDisplayEntity.SignatureDateText = "";
                         }
                         else
                         {
-                            SignatureDate = sf.SignatureDateText;
+                            SignatureDate = _LDSignatureDisplayEntity.SignatureDateText;
                         }
 
-                        InfoDataList.Add(sf);
+                        InfoDataList.Add(_LDSignatureDisplayEntity);
 
                     }
                 }

@@ -34,14 +34,14 @@ namespace Obroto.ViewModels
             {
                 LstNewPatientRequest.Clear();
 
-                ObservableRangeCollection<PatientRequestEntity> lstTest = new ObservableRangeCollection<PatientRequestEntity>();
+                ObservableRangeCollection<PatientRequestEntity> InfoDataList = new ObservableRangeCollection<PatientRequestEntity>();
 
                 var res = await PatientManager.NewPatientRequestList(App.TherapistId,App.DeviceId);
                 if (res.responseCode == ResponseResultCode.OK)
                 {
-                    lstTest = JsonConvert.DeserializeObject<ObservableRangeCollection<PatientRequestEntity>>(res.responseData);
+                    InfoDataList = JsonConvert.DeserializeObject<ObservableRangeCollection<PatientRequestEntity>>(res.responseData);
                 }
-                LstNewPatientRequest.ReplaceRange(lstTest);
+                LstNewPatientRequest.ReplaceRange(InfoDataList);
             }
             catch (Exception ex)
             {

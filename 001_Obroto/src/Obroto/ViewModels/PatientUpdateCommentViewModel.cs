@@ -31,7 +31,7 @@ namespace Obroto.ViewModels
             CallingPage = page;
         }
 
-        void ExecuteSubmitCommand(object frequencyId)
+        void ExecuteSubmitCommand(object objParameter)
         {
             try
             {

@@ -120,12 +120,12 @@ namespace Obroto.ViewModels
                 List<PatientInfoEntity> InfoDataList = new List<PatientInfoEntity>();
 
                 ObrotoServices webService = new ObrotoServices();
-                WebServiceResponseResult ProfileResultData = await webService.PatientListByType(App.TherapistId, App.PatientListPageId, _dateFrom, _dateTo);
+                WebServiceResponseResult ResponseResult = await webService.PatientListByType(App.TherapistId, App.PatientListPageId, _dateFrom, _dateTo);
 
-                if (ProfileResultData.responseCode == ResponseResultCode.OK)
+                if (ResponseResult.responseCode == ResponseResultCode.OK)
                 {
                     //list data convert into the list 
-                    InfoDataList = Newtonsoft.Json.JsonConvert.DeserializeObject<List<PatientInfoEntity>>(ProfileResultData.responseData);
+                    InfoDataList = Newtonsoft.Json.JsonConvert.DeserializeObject<List<PatientInfoEntity>>(ResponseResult.responseData);
                     InfoDataList = InfoDataList.OrderBy(x => x.PatientLastName).ThenBy(x => x.PatientName).ToList();
                 }
                 else

@@ -52,11 +52,11 @@ namespace Obroto.ViewModels
             {
                 SharedUtility.ShowLoading("Loading...");
                 LstServiceArea.Clear();
-                WebServiceResponseResult ProfileResultData = await webService.GetServiceAreaDetail(App.TherapistId);
+                WebServiceResponseResult ResponseResult = await webService.GetServiceAreaDetail(App.TherapistId);
 
-                if (ProfileResultData.responseCode == ResponseResultCode.OK)
+                if (ResponseResult.responseCode == ResponseResultCode.OK)
                 {
-                    ObservableRangeCollection<ServiceAreaInfoEntity> infoDataList = JsonConvert.DeserializeObject<ObservableRangeCollection<ServiceAreaInfoEntity>>(ProfileResultData.responseData);
+                    ObservableRangeCollection<ServiceAreaInfoEntity> infoDataList = JsonConvert.DeserializeObject<ObservableRangeCollection<ServiceAreaInfoEntity>>(ResponseResult.responseData);
 
                     LstServiceArea.AddRange(infoDataList);
 

@@ -61,12 +61,12 @@ namespace Obroto.ViewModels
             {
                 LstSignature.Clear();
                 ObrotoServices webService = new ObrotoServices();
-                WebServiceResponseResult ProfileResultData = await webService.SignatureListByWeek(App.TherapistId, SelectedWeekDate.DateFrom, SelectedWeekDate.DateTo);
+                WebServiceResponseResult ResponseResult = await webService.SignatureListByWeek(App.TherapistId, SelectedWeekDate.DateFrom, SelectedWeekDate.DateTo);
                 ObservableRangeCollection<SignatureListInfoEntity> InfoDataList = new ObservableRangeCollection<SignatureListInfoEntity>();
-                if (ProfileResultData.responseCode == ResponseResultCode.OK)
+                if (ResponseResult.responseCode == ResponseResultCode.OK)
                 {
                     //list data convert into the list 
-                    InfoDataList = JsonConvert.DeserializeObject<ObservableRangeCollection<SignatureListInfoEntity>>(ProfileResultData.responseData);
+                    InfoDataList = JsonConvert.DeserializeObject<ObservableRangeCollection<SignatureListInfoEntity>>(ResponseResult.responseData);
                 }
                 else
                 {
@@ -94,8 +94,8 @@ namespace Obroto.ViewModels
                         SharedUtility.ShowLoading("Loading...");
 
                         ObrotoServices webService = new ObrotoServices();
-                        WebServiceResponseResult ProfileResultData = await webService.PatientSignatureDelete(signatureId);
-                        if (ProfileResultData.responseCode == ResponseResultCode.OK)
+                        WebServiceResponseResult ResponseResult = await webService.PatientSignatureDelete(signatureId);
+                        if (ResponseResult.responseCode == ResponseResultCode.OK)
                         {
                             await BindSignatureList();
                             SharedUtility.ShowSuccess("Record has been successfully deleted.", 2500);
@@ -126,12 +126,12 @@ namespace Obroto.ViewModels
             try
             {
                 ObrotoServices webService = new ObrotoServices();
-                WebServiceResponseResult ProfileResultData = await webService.SignatureListByWeek(App.TherapistId, SelectedDate.DateFrom, SelectedDate.DateTo);
+                WebServiceResponseResult ResponseResult = await webService.SignatureListByWeek(App.TherapistId, SelectedDate.DateFrom, SelectedDate.DateTo);
 
-                if (ProfileResultData.responseCode == ResponseResultCode.OK)
+                if (ResponseResult.responseCode == ResponseResultCode.OK)
                 {
                     //list data convert into the list 
-                    TempDataList = JsonConvert.DeserializeObject<ObservableRangeCollection<SignatureListInfoEntity>>(ProfileResultData.responseData);
+                    TempDataList = JsonConvert.DeserializeObject<ObservableRangeCollection<SignatureListInfoEntity>>(ResponseResult.responseData);
                 }
 
                 SignatureDataList.ReplaceRange(TempDataList);
