@@ -56,9 +56,9 @@ namespace Obroto.Views
             {
                 FrequencySaveInfoEntity saveInfo = FormInfoData();
 
-                bool saveinfo = await AddFrequencyViewModel.SaveFrequencyData(true, saveInfo, this);
+                bool saved = await AddFrequencyViewModel.SaveFrequencyData(true, saveInfo, this);
 
-                if (saveinfo)
+                if (saved)
                 {
                     LoadPageData(false);
                 }
@@ -77,9 +77,9 @@ namespace Obroto.Views
                 {
                     FrequencySaveInfoEntity saveInfo = FormInfoData();
 
-                    bool saveinfo = await AddFrequencyViewModel.SaveFrequencyData(false, saveInfo, this);
+                    bool saved = await AddFrequencyViewModel.SaveFrequencyData(false, saveInfo, this);
 
-                    if (saveinfo)
+                    if (saved)
                     {
                         await Navigation.PopAsync();
                     }
@@ -149,32 +149,32 @@ namespace Obroto.Views
         #region FORM VALIDATION
         private bool FormValidation()
         {
-            bool flag = true;
+            bool isValid = true;
             if (PickerDayCount == null || PickerDayCount.Items.Count == 0)
             {
-                flag = false;
+                isValid = false;
                 SharedUtility.ShowError("Please select Days per week to proceed.", 2500);
 
             }
             else if (PickerWeekCount == null || PickerWeekCount.Items.Count == 0)
             {
-                flag = false;
+                isValid = false;
                 SharedUtility.ShowError("Please select How many weeks to proceed.", 2500);
 
             }
-            else if (PickerDayCount.SelectedIndex == -1 || PickerDayCount.Items[PickerDayCount.SelectedIndex].ToString().Trim() == "Select")
+            else if (PickerDayCount.SelectedIndex == -1 || PickerDayCount.Items[PickerDayCount.SelectedIndex].Trim() == "Select")
             {
-                flag = false;
+                isValid = false;
                 SharedUtility.ShowError("Please select Days per week to proceed.", 2500);
 
             }
-            else if (PickerWeekCount.SelectedIndex == -1 || PickerWeekCount.Items[PickerWeekCount.SelectedIndex].ToString().Trim() == "Select")
+            else if (PickerWeekCount.SelectedIndex == -1 || PickerWeekCount.Items[PickerWeekCount.SelectedIndex].Trim() == "Select")
             {
-                flag = false;
+                isValid = false;
                 SharedUtility.ShowError("Please select How many weeks to proceed.", 2500);
 
             }
-            return flag;
+            return isValid;
         }
 
         private bool FormValidationForSaveExit()
@@ -185,11 +185,11 @@ namespace Obroto.Views
             bool dayValidation = false;
             bool weekValidation = false;
 
-            if (PickerDayCount.SelectedIndex == -1 || PickerDayCount.Items[PickerDayCount.SelectedIndex].ToString().Trim() == "Select")
+            if (PickerDayCount.SelectedIndex == -1 || PickerDayCount.Items[PickerDayCount.SelectedIndex].Trim() == "Select")
             {
                 dayValidation = true;
             }
-            if (PickerWeekCount.SelectedIndex == -1 || PickerWeekCount.Items[PickerWeekCount.SelectedIndex].ToString().Trim() == "Select")
+            if (PickerWeekCount.SelectedIndex == -1 || PickerWeekCount.Items[PickerWeekCount.SelectedIndex].Trim() == "Select")
             {
                 weekValidation = true;
             }
@@ -209,8 +209,8 @@ namespace Obroto.Views
             saveInfo.PatientId = App.PatientId;
             saveInfo.TherapistId = App.TherapistId;
             saveInfo.CareEndDate = viewModel.CareEndDate;
-            saveInfo.DayCount = Convert.ToString(PickerDayCount.Items[PickerDayCount.SelectedIndex]);
-            saveInfo.WeekCount = Convert.ToString(PickerWeekCount.Items[PickerWeekCount.SelectedIndex]);
+            saveInfo.DayCount = PickerDayCount.Items[PickerDayCount.SelectedIndex];
+            saveInfo.WeekCount = PickerWeekCount.Items[PickerWeekCount.SelectedIndex];
 
             saveInfo.EvaluationDate = "";
             saveInfo.EffectiveDate = "";

@@ -51,8 +51,7 @@ namespace Obroto.Views
                     _fileType = Utility.SharedUtility.FileType(System.IO.Path.GetExtension(file.Path));
                 }
 
-                var filepath = file.Path;
-                lbSelectedFile.Text = System.IO.Path.GetFileName(filepath);
+                lbSelectedFile.Text = System.IO.Path.GetFileName(file.Path);
                 file.Dispose();
             }
             catch (Exception ex)

@@ -12,7 +12,7 @@ namespace Obroto.Views
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class DemoCalendar : ContentPage
     {
-        private DateTime? MonthSartDate;
+        private DateTime? MonthStartDate;
         private DateTime? WeekStartDate;
         private int displayChangeCount = 0;
         private AppointmentModel viewModel;
@@ -170,7 +170,7 @@ namespace Obroto.Views
         /// <summary>
         /// This method is used to bind the current month title & year, on loading of the Calendar.
         /// </summary>
-        private void BindTitle(DateTime currentDate, bool isdisplayChnage = false)
+        private void BindTitle(DateTime currentDate, bool isDisplayChange = false)
         {
             try
             {
@@ -228,14 +228,14 @@ namespace Obroto.Views
                 DateTime startOfMonth, endOfMonth;
                 if (btnViewChange.Text == "W")
                 {
-                    MonthSartDate = new DateTime(myDate.Year, myDate.Month, 1);
-                    startOfMonth = (DateTime)MonthSartDate;
+                    MonthStartDate = new DateTime(myDate.Year, myDate.Month, 1);
+                    startOfMonth = (DateTime)MonthStartDate;
                     endOfMonth = startOfMonth.AddMonths(1).AddDays(-1);
                 }
                 else
                 {
                     int diff = (7 + (myDate.DayOfWeek - DayOfWeek.Sunday)) % 7;
-                    MonthSartDate = WeekStartDate = myDate;
+                    MonthStartDate = WeekStartDate = myDate;
                     startOfMonth = myDate.AddDays(-1 * diff);
                     endOfMonth = startOfMonth.AddDays(6);
                 }
@@ -269,16 +269,16 @@ namespace Obroto.Views
                 myDate = WeekStartDate == null ? myDate : Convert.ToDateTime(WeekStartDate);
                 WeekStartDate = WeekStartDate == null ? myDate : WeekStartDate;
 
-                int monthDiffrence = GetMonthDifference(Convert.ToDateTime(WeekStartDate), Convert.ToDateTime(MonthSartDate));
-                if (monthDiffrence != 0)
+                int monthDifference = GetMonthDifference(Convert.ToDateTime(WeekStartDate), Convert.ToDateTime(MonthStartDate));
+                if (monthDifference != 0)
                 {
-                    if (Convert.ToDateTime(MonthSartDate) > Convert.ToDateTime(WeekStartDate))
+                    if (Convert.ToDateTime(MonthStartDate) > Convert.ToDateTime(WeekStartDate))
                     {
-                        myDate = myDate.AddMonths(monthDiffrence);
+                        myDate = myDate.AddMonths(monthDifference);
                     }
                     else
                     {
-                        myDate = myDate.AddMonths(monthDiffrence * -1);
+                        myDate = myDate.AddMonths(monthDifference * -1);
                     }
                 }
 
@@ -287,7 +287,7 @@ namespace Obroto.Views
             {
                 calendar.TrySetViewMode(Telerik.XamarinForms.Input.CalendarViewMode.Month, false);
                 btnViewChange.Text = "W";
-                myDate = MonthSartDate == null ? myDate : Convert.ToDateTime(MonthSartDate);
+                myDate = MonthStartDate == null ? myDate : Convert.ToDateTime(MonthStartDate);
             }
             await BindData(myDate);
             BindTitle(myDate);

@@ -74,7 +74,7 @@ namespace Obroto.Views
             try
             {
                 var item = sender as Button;
-                var id = item != null ? Convert.ToInt32((item as Button).CommandParameter) : 0;
+                var id = item != null ? Convert.ToInt32(item.CommandParameter) : 0;
                 await viewModel.DeleteFrequency(id, this);
             }
             catch (Exception ex)

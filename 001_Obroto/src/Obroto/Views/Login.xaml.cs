@@ -170,7 +170,7 @@ namespace Obroto.Views
 
                                         SharedUtility.HideLoading();
                                         
-                                        #region Applogic Signin Code
+                                        #region Applozic Signin Code
                                         if (Device.RuntimePlatform == Device.iOS)
                                         {
                                             DependencyService.Get<IApplozicServices>().ApplozicChatLogin();

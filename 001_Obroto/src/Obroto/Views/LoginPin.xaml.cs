@@ -84,12 +84,12 @@ namespace Obroto.Views
 
                                 if (!String.IsNullOrEmpty(App.DeviceId))
                                 {
-                                    string environment = "O";
-                                    if(Device.RuntimePlatform == "Android")
+                                    string deviceType = "O";
+                                    if(Device.RuntimePlatform == Device.Android)
                                     {
-                                        environment = "A";
+                                        deviceType = "A";
                                     }
-                                    await objservice.SendNotificationData(App.TherapistId, App.DeviceId, environment);
+                                    await objservice.SendNotificationData(App.TherapistId, App.DeviceId, deviceType);
                                 }
 
                                 if (Device.RuntimePlatform == Device.iOS)

@@ -74,13 +74,13 @@ namespace Obroto.Views
                 {
                     var strSearch = TxSearch.Text;
 
-                    var i = (from x in viewModel.LstNewPatientRequest
+                    var filteredList = (from x in viewModel.LstNewPatientRequest
                              where
                                  (x.PatientLastFirstNameWithPatientNo.ToLower().Contains(strSearch.ToLower()))
                              select x).ToList();
 
 
-                    ItemsListView.ItemsSource = i;
+                    ItemsListView.ItemsSource = filteredList;
                     ItemsListView.EndRefresh();
                 }
             }

@@ -3,7 +3,7 @@ using Xamarin.Forms;
 namespace Obroto.Views
 {
     /// <summary>
-    /// Target of the "Notifications" redirect (MainPage); nothing opens it and nothing says what it shows.
+    /// Target of the "Notifications" redirect (MainPage).
     /// </summary>
     public class Notifications : ContentPage
     {

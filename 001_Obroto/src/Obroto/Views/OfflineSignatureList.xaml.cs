@@ -57,7 +57,7 @@ namespace Obroto.Views
         {
             try
             {
-                bool blFlag = true;
+                bool signatureMissing = true;
                 ObrotoServices obrotoServices = new ObrotoServices();
                 WebServiceResponseResult result = await obrotoServices.GetSignature(App.TherapistId);
                 if (result.responseCode == ResponseResultCode.OK)
@@ -65,10 +65,10 @@ namespace Obroto.Views
                     TherapistSignatureInfoEntity signature = JsonConvert.DeserializeObject<TherapistSignatureInfoEntity>(result.responseData);
                     if (!string.IsNullOrEmpty(signature.SignaturePhoto))
                     {
-                        blFlag = false;
+                        signatureMissing = false;
                     }
                 }
-                if (blFlag)
+                if (signatureMissing)
                 {
                     GridSignature.IsVisible = ItemsListView.IsVisible = false;
                     BtnTherapistSignature.IsVisible = true;

@@ -225,7 +225,7 @@ namespace Obroto.Views
             this.pkrSignatureType.SelectedIndex = 0;
         }
 
-        public async Task<bool> CheckSignatureType(ContentPage CallingPage, SignatureDetail patientSignatureDatail)
+        public async Task<bool> CheckSignatureType(ContentPage CallingPage, SignatureDetail patientSignatureDetail)
         {
             bool IsRedirect = false;
             try

@@ -53,11 +53,11 @@ namespace Obroto.Views
         }
         void LbPatientName_Tapped(object sender, ItemTappedEventArgs e)
         {
-            var x = (PatientAlertInfoEntity)(object)e.Item;
+            var patient = (PatientAlertInfoEntity)e.Item;
 
-            if (x != null)
+            if (patient != null)
             { 
-                App.PatientId = x.PatientId;
+                App.PatientId = patient.PatientId;
                 RedirectToView();
             
             }
@@ -66,14 +66,14 @@ namespace Obroto.Views
         void RedirectToView()
         {
          
-            var amount = "";
+            var patientName = "";
             if (viewModel.LstPatient != null && viewModel.LstPatient.Count > 0)
-                amount = viewModel.LstPatient
+                patientName = viewModel.LstPatient
                                     .Where(x => x.PatientId == App.PatientId)
                                     .FirstOrDefault().PatientLastFirstName;
             
            
-            Navigation.PushAsync(new PatientDetailView(amount));
+            Navigation.PushAsync(new PatientDetailView(patientName));
         }
     }
 }

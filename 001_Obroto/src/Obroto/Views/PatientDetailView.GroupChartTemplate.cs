@@ -4,8 +4,7 @@ namespace Obroto.Views {
     using Xamarin.Forms;
 
     public partial class PatientDetailView : ContentPage {
-        private sealed partial class cq {
-            internal object[] parentValues;
+        private sealed class GroupChartTemplate {
             internal PatientDetailView root;
 
             internal object LoadDataTemplate() {
@@ -43,18 +42,7 @@ namespace Obroto.Views {
                 frequencyListView.ItemSelected += root.OtherFrequencyListView_ItemSelected;
                 frequencyListView.SetBinding(ListView.ItemsSourceProperty, "FrequencyList");
 
-                cr frequencyTemplateLoader = new cr();
-                DataTemplate frequencyTemplate = root.CreateFrequencyTemplate();
-                object[] templateParents = new object[parentValues.Length + 5];
-                Array.Copy(parentValues, 0, templateParents, 5, parentValues.Length);
-                templateParents[0] = frequencyTemplate;
-                templateParents[1] = frequencyListView;
-                templateParents[2] = frequencyLayout;
-                templateParents[3] = cellLayout;
-                templateParents[4] = cell;
-                frequencyTemplateLoader.parentValues = templateParents;
-                frequencyTemplateLoader.root = root;
-                frequencyListView.ItemTemplate = frequencyTemplate;
+                frequencyListView.ItemTemplate = root.CreateFrequencyTemplate();
 
                 frequencyLayout.Children.Add(frequencyListView);
                 cellLayout.Children.Add(frequencyLayout);
@@ -92,11 +80,6 @@ namespace Obroto.Views {
                 phoneImage.GestureRecognizers.Add(phoneTap);
                 phoneLayout.Children.Add(phoneImage);
                 return phoneLayout;
-            }
-
-            internal sealed partial class cr {
-                internal object[] parentValues;
-                internal PatientDetailView root;
             }
         }
     }

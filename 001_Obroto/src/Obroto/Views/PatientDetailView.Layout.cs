@@ -266,7 +266,7 @@ namespace Obroto.Views
 			};
 			PatientGroupChartListView.ItemSelected += PatientGroupChartListView_ItemSelected;
 			PatientGroupChartListView.SetBinding(ItemsView<Cell>.ItemsSourceProperty, "PatientGroupChart");
-			PatientGroupChartListView.ItemTemplate = new DataTemplate(new cq { root = this, parentValues = new object[0] }.LoadDataTemplate);
+			PatientGroupChartListView.ItemTemplate = new DataTemplate(new GroupChartTemplate { root = this }.LoadDataTemplate);
 			StackLayoutTherapistGroup.Children.Add(PatientGroupChartListView);
 			SLTherapitGroup.Children.Add(StackLayoutTherapistGroup);
 

@@ -3,7 +3,7 @@ using Xamarin.Forms;
 namespace Obroto.Views
 {
     /// <summary>
-    /// Target of the patient action "Home Exercises", which is never offered; nothing says what it shows.
+    /// Target of the patient action "Home Exercises".
     /// </summary>
     public class PatientExerciseList : ContentPage
     {

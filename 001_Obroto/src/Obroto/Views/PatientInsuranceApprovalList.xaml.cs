@@ -15,7 +15,6 @@ namespace Obroto.Views
         public PatientInsuranceApprovalList()
         {
             InitializeComponent();
-            VisualElement templete = this;
             NavigationPage.SetBackButtonTitle(this, "");
             SharedUtility.ToolbarTopRight(this, true, false);
         }

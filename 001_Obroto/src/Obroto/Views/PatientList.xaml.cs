@@ -95,9 +95,8 @@ namespace Obroto.Views
                         lstWeekDates.Add(objWeek.DisplayDate);
                     }
                 }
-                string action = await DisplayActionSheet("", "CANCEL", null, lstWeekDates.ToArray());
+                string actionText = await DisplayActionSheet("", "CANCEL", null, lstWeekDates.ToArray());
 
-                var actionText = action;
                 if (!string.IsNullOrEmpty(actionText) && actionText != "CANCEL")
                 {
                     ButtonWeekRange.Text = actionText;
@@ -153,14 +152,14 @@ namespace Obroto.Views
 
         private void RedirectToView()
         {
-            var lastName = string.Empty;
+            var patientName = string.Empty;
 
             if (viewModel.LstPatient != null && viewModel.LstPatient.Count > 0)
             {
-                lastName = viewModel.LstPatient.Where(x => x.PatientId == App.PatientId).FirstOrDefault().PatientLastFirstName;
+                patientName = viewModel.LstPatient.Where(x => x.PatientId == App.PatientId).FirstOrDefault().PatientLastFirstName;
             }
             
-            Navigation.PushAsync(new PatientDetailView(lastName));
+            Navigation.PushAsync(new PatientDetailView(patientName));
         }
 
     }

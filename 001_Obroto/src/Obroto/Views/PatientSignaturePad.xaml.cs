@@ -76,7 +76,6 @@ namespace Obroto.Views
                         rating = Convert.ToInt32(this.pkrRate.Items[this.pkrRate.SelectedIndex]);
                     }
                     SharedUtility.ShowLoading("Loading...");
-                    var ObrotoServices = new ObrotoServices();
                     var isSaved = await PatientManager.SaveOnlineSignature(App.PatientId, imageData, rating);
                     if (isSaved)
                     {

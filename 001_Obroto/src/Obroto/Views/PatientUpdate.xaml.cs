@@ -101,63 +101,63 @@ namespace Obroto.Views
         {
             if (EntryPhone1.Text != "")
             {
-                EntryPhone1.Text = Validators.FormatPhoneNumber(Convert.ToString(EntryPhone1.Text));
+                EntryPhone1.Text = Validators.FormatPhoneNumber(EntryPhone1.Text);
             }
         }
         void EntryPhone2_Unfocused(object sender, FocusEventArgs e)
         {
             if (EntryPhone2.Text != "")
             {
-                EntryPhone2.Text = Validators.FormatPhoneNumber(Convert.ToString(EntryPhone2.Text));
+                EntryPhone2.Text = Validators.FormatPhoneNumber(EntryPhone2.Text);
             }
         }
         void EntryPhone3_Unfocused(object sender, FocusEventArgs e)
         {
             if (EntryPhone3.Text != "")
             {
-                EntryPhone3.Text = Validators.FormatPhoneNumber(Convert.ToString(EntryPhone3.Text));
+                EntryPhone3.Text = Validators.FormatPhoneNumber(EntryPhone3.Text);
             }
         }
         void EntryPhone4_Unfocused(object sender, FocusEventArgs e)
         {
             if (EntryPhone4.Text != "")
             {
-                EntryPhone4.Text = Validators.FormatPhoneNumber(Convert.ToString(EntryPhone4.Text));
+                EntryPhone4.Text = Validators.FormatPhoneNumber(EntryPhone4.Text);
             }
         }
         void EntryEmergencyPhone_Unfocused(object sender, FocusEventArgs e)
         {
             if (EntryEmergencyPhone.Text != "")
             {
-                EntryEmergencyPhone.Text = Validators.FormatPhoneNumber(Convert.ToString(EntryEmergencyPhone.Text));
+                EntryEmergencyPhone.Text = Validators.FormatPhoneNumber(EntryEmergencyPhone.Text);
             }
         }
         void EntryDoctorPhone1_Unfocused(object sender, FocusEventArgs e)
         {
             if (EntryDoctorPhone1.Text != "")
             {
-                EntryDoctorPhone1.Text = Validators.FormatPhoneNumber(Convert.ToString(EntryDoctorPhone1.Text));
+                EntryDoctorPhone1.Text = Validators.FormatPhoneNumber(EntryDoctorPhone1.Text);
             }
         }
         void EntryDoctorPhone2_Unfocused(object sender, FocusEventArgs e)
         {
             if (EntryDoctorPhone2.Text != "")
             {
-                EntryDoctorPhone2.Text = Validators.FormatPhoneNumber(Convert.ToString(EntryDoctorPhone2.Text));
+                EntryDoctorPhone2.Text = Validators.FormatPhoneNumber(EntryDoctorPhone2.Text);
             }
         }
         void EntryRNPhone1_Unfocused(object sender, FocusEventArgs e)
         {
             if (EntryRNPhone1.Text != "")
             {
-                EntryRNPhone1.Text = Validators.FormatPhoneNumber(Convert.ToString(EntryRNPhone1.Text));
+                EntryRNPhone1.Text = Validators.FormatPhoneNumber(EntryRNPhone1.Text);
             }
         }
         void EntryRNPhone2_Unfocused(object sender, FocusEventArgs e)
         {
             if (EntryRNPhone2.Text != "")
             {
-                EntryRNPhone2.Text = Validators.FormatPhoneNumber(Convert.ToString(EntryRNPhone2.Text));
+                EntryRNPhone2.Text = Validators.FormatPhoneNumber(EntryRNPhone2.Text);
             }
         }
 
@@ -293,8 +293,8 @@ namespace Obroto.Views
                 }
                 else
                 {
-                    ResponseErrorResult CategoryJsonResponce = JsonConvert.DeserializeObject<ResponseErrorResult>(result.responseData);
-                    SharedUtility.ShowError(CategoryJsonResponce.Message, 2500);
+                    ResponseErrorResult errorResult = JsonConvert.DeserializeObject<ResponseErrorResult>(result.responseData);
+                    SharedUtility.ShowError(errorResult.Message, 2500);
                 }
             }
             catch (Exception ex)

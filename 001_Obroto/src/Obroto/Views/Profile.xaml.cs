@@ -40,11 +40,11 @@ namespace Obroto.Views
                         var branch = await service.GetBranch();
                         if (branch.responseCode == ResponseResultCode.OK)
                         {
-                            foreach (var item1 in JsonConvert.DeserializeObject<List<BranchInfoEntity>>(branch.responseData))
+                            foreach (var branchItem in JsonConvert.DeserializeObject<List<BranchInfoEntity>>(branch.responseData))
                             {
-                                BranchInfoEntity obj = new BranchInfoEntity { BranchId = item1.BranchId, BranchName = item1.BranchName };
+                                BranchInfoEntity obj = new BranchInfoEntity { BranchId = branchItem.BranchId, BranchName = branchItem.BranchName };
                                 GetBranchDetails.Add(obj);
-                                PkrBranch.Items.Add(item1.BranchName);
+                                PkrBranch.Items.Add(branchItem.BranchName);
                             }
                         }
                         branchId = ProfileDetail.BranchId;
@@ -58,9 +58,9 @@ namespace Obroto.Views
                         var type = await service.GetTherapistType();
                         if (type.responseCode == ResponseResultCode.OK)
                         {
-                            foreach (var item2 in JsonConvert.DeserializeObject<List<TherapistTypeInfoEntity>>(type.responseData))
+                            foreach (var therapistTypeItem in JsonConvert.DeserializeObject<List<TherapistTypeInfoEntity>>(type.responseData))
                             {
-                                PkrTherapistType.Items.Add(item2.TypeName);
+                                PkrTherapistType.Items.Add(therapistTypeItem.TypeName);
                             }
                         }
                         if (!String.IsNullOrEmpty(ProfileDetail.TherapistType))
@@ -74,9 +74,9 @@ namespace Obroto.Views
                         var discipline = await service.GetDiscipline();
                         if (discipline.responseCode == ResponseResultCode.OK)
                         {
-                            foreach (var item3 in JsonConvert.DeserializeObject<List<DisciplineInfoEntity>>(discipline.responseData))
+                            foreach (var disciplineItem in JsonConvert.DeserializeObject<List<DisciplineInfoEntity>>(discipline.responseData))
                             {
-                                PkrDiscipline.Items.Add(item3.DisciplineName);
+                                PkrDiscipline.Items.Add(disciplineItem.DisciplineName);
                             }
                         }
                         if (!String.IsNullOrEmpty(ProfileDetail.Discipline))
@@ -89,9 +89,9 @@ namespace Obroto.Views
                         var state = await service.GetState();
                         if (state.responseCode == ResponseResultCode.OK)
                         {
-                            foreach (var item4 in JsonConvert.DeserializeObject<List<StateInfoEntity>>(state.responseData))
+                            foreach (var stateItem in JsonConvert.DeserializeObject<List<StateInfoEntity>>(state.responseData))
                             {
-                                PkrState.Items.Add(item4.StateCode);
+                                PkrState.Items.Add(stateItem.StateCode);
                             }
                         }
                         if (!String.IsNullOrEmpty(ProfileDetail.StateCode))
@@ -138,7 +138,7 @@ namespace Obroto.Views
             if (TxPhone.Text != "")
             {
                 SharedUtility.ShowLoading("Loading...");
-                TxPhone.Text = Validators.FormatPhoneNumber(Convert.ToString(TxPhone.Text));
+                TxPhone.Text = Validators.FormatPhoneNumber(TxPhone.Text);
                 SharedUtility.HideLoading();
             }
         }
@@ -165,10 +165,10 @@ namespace Obroto.Views
                     return stream;
                 });
 
-                var IDependencyServices = DependencyService.Get<IDependencyServices>();
-                if (IDependencyServices != null)
+                var dependencyServices = DependencyService.Get<IDependencyServices>();
+                if (dependencyServices != null)
                 {
-                    ProfileImage = IDependencyServices.GetDataAsByte(file.Path);
+                    ProfileImage = dependencyServices.GetDataAsByte(file.Path);
                 }
             }
             catch (Exception ex)
@@ -257,23 +257,23 @@ namespace Obroto.Views
                             ClinicianNotes = EditorProfileNote.Text?.Trim(),
                         };
                         string branchName = PkrBranch.Items[PkrBranch.SelectedIndex];
-                        foreach (var item1 in GetBranchDetails.Where(i => i.BranchName.Trim() == branchName.Trim()).ToList())
+                        foreach (var branchItem in GetBranchDetails.Where(i => i.BranchName.Trim() == branchName.Trim()).ToList())
                         {
-                            profile.BranchId = item1.BranchId;
+                            profile.BranchId = branchItem.BranchId;
                         }
                         if (ProfileImage != null) { profile.ProfilePhotoByte = ProfileImage; }
 
                         ObrotoServices service = new ObrotoServices();
-                        var result1 = await service.TherapistProfileUpdate(profile);
+                        var updateResponse = await service.TherapistProfileUpdate(profile);
 
                         SharedUtility.HideLoading();
-                        if (result1.responseCode == ResponseResultCode.OK)
+                        if (updateResponse.responseCode == ResponseResultCode.OK)
                         {
                             SharedUtility.ShowSuccess("Record has been successfully saved.", 2500);
                         }
                         else
                         {
-                            SharedUtility.ShowError(JsonConvert.DeserializeObject<ResponseErrorResult>(result1.responseData).Message, 2500);
+                            SharedUtility.ShowError(JsonConvert.DeserializeObject<ResponseErrorResult>(updateResponse.responseData).Message, 2500);
                         }
                     }
                     else

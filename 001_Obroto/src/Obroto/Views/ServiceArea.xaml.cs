@@ -66,93 +66,93 @@ namespace Obroto.Views
                     {
                         if (ServiceAreaDetails.Count > 0)
                         {
-                            var position1 = new Position(Convert.ToDouble(ServiceAreaDetails[0].AddressLatitude), Convert.ToDouble(ServiceAreaDetails[0].AddressLongitude));
+                            var position = new Position(Convert.ToDouble(ServiceAreaDetails[0].AddressLatitude), Convert.ToDouble(ServiceAreaDetails[0].AddressLongitude));
                             var pin = new Pin
                             {
                                 Type = PinType.Place,
-                                Position = position1,
+                                Position = position,
                                 Label = "",
                                 Address = ServiceAreaDetails[0].TherapistAddress
                             };
                             map.Circle = new CustomCircle
                             {
-                                Position = position1,
+                                Position = position,
                                 Radius = Convert.ToDouble(ServiceAreaDetails[0].DistanceInMiles) * 1609.34,
                             };
                             map.Pins.Add(pin);
-                            map.MoveToRegion(MapSpan.FromCenterAndRadius(position1, Distance.FromMiles(4)));
+                            map.MoveToRegion(MapSpan.FromCenterAndRadius(position, Distance.FromMiles(4)));
                         }
                         if (ServiceAreaDetails.Count > 1)
                         {
-                            var position1 = new Position(Convert.ToDouble(ServiceAreaDetails[1].AddressLatitude), Convert.ToDouble(ServiceAreaDetails[1].AddressLongitude));
+                            var position = new Position(Convert.ToDouble(ServiceAreaDetails[1].AddressLatitude), Convert.ToDouble(ServiceAreaDetails[1].AddressLongitude));
                             var pin = new Pin
                             {
                                 Type = PinType.Place,
-                                Position = position1,
+                                Position = position,
                                 Label ="",
                                 Address = ServiceAreaDetails[1].TherapistAddress
                             };
                             map.Circle2 = new CustomCircle
                             {
-                                Position = position1,
+                                Position = position,
                                 Radius = Convert.ToDouble(ServiceAreaDetails[1].DistanceInMiles) * 1609.34,
                             };
                             map.Pins.Add(pin);
-                            map.MoveToRegion(MapSpan.FromCenterAndRadius(position1, Distance.FromMiles(4)));
+                            map.MoveToRegion(MapSpan.FromCenterAndRadius(position, Distance.FromMiles(4)));
                         }
                         if (ServiceAreaDetails.Count > 2)
                         {
-                            var position1 = new Position(Convert.ToDouble(ServiceAreaDetails[2].AddressLatitude), Convert.ToDouble(ServiceAreaDetails[2].AddressLongitude));
+                            var position = new Position(Convert.ToDouble(ServiceAreaDetails[2].AddressLatitude), Convert.ToDouble(ServiceAreaDetails[2].AddressLongitude));
                             var pin = new Pin
                             {
                                 Type = PinType.Place,
-                                Position = position1,
+                                Position = position,
                                 Label = "",
                                 Address = ServiceAreaDetails[2].TherapistAddress
                             };
                             map.Circle3 = new CustomCircle
                             {
-                                Position = position1,
+                                Position = position,
                                 Radius = Convert.ToDouble(ServiceAreaDetails[2].DistanceInMiles) * 1609.34,
                             };
                             map.Pins.Add(pin);
-                            map.MoveToRegion(MapSpan.FromCenterAndRadius(position1, Distance.FromMiles(4)));
+                            map.MoveToRegion(MapSpan.FromCenterAndRadius(position, Distance.FromMiles(4)));
                         }
                         if (ServiceAreaDetails.Count > 3)
                         {
-                            var position1 = new Position(Convert.ToDouble(ServiceAreaDetails[3].AddressLatitude), Convert.ToDouble(ServiceAreaDetails[3].AddressLongitude));
+                            var position = new Position(Convert.ToDouble(ServiceAreaDetails[3].AddressLatitude), Convert.ToDouble(ServiceAreaDetails[3].AddressLongitude));
                             var pin = new Pin
                             {
                                 Type = PinType.Place,
-                                Position = position1,
+                                Position = position,
                                 Label = "",
                                 Address = ServiceAreaDetails[3].TherapistAddress
                             };
                             map.Circle4 = new CustomCircle
                             {
-                                Position = position1,
+                                Position = position,
                                 Radius = Convert.ToDouble(ServiceAreaDetails[3].DistanceInMiles) * 1609.34,
                             };
                             map.Pins.Add(pin);
-                            map.MoveToRegion(MapSpan.FromCenterAndRadius(position1, Distance.FromMiles(4)));
+                            map.MoveToRegion(MapSpan.FromCenterAndRadius(position, Distance.FromMiles(4)));
                         }
                         if (ServiceAreaDetails.Count > 4)
                         {
-                            var position1 = new Position(Convert.ToDouble(ServiceAreaDetails[4].AddressLatitude), Convert.ToDouble(ServiceAreaDetails[4].AddressLongitude));
+                            var position = new Position(Convert.ToDouble(ServiceAreaDetails[4].AddressLatitude), Convert.ToDouble(ServiceAreaDetails[4].AddressLongitude));
                             var pin = new Pin
                             {
                                 Type = PinType.Place,
-                                Position = position1,
+                                Position = position,
                                 Label = "",
                                 Address = ServiceAreaDetails[4].TherapistAddress
                             };
                             map.Circle5 = new CustomCircle
                             {
-                                Position = position1,
+                                Position = position,
                                 Radius = Convert.ToDouble(ServiceAreaDetails[4].DistanceInMiles) * 1609.34,
                             };
                             map.Pins.Add(pin);
-                            map.MoveToRegion(MapSpan.FromCenterAndRadius(position1, Distance.FromMiles(4)));
+                            map.MoveToRegion(MapSpan.FromCenterAndRadius(position, Distance.FromMiles(4)));
                         }
                         map.IsDrawnDone = false;
                         slMap.Children.Clear();

@@ -12,7 +12,7 @@ namespace Obroto.Views
     public partial class SignUpContractSigning : ContentPage
     {
 
-        private TherapistContractInfoEntity _ViewModel;
+        private TherapistContractInfoEntity _contractInfo;
 
         public SignUpContractSigning()
         {
@@ -32,15 +32,15 @@ namespace Obroto.Views
         private async System.Threading.Tasks.Task LoadData()
         {      
             this.LbHRNotes.Text = "HR Note: ";
-            this._ViewModel =await  SignUpContractSigningViewModel.LoadData();
-            if(!string.IsNullOrEmpty(this._ViewModel.adminContractComment))
+            this._contractInfo =await  SignUpContractSigningViewModel.LoadData();
+            if(!string.IsNullOrEmpty(this._contractInfo.adminContractComment))
             {
-                this.LbHRNotes.Text += this._ViewModel.adminContractComment;
+                this.LbHRNotes.Text += this._contractInfo.adminContractComment;
             }
 
             this.LbViewSignedContract.IsVisible=this.ButtonSignContract.IsVisible = this.EntryComment.IsVisible=this.ButtonSubmit.IsVisible = false;
 
-            if (string.IsNullOrEmpty(this._ViewModel.contractFile))
+            if (string.IsNullOrEmpty(this._contractInfo.contractFile))
             {
                 this.ButtonSignContract.IsVisible = true;
             }
@@ -52,17 +52,17 @@ namespace Obroto.Views
 
         void TapGestureRecognizer_Tapped(object sender, System.EventArgs e)
         {
-          if (!string.IsNullOrEmpty(this._ViewModel.adminContractFile))
+          if (!string.IsNullOrEmpty(this._contractInfo.adminContractFile))
             {
-                SharedUtility.OpenDocumentURI(this._ViewModel.adminContractFile, "therapist");
+                SharedUtility.OpenDocumentURI(this._contractInfo.adminContractFile, "therapist");
             }
         }
 
         void LbViewSignedContract_Tapped(object sender, System.EventArgs e)
         {
-            if (!string.IsNullOrEmpty(this._ViewModel.contractFile))
+            if (!string.IsNullOrEmpty(this._contractInfo.contractFile))
             {
-                SharedUtility.OpenDocumentURI(this._ViewModel.contractFile, "therapist");
+                SharedUtility.OpenDocumentURI(this._contractInfo.contractFile, "therapist");
             }
         }
 

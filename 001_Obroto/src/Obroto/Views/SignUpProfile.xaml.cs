@@ -52,13 +52,13 @@ namespace Obroto.Views
                             List<BranchInfoEntity> lstBranch = JsonConvert.DeserializeObject<List<BranchInfoEntity>>(WebServiceResponse.responseData);
                             foreach (var Branch in lstBranch)
                             {
-                                BranchInfoEntity lstBranchEntity = new BranchInfoEntity()
+                                BranchInfoEntity branchEntity = new BranchInfoEntity()
                                 {
                                     BranchId = Branch.BranchId,
                                     BranchName = Branch.BranchName
                                 };
 
-                                GetBranchDetails.Add(lstBranchEntity);
+                                GetBranchDetails.Add(branchEntity);
                                 PkrBranch.Items.Add(Branch.BranchName);
                             }
                         }
@@ -173,7 +173,7 @@ namespace Obroto.Views
             if (TxPhone.Text != "")
             {
                 SharedUtility.ShowLoading("Loading...");
-                TxPhone.Text = Validators.FormatPhoneNumber(Convert.ToString(TxPhone.Text));
+                TxPhone.Text = Validators.FormatPhoneNumber(TxPhone.Text);
                 SharedUtility.HideLoading();
             }
         }

@@ -17,12 +17,6 @@ namespace Obroto.Views
 			InitializeComponent ();
 			this.BackgroundImage = ConstantImages.BackgroundImage;
 
-			var ThankYouViewModel = new ThankYouViewModel();
-
-			ThankYouViewModel.MessageTitle = MessageTitle;
-            ThankYouViewModel.MessageDetail1 = MessageDetail1;
-            ThankYouViewModel.MessageDetail2 = MessageDetail2;
-
            lbTitle.Text = MessageTitle;
             lbMessageDetail1.Text = MessageDetail1;
             lbMessageDetail2.Text = MessageDetail2;

@@ -72,8 +72,8 @@ namespace Obroto.Views
                 if (viewModel.lstTimesheet.Count > 0)
                 {
                     String strSearch = txSearch.Text;
-                    List<TimesheetListInfoEntity> customers = viewModel.lstTimesheet.Where(x => x.WeekDateText.ToLower().Contains(strSearch.ToLower())).ToList();
-                    ItemsListView.ItemsSource = customers;
+                    List<TimesheetListInfoEntity> lstFilteredData = viewModel.lstTimesheet.Where(x => x.WeekDateText.ToLower().Contains(strSearch.ToLower())).ToList();
+                    ItemsListView.ItemsSource = lstFilteredData;
                     ItemsListView.EndRefresh();
                 }
             }
@@ -85,8 +85,8 @@ namespace Obroto.Views
 
         void ButtonView_Clicked(object sender, EventArgs e)
         {
-            var btnedit = ((Button)sender);
-            int intTimesheetId = btnedit != null ? Convert.ToInt32(btnedit.CommandParameter) : 0;
+            var btn = ((Button)sender);
+            int intTimesheetId = btn != null ? Convert.ToInt32(btn.CommandParameter) : 0;
             
             Navigation.PushAsync(new WeeklyInvoiceDetail(intTimesheetId));
         }

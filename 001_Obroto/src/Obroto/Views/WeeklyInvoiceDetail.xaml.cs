@@ -15,12 +15,12 @@ namespace Obroto.Views
     {
         ObrotoServices service = new ObrotoServices();
         int TimesheetId;
-        public WeeklyInvoiceDetail(int _viewId)
+        public WeeklyInvoiceDetail(int timesheetId)
         {
             InitializeComponent();
             SharedUtility.ToolbarTopRight(this);
             this.Title = "Weekly Invoice Detail";
-            this.TimesheetId = _viewId;
+            this.TimesheetId = timesheetId;
             Layout();
         }
 
@@ -97,73 +97,73 @@ namespace Obroto.Views
                                 }
 
                                 //Sunday = 0
-                                DateTime dsun = DataFormat.ToDateTime(timesheetDetail.SheetDateFrom);
+                                DateTime dayDate = DataFormat.ToDateTime(timesheetDetail.SheetDateFrom);
                                 if (!string.IsNullOrEmpty(sunday))
                                 {
-                                    var objSun = new TimesheetVisitInfoEntity();
-                                    objSun.VisitedDate = dsun.ToString("MM/dd/yyyy") + " - " + dsun.DayOfWeek;
-                                    objSun.PatientName = sunday;
-                                    lRows.Add(objSun);
+                                    var visitRow = new TimesheetVisitInfoEntity();
+                                    visitRow.VisitedDate = dayDate.ToString("MM/dd/yyyy") + " - " + dayDate.DayOfWeek;
+                                    visitRow.PatientName = sunday;
+                                    lRows.Add(visitRow);
                                 }
-                                dsun = dsun.AddDays(1);
+                                dayDate = dayDate.AddDays(1);
 
                                 //Monday = 1
                                 if (!string.IsNullOrEmpty(monday))
                                 {
-                                    var objSun = new TimesheetVisitInfoEntity();
-                                    objSun.VisitedDate = dsun.ToString("MM/dd/yyyy") + " - " + dsun.DayOfWeek;
-                                    objSun.PatientName = monday;
-                                    lRows.Add(objSun);
+                                    var visitRow = new TimesheetVisitInfoEntity();
+                                    visitRow.VisitedDate = dayDate.ToString("MM/dd/yyyy") + " - " + dayDate.DayOfWeek;
+                                    visitRow.PatientName = monday;
+                                    lRows.Add(visitRow);
                                 }
-                                dsun = dsun.AddDays(1);
+                                dayDate = dayDate.AddDays(1);
 
                                 //Tue = 2
                                 if (!string.IsNullOrEmpty(tue))
                                 {
-                                    var objSun = new TimesheetVisitInfoEntity();
-                                    objSun.VisitedDate = dsun.ToString("MM/dd/yyyy") + " - " + dsun.DayOfWeek;
-                                    objSun.PatientName = tue;
-                                    lRows.Add(objSun);
+                                    var visitRow = new TimesheetVisitInfoEntity();
+                                    visitRow.VisitedDate = dayDate.ToString("MM/dd/yyyy") + " - " + dayDate.DayOfWeek;
+                                    visitRow.PatientName = tue;
+                                    lRows.Add(visitRow);
                                 }
-                                dsun = dsun.AddDays(1);
+                                dayDate = dayDate.AddDays(1);
 
                                 //Wed = 3
                                 if (!string.IsNullOrEmpty(wed))
                                 {
-                                    var objSun = new TimesheetVisitInfoEntity();
-                                    objSun.VisitedDate = dsun.ToString("MM/dd/yyyy") + " - " + dsun.DayOfWeek;
-                                    objSun.PatientName = wed;
-                                    lRows.Add(objSun);
+                                    var visitRow = new TimesheetVisitInfoEntity();
+                                    visitRow.VisitedDate = dayDate.ToString("MM/dd/yyyy") + " - " + dayDate.DayOfWeek;
+                                    visitRow.PatientName = wed;
+                                    lRows.Add(visitRow);
                                 }
-                                dsun = dsun.AddDays(1);
+                                dayDate = dayDate.AddDays(1);
 
                                 //Thursday = 4
                                 if (!string.IsNullOrEmpty(thu))
                                 {
-                                    var objSun = new TimesheetVisitInfoEntity();
-                                    objSun.VisitedDate = dsun.ToString("MM/dd/yyyy") + " - " + dsun.DayOfWeek;
-                                    objSun.PatientName = thu;
-                                    lRows.Add(objSun);
+                                    var visitRow = new TimesheetVisitInfoEntity();
+                                    visitRow.VisitedDate = dayDate.ToString("MM/dd/yyyy") + " - " + dayDate.DayOfWeek;
+                                    visitRow.PatientName = thu;
+                                    lRows.Add(visitRow);
                                 }
-                                dsun = dsun.AddDays(1);
+                                dayDate = dayDate.AddDays(1);
 
                                 //Friday = 5
                                 if (!string.IsNullOrEmpty(fri))
                                 {
-                                    var objSun = new TimesheetVisitInfoEntity();
-                                    objSun.VisitedDate = dsun.ToString("MM/dd/yyyy") + " - " + dsun.DayOfWeek;
-                                    objSun.PatientName = fri;
-                                    lRows.Add(objSun);
+                                    var visitRow = new TimesheetVisitInfoEntity();
+                                    visitRow.VisitedDate = dayDate.ToString("MM/dd/yyyy") + " - " + dayDate.DayOfWeek;
+                                    visitRow.PatientName = fri;
+                                    lRows.Add(visitRow);
                                 }
-                                dsun = dsun.AddDays(1);
+                                dayDate = dayDate.AddDays(1);
 
                                 //Saturday = 6
                                 if (!string.IsNullOrEmpty(sat))
                                 {
-                                    var objSun = new TimesheetVisitInfoEntity();
-                                    objSun.VisitedDate = dsun.ToString("MM/dd/yyyy") + " - " + dsun.DayOfWeek;
-                                    objSun.PatientName = sat;
-                                    lRows.Add(objSun);
+                                    var visitRow = new TimesheetVisitInfoEntity();
+                                    visitRow.VisitedDate = dayDate.ToString("MM/dd/yyyy") + " - " + dayDate.DayOfWeek;
+                                    visitRow.PatientName = sat;
+                                    lRows.Add(visitRow);
                                 }
                             }
 
@@ -218,13 +218,13 @@ namespace Obroto.Views
 
                                 if (lstManualSignature != null && lstManualSignature.Count > 0)
                                 {
-                                    ListView lvMePro = new ListView();
-                                    lvMePro.BackgroundColor = Color.Transparent;
-                                    lvMePro.ItemsSource = lstManualSignature;
-                                    lvMePro.RowHeight = 25;
-                                    lvMePro.SeparatorVisibility = SeparatorVisibility.None;
+                                    ListView lvManualSignature = new ListView();
+                                    lvManualSignature.BackgroundColor = Color.Transparent;
+                                    lvManualSignature.ItemsSource = lstManualSignature;
+                                    lvManualSignature.RowHeight = 25;
+                                    lvManualSignature.SeparatorVisibility = SeparatorVisibility.None;
 
-                                    lvMePro.ItemTemplate = new DataTemplate(() =>
+                                    lvManualSignature.ItemTemplate = new DataTemplate(() =>
                                     {
                                         var lbText = new Label
                                         {
@@ -260,7 +260,7 @@ namespace Obroto.Views
                                         };
                                     }
                                     );
-                                    slManualSignatureList.Children.Add(lvMePro);
+                                    slManualSignatureList.Children.Add(lvManualSignature);
                                 }
 
 
