@@ -1,4 +1,3 @@
-using Newtonsoft.Json;
 using System;
 using System.Linq;
 using System.Threading.Tasks;

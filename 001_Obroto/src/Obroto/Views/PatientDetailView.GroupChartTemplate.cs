@@ -1,5 +1,4 @@
 namespace Obroto.Views {
-    using System;
     using System.Collections.Generic;
     using Xamarin.Forms;
 
